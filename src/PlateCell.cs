@@ -1,0 +1,298 @@
+using System;
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// Plate whose location holders receive ingredients; it adds their prices and raises
+/// OnAllItemsPlaced once every location is filled.
+/// </summary>
+public class PlateCell : DragAndDropCell
+{
+	public bool ShowItemsOnCustomer = true;
+
+	public Action OnItemPlaced;
+
+	public bool CallOnAllItemsPlacedOnCustomer;
+
+	[SerializeField]
+	public UnityEvent OnAllItemsPlaced;
+
+	[SerializeField]
+	public UnityEvent OnItemReset;
+
+	private int additionalPriceOnPlate;
+
+	protected LocationHolderManager locationHolderManager;
+
+	protected DragAndDropItem item;
+
+	public bool isCellDeactiveOnEnable;
+
+	public DragAndDropItem[] GetPlacedItems()
+	{
+		return locationHolderManager.GetComponentsInChildren<DragAndDropItem>();
+	}
+
+	public LocationHolderManager LocationHolderManager => locationHolderManager;
+
+	public int GetAdditionalItemPrices()
+	{
+		return additionalPriceOnPlate;
+	}
+
+	public void AddItemPriceToPlate(int value)
+	{
+		additionalPriceOnPlate += value;
+	}
+
+	protected override void Awake()
+	{
+		base.Awake();
+		// The plate's own item must exist under the root; the subscriptions below would throw if
+		// it is missing.
+		item = rootTransform.GetComponentInChildren<DragAndDropItem>();
+		locationHolderManager = rootTransform.GetComponentInChildren<LocationHolderManager>();
+		if (locationHolderManager == null)
+		{
+			Debug.LogError("There must be location holder manager under the plate!");
+		}
+		item.OnBeforeDrag += OnBeforeDrag;
+		item.OnAfterDrag += OnAfterDrag;
+		item.OnEquals += Equals;
+		// Removing the plate item also removes the ingredients placed on it.
+		item.OnBeforeRemove += locationHolderManager.RemoveTheItems;
+		// Lets the plate item report the summed ingredient prices as extra price.
+		item.OnAdditionalPrice += GetAdditionalItemPrices;
+	}
+
+	private void OnDestroy()
+	{
+		item.OnBeforeDrag -= OnBeforeDrag;
+		item.OnAfterDrag -= OnAfterDrag;
+		item.OnEquals -= Equals;
+		item.OnBeforeRemove -= locationHolderManager.RemoveTheItems;
+		item.OnAdditionalPrice -= GetAdditionalItemPrices;
+	}
+
+	protected virtual void Start()
+	{
+		locationHolderManager.ResetTheValues();
+	}
+
+	protected override void OnEnable()
+	{
+		base.OnEnable();
+		locationHolderManager.ResetTheValues();
+		if (isCellDeactiveOnEnable)
+		{
+			MakeRaycast(makeIt: false);
+			raycastLock = true;
+		}
+		else
+		{
+			MakeRaycast(makeIt: true);
+		}
+		if (OnItemReset != null)
+		{
+			OnItemReset.Invoke();
+		}
+		// Reused plates start from zero price and a single fresh OnItemPlaced handler, so no
+		// listener from a previous use survives.
+		additionalPriceOnPlate = 0;
+		OnItemPlaced = null;
+		OnItemPlaced = (Action)Delegate.Combine(OnItemPlaced, (Action)delegate
+		{
+			// Full-plate event is suppressed while the plate sits on a customer unless
+			// CallOnAllItemsPlacedOnCustomer is set.
+			if (locationHolderManager.IsAllLocationsFilled() && OnAllItemsPlaced != null && (CallOnAllItemsPlacedOnCustomer || !item.IsOnCustomer()))
+			{
+				OnAllItemsPlaced.Invoke();
+			}
+		});
+	}
+
+	protected override void OnDisable()
+	{
+		base.OnDisable();
+		OnItemPlaced = null;
+	}
+
+	private void OnBeforeDrag()
+	{
+		MakeRaycast(makeIt: false);
+	}
+
+	private void OnAfterDrag()
+	{
+		MakeRaycast(makeIt: true);
+	}
+
+	public override bool PlaceItemForCells(DragAndDropItem draggedItem)
+	{
+		return PlaceTheItem(draggedItem, isDragged: true);
+	}
+
+	/// <summary>
+	/// isDragged is false for items placed programmatically, for example for customer orders; the
+	/// accept and holder lookups then get the flag inverted.
+	/// </summary>
+	public bool PlaceTheItem(DragAndDropItem draggedItem, bool isDragged)
+	{
+		bool result = false;
+		if (draggedItem != null && locationHolderManager.CanItemBeAccepted(draggedItem, !isDragged))
+		{
+			LocationHolder locationHolderForFoodType = locationHolderManager.GetLocationHolderForFoodType(draggedItem.CurrentTypeID, !isDragged);
+			if (locationHolderForFoodType != null)
+			{
+				bool flag = false;
+				PrefabChangerForLocationHolder component = locationHolderForFoodType.GetComponent<PrefabChangerForLocationHolder>();
+				if (component != null)
+				{
+					// Garbage/_0 works as the "no mapping" sentinel; TryGetValue leaves it
+					// unchanged when the type is absent.
+					FoodTypeData value = FoodTypeData.Create(FoodType_Part1.Garbage, FoodType_Part2._0);
+					component.PrefabLinkDictionary.TryGetValue(draggedItem.CurrentTypeID, out value);
+					if (value != FoodTypeData.Create(FoodType_Part1.Garbage, FoodType_Part2._0))
+					{
+						// The spawned replacement takes over the dragged item's price, and the
+						// original is ended or removed so only one copy stays.
+						GameObject gameObject = GamePlayController.Instance.SpawnNewItem(value);
+						DragAndDropItem componentInChildren = gameObject.GetComponentInChildren<DragAndDropItem>();
+						componentInChildren.SetPriceOfTheItem(draggedItem.GetPriceOfTheItem());
+						if (isDragged)
+						{
+							GamePlayController.Instance.TutorialManager.UpdateState(TutorialEvent.ItemDropped, draggedItem.RootTransform.gameObject, rootTransform.gameObject);
+							draggedItem.EndDragJob();
+						}
+						else
+						{
+							draggedItem.RemoveTheItem();
+						}
+						draggedItem = componentInChildren;
+						flag = true;
+					}
+				}
+				// Counted before the handlers run, so OnItemPlaced listeners already see the
+				// updated remaining count.
+				locationHolderManager.DecreaseRemainingLocationItemCount();
+				OnPointerExitJobs();
+				// A plate dropped onto a plate is frozen so it cannot receive drops itself.
+				PlateCell component2 = draggedItem.RootTransform.GetComponentInChildren<PlateCell>();
+				if (component2 != null)
+				{
+					component2.MakeRaycast(makeIt: false);
+					component2.RaycastLock = true;
+				}
+				// Only positive prices are added, so zero or negative prices never lower the plate
+				// total.
+				if (draggedItem.GetPriceOfTheItem() > 0)
+				{
+					AddItemPriceToPlate(draggedItem.GetPriceOfTheItem());
+				}
+				ArrangeTransformSettings(draggedItem.RootTransform, locationHolderForFoodType.transform);
+				SpriteChangableItem component3 = draggedItem.GetComponent<SpriteChangableItem>();
+				if (component3 != null)
+				{
+					component3.SetSpriteIndex(locationHolderManager.GetOnPlateSpriteIndex(component3.CurrentTypeID));
+					if (flag)
+					{
+						component3.ChangeSpriteOnEndDrag(isLittleBit: true);
+					}
+				}
+				if (isDragged)
+				{
+					draggedItem.OnPlaceItemSound();
+					DragAndDropItem.isDropped = true;
+				}
+				else
+				{
+					draggedItem.CreatedInCustomerOrderJobs();
+				}
+				// Placed ingredients are locked in place and can't be dragged off the plate.
+				draggedItem.MakeRaycast(makeIt: false);
+				draggedItem.RaycastLock = true;
+				result = true;
+				if (OnItemPlaced != null)
+				{
+					OnItemPlaced();
+				}
+			}
+			if (!result)
+			{
+				Debug.Log("There is no space for the dragged Item in Here");
+			}
+		}
+		return result;
+	}
+
+	protected override void OnPointerEnterScaleJobs()
+	{
+		if (locationHolderManager.CanItemBeAccepted(DragAndDropItem.draggedItem, isConveyorPlacement: false))
+		{
+			base.OnPointerEnterScaleJobs();
+		}
+	}
+
+	/// <summary>
+	/// Compares plates holder by holder by index; both must have the same holder count and matching
+	/// items or empty slots.
+	/// </summary>
+	private bool Equals(DragAndDropItem other)
+	{
+		PlateCell plateCell = null;
+		PlateCell plateCell2 = null;
+		for (int i = 0; i < other.RootTransform.childCount; i++)
+		{
+			plateCell2 = other.RootTransform.GetChild(i).GetComponent<PlateCell>();
+			// Assumes this root has at least as many children as the other root's index reached.
+			plateCell = rootTransform.GetChild(i).GetComponent<PlateCell>();
+			if (plateCell2 != null)
+			{
+				break;
+			}
+		}
+		if (plateCell2 != null)
+		{
+			LocationHolder[] locationHolders = plateCell2.locationHolderManager.GetLocationHolders();
+			LocationHolder[] locationHolders2 = plateCell.locationHolderManager.GetLocationHolders();
+			if (locationHolders.Length == locationHolders2.Length)
+			{
+				for (int j = 0; j < locationHolders.Length; j++)
+				{
+					DragAndDropItem componentInChildren = locationHolders[j].GetComponentInChildren<DragAndDropItem>();
+					DragAndDropItem componentInChildren2 = locationHolders2[j].GetComponentInChildren<DragAndDropItem>();
+					if (componentInChildren != null)
+					{
+						if (!componentInChildren.Equals(componentInChildren2))
+						{
+							return false;
+						}
+					}
+					else if (componentInChildren2 != null && !componentInChildren2.Equals(componentInChildren))
+					{
+						return false;
+					}
+				}
+				return true;
+			}
+			return false;
+		}
+		return false;
+	}
+
+	public void HidePlacedItems()
+	{
+		DragAndDropItem[] placedItems = GetPlacedItems();
+		foreach (DragAndDropItem dragAndDropItem in placedItems)
+		{
+			// An item being dragged gets its drag ended first, so it doesn't stay attached to the
+			// pointer after removal.
+			if (dragAndDropItem == DragAndDropItem.draggedItem)
+			{
+				DragAndDropItem.isDropped = true;
+				dragAndDropItem.EndDragJob();
+			}
+			dragAndDropItem.RemoveTheItem();
+		}
+	}
+}
