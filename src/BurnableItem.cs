@@ -1,5 +1,4 @@
 using System.Collections;
-using Garnorex.KebabWorld;
 using UnityEngine;
 
 /// <summary>

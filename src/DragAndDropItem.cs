@@ -1,7 +1,6 @@
 using System;
 using Garnorex;
 using Garnorex.Analytics;
-using Garnorex.KebabWorld;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

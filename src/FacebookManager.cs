@@ -3,7 +3,6 @@ using UnityEngine.Events;
 using System;
 using System.Collections.Generic;
 using Facebook.Unity;
-using Facebook.MiniJSON;
 
 /// <summary>
 /// Wraps Facebook SDK calls; each public method reports its outcome only through the supplied

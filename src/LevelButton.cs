@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using GameDeveloperDalnodor;
 
 /// <summary>
 /// Button for one level: shows its stars, a lock icon, and starts that level by ItemID.

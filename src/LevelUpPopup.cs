@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using SimpleTween;
 
-using GameDeveloperDalnodor;
 
 /// <summary>
 /// Popup that counts up the level-up coin and diamond rewards.

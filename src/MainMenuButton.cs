@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using GameDeveloperDalnodor;
 
 /// <summary>
 /// Button that leaves the current game.

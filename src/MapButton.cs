@@ -3,19 +3,14 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
-using SimpleJSON;
 using SimpleTween;
 
-using GameDeveloperDalnodor;
 using Garnorex;
 
 using I2.Loc;
 
 using Garnorex.Analytics;
 
-using Garnorex.AchievementsSystems.UpdateActions;
-using Garnorex.AchievementsSystems;
-using Garnorex.MapSelection;
 
 /// <summary>
 /// Menu button for one themed map: picks its icon state and opens the info, buy or

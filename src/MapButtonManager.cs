@@ -31,6 +31,7 @@ public class MapButtonManager : MonoBehaviour
     public void SetButtons()
     {
         mapButton = GetComponentsInChildren<MapButton>();
+        buttonTypeArray = mapButton;
 
         // buttonTypeArray must line up with the MapButton children by position, e.g. position 0
         // gets ItemID 0 and label "1".

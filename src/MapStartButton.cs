@@ -6,7 +6,6 @@ using UnityEngine.UI;
 
 using I2.Loc;
 
-using GameDeveloperDalnodor;
 
 /// <summary>
 /// Button that loads the map's scene, named by its map ID, after a delay.

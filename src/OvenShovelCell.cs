@@ -49,7 +49,7 @@ public class OvenShovelCell : BurnableItemCell, ITutorialize
 		{
 			PlateCell component = draggedItem.RootTransform.GetComponentInChildren<PlateCell>();
 			// Marks the plate's holders as in preparation once the plate is on the shovel.
-			component.LocationHolderManager.SetLocationHoldersPrepareCondition(status: true);
+			component.LocationHolderManager.SetLocationHoldersPrepareCondition(true);
 			MakeRaycast(makeIt: false);
 			return true;
 		}

@@ -196,7 +196,7 @@ public class PlateCell : DragAndDropCell
 					component3.SetSpriteIndex(locationHolderManager.GetOnPlateSpriteIndex(component3.CurrentTypeID));
 					if (flag)
 					{
-						component3.ChangeSpriteOnEndDrag(isLittleBit: true);
+						component3.ChangeSpriteOnEndDrag(true);
 					}
 				}
 				if (isDragged)
@@ -209,7 +209,7 @@ public class PlateCell : DragAndDropCell
 					draggedItem.CreatedInCustomerOrderJobs();
 				}
 				// Placed ingredients are locked in place and can't be dragged off the plate.
-				draggedItem.MakeRaycast(makeIt: false);
+				draggedItem.MakeRaycast(false);
 				draggedItem.RaycastLock = true;
 				result = true;
 				if (OnItemPlaced != null)
@@ -227,7 +227,7 @@ public class PlateCell : DragAndDropCell
 
 	protected override void OnPointerEnterScaleJobs()
 	{
-		if (locationHolderManager.CanItemBeAccepted(DragAndDropItem.draggedItem, isConveyorPlacement: false))
+		if (locationHolderManager.CanItemBeAccepted(DragAndDropItem.draggedItem, false))
 		{
 			base.OnPointerEnterScaleJobs();
 		}

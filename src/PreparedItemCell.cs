@@ -207,7 +207,7 @@ public class PreparedItemCell : LockCell
 		PlateCell componentInChildren = mainPreparedItem.RootTransform.GetComponentInChildren<PlateCell>();
 		if (componentInChildren != null)
 		{
-			componentInChildren.LocationHolderManager.SetLocationHoldersPrepareCondition(status: true);
+			componentInChildren.LocationHolderManager.SetLocationHoldersPrepareCondition(true);
 		}
 		// Unlocks the item only after every item is marked prepared and the plate holders are
 		// updated.

@@ -55,7 +55,7 @@ public class RewardRow : MonoBehaviour
 
         switch (rewardType)
         {
-            case RewardType.Invitation:
+            case RewardType.Invite_Bonus:
                 bonusList = inviteMenu.InviteBonus;
                 break;
 

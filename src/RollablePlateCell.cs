@@ -77,7 +77,7 @@ public class RollablePlateCell : PlateCell, IPointerDownHandler, IDragHandler
 	{
 		// Unlocks the rolled item so it can be dragged onward.
 		plateItem.RaycastLock = false;
-		plateItem.MakeRaycast(makeIt: true);
+		plateItem.MakeRaycast(true);
 		GamePlayController.Instance.TutorialManager.UpdateState(TutorialEvent.ItemUnlocked, rootTransform.gameObject, null);
 		AchievementManager achievementManager = Object.FindObjectOfType<AchievementManager>();
 		if ((bool)achievementManager)

@@ -1,4 +1,3 @@
-using Garnorex.KebabWorld;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Garnorex.KebabWorld;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,5 @@
 using UnityEngine;
-using unityChan;
 using I2.Loc;
-using EasyMobile;
 using Sirenix.OdinInspector;
 
 /// <summary>

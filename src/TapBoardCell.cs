@@ -1,4 +1,3 @@
-using Garnorex.KebabWorld;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -291,7 +291,7 @@ public class TopMenuManager : MonoBehaviour
     /// Plays the sound on this object for the given seconds, stops it with no fade and then plays
     /// the end-of-count sound.
     /// </summary>
-    public IEnumerator PlaySoundInLoop(string sound, float duration)
+    public IEnumerator PlaySoundInLoop(string sound, float duration = 1f)
     {
 
         SoundManagerWwise.Instance.PlayEvent(sound, this.gameObject);

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks the scene object that carries the pour animation.
+/// </summary>
+public class AnimatedObjectFinder : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Preparation cell whose prepared item burns if it is left in the cell.
+/// </summary>
+public class BurnableItemCell : PreparedItemCell
+{
+}

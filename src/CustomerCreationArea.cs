@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Where a customer walks in from and out to.
+/// </summary>
+public class CustomerCreationArea : MonoBehaviour
+{
+}

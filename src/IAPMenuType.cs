@@ -1,0 +1,6 @@
+public enum IAPMenuType
+{
+    Coins,
+    Diamonds,
+    Special
+}

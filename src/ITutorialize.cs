@@ -1,0 +1,4 @@
+public interface ITutorialize
+{
+    void StartOrEndTutorial(FoodTypeData foodType, SlotType slotType, bool condition);
+}

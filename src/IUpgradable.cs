@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public interface IUpgradable
+{
+    string GetPrefabName();
+    Sprite GetSprite();
+    void Upgrade();
+    bool NoMultiplierForUpgradeMenu();
+}

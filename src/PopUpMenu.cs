@@ -1,0 +1,6 @@
+/// <summary>
+/// A screen shown over the current one.
+/// </summary>
+public class PopUpMenu : MenuScreen
+{
+}

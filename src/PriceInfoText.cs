@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a price text.
+/// </summary>
+public class PriceInfoText : MonoBehaviour
+{
+}

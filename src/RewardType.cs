@@ -1,0 +1,6 @@
+public enum RewardType
+{
+    Invitation,
+    SignUp_Bonus,
+    Invite_Bonus
+}

@@ -1,0 +1,7 @@
+public enum TutorialEvent
+{
+    ItemDropped,
+    ItemUnlocked,
+    CellTapped,
+    TipTaken
+}

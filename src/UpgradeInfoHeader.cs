@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks an upgrade header text.
+/// </summary>
+public class UpgradeInfoHeader : MonoBehaviour
+{
+}

@@ -1,0 +1,12 @@
+// Stand-in for the Odin Inspector attribute HorizontalGroupAttribute: editor-time only, no behaviour at run time.
+using System;
+
+namespace Sirenix.OdinInspector
+{
+    public class HorizontalGroupAttribute : Attribute
+    {
+        public HorizontalGroupAttribute(float width = 0, int marginLeft = 0, int marginRight = 0, float order = 0)
+        {
+        }
+    }
+}

@@ -1,0 +1,48 @@
+// Stand-in for the Unity engine's Application: a mobile (Android) player whose data folder the host chooses (by
+// default a new temporary folder); Quit is recorded for the host to read.
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0,
+        WindowsEditor = 7,
+        Android = 11
+    }
+
+    public static class Application
+    {
+        private static string dataPath;
+
+        public static RuntimePlatform platform => RuntimePlatform.Android;
+
+        public static string identifier => "com.example.cookinggame";
+
+        public static string version => "1.0";
+
+        public static int targetFrameRate { get; set; } = -1;
+
+        public static string persistentDataPath => dataPath ??= Directory.CreateTempSubdirectory("engine-").FullName;
+
+        // Stand-in only: whether the game called Quit.
+        public static bool IsQuitRequested { get; private set; }
+
+        public static void Quit()
+        {
+            IsQuitRequested = true;
+        }
+
+        internal static void SetPersistentDataPath(string path)
+        {
+            dataPath = path;
+        }
+
+        internal static void Reset()
+        {
+            dataPath = null;
+            targetFrameRate = -1;
+            IsQuitRequested = false;
+        }
+    }
+}

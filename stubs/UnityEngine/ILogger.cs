@@ -1,0 +1,17 @@
+// Stand-in for the Unity engine's ILogger (the type of Debug.unityLogger) and its LogType.
+namespace UnityEngine
+{
+    public enum LogType
+    {
+        Error,
+        Assert,
+        Warning,
+        Log,
+        Exception
+    }
+
+    public interface ILogger
+    {
+        void Log(LogType logType, string tag, object message, Object context);
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the Unity engine's Texture2D: an image of a given size; no pixels are kept.
+namespace UnityEngine
+{
+    public class Texture2D : Texture
+    {
+        public Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for the Unity engine's CanvasScaler: the resolution the UI was laid out for.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class CanvasScaler : UIBehaviour
+    {
+        [SerializeField] private Vector2 resolution = new Vector2(800f, 600f);
+
+        public Vector2 referenceResolution
+        {
+            get => resolution;
+            set => resolution = value;
+        }
+    }
+}

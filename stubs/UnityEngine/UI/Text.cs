@@ -1,0 +1,14 @@
+// Stand-in for the Unity engine's Text: the string a UI label shows.
+namespace UnityEngine.UI
+{
+    public class Text : MaskableGraphic
+    {
+        [SerializeField] private string textValue = "";
+
+        public virtual string text
+        {
+            get => textValue;
+            set => textValue = value;
+        }
+    }
+}

@@ -1,0 +1,34 @@
+// Stand-in for the Wwise sound engine: plays nothing; the names of posted events are recorded in
+// PostedEvents for the host and tests.
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class AkSoundEngine
+{
+    static uint lastPlayingId;
+
+    static AkSoundEngine()
+    {
+        EngineHost.Resetting += () =>
+        {
+            PostedEvents.Clear();
+            lastPlayingId = 0;
+        };
+    }
+
+    public static List<string> PostedEvents { get; } = new List<string>();
+
+    public static uint PostEvent(string eventName, GameObject gameObject)
+    {
+        PostedEvents.Add(eventName);
+        return ++lastPlayingId;
+    }
+
+    public static void ExecuteActionOnEvent(string eventName, AkActionOnEventType actionType, GameObject gameObject, int transitionDuration, AkCurveInterpolation curve)
+    {
+    }
+
+    public static void SetRTPCValue(string name, float value)
+    {
+    }
+}
