@@ -7,20 +7,46 @@ using UnityEngine;
 /// </summary>
 public class AchievementManager : MonoBehaviour
 {
+    public const string UPGRADE_STARS = "upgradestars";
+
+    // These stats are sent as the map's current totals; every other stat is a count to add.
+    private static readonly HashSet<string> totalStats = new HashSet<string> { "3star", "completedlevels", UPGRADE_STARS };
+
+    private string mapKey;
+    private AchievementContainer achievements;
+    private Action onLoad;
+
     public bool HasLoadedBefore { get; private set; }
+
+    /// <summary>
+    /// Loads in Start, after GamePlayController has named the map; menus enabled before then wait
+    /// through RegisterOnLoadListener.
+    /// </summary>
+    private void Start()
+    {
+        mapKey = string.Format("Map{0:D2}", GamePlayController.Instance.mapID);
+        achievements = SaveManager.GetAchievements(mapKey) ?? new AchievementContainer();
+        HasLoadedBefore = true;
+        onLoad?.Invoke();
+        onLoad = null;
+    }
 
     public void RegisterOnLoadListener(Action onLoad)
     {
-        throw new NotImplementedException("issue 9");
+        this.onLoad += onLoad;
     }
 
     public void UpdateAchievements(Dictionary<string, int> progress)
     {
-        throw new NotImplementedException("issue 9");
+        foreach (KeyValuePair<string, int> stat in progress)
+        {
+            achievements.Progress.TryGetValue(stat.Key, out int value);
+            achievements.Progress[stat.Key] = totalStats.Contains(stat.Key) ? stat.Value : value + stat.Value;
+        }
     }
 
     public void SaveAchievements()
     {
-        throw new NotImplementedException("issue 9");
+        SaveManager.SaveAchievements(mapKey, achievements);
     }
 }

@@ -5,4 +5,8 @@ using UnityEngine;
 /// </summary>
 public class CustomerCreationArea : MonoBehaviour
 {
+    private void Start()
+    {
+        GamePlayController.Instance.CustomerCreationAreas.Add(this);
+    }
 }

@@ -1,4 +1,8 @@
+using System;
 using System.Collections.Generic; 
+using System.IO;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -68,6 +72,7 @@ public class DataChecker : MonoBehaviour
         dropdowns[0].Dropdown.onValueChanged.AddListener(ChangeMapID);
         dropdowns[1].Dropdown.onValueChanged.AddListener(ChangeLevelID);
         dropdowns[2].Dropdown.onValueChanged.AddListener(ChangeUpgradeLevel);
+        writeDataToggle.onValueChanged.AddListener(ChangeWriteData);
     }
 
     private void ChangeMapID(int dropdownIndex)
@@ -464,5 +469,10 @@ public class DataChecker : MonoBehaviour
 
     public void SaveChanges()
     {
+        // The edited LevelInfo objects are the loaded asset's own, so the file is written from the
+        // same list under the Resources folder that the loader reads.
+        LevelInfoListSerializable levelInfoListSerializable = new LevelInfoListSerializable { LevelList = dataManager.LevelInfoList.LevelList };
+        string path = Path.Combine(AppContext.BaseDirectory, "Resources", string.Format("Data/Map{0:D2}/LevelInfoList.json", mapID));
+        File.WriteAllText(path, JsonConvert.SerializeObject(levelInfoListSerializable, Formatting.Indented, new StringEnumConverter()));
     }
 }

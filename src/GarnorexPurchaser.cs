@@ -1,14 +1,38 @@
 using System;
+using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
-/// The in-app store.
+/// The in-app store, on an object of the main menu scene. No store is linked: the stand-in behind
+/// it is ready as soon as it starts and sells nothing, so no purchase is ever paid.
 /// </summary>
-public static class GarnorexPurchaser
+public class GarnorexPurchaser : MonoBehaviour
 {
+    private static readonly Dictionary<string, MoneyValue> productMoneyValues = new Dictionary<string, MoneyValue>();
+
     public static event Action OnPurchaserInit;
+
+    static GarnorexPurchaser()
+    {
+        // The engine stand-in's reset is an app restart.
+        EngineHost.Resetting += productMoneyValues.Clear;
+    }
+
+    // Runs after every Awake of the scene, so menus that subscribe in Awake hear the init.
+    private void Start()
+    {
+        OnPurchaserInit?.Invoke();
+    }
 
     public static void SetProductMoneyValue(string productId, MoneyValue moneyValue)
     {
-        throw new NotImplementedException("issue 13");
+        productMoneyValues[productId] = moneyValue;
+    }
+
+    public static MoneyValue GetProductMoneyValue(string productId)
+    {
+        MoneyValue moneyValue;
+        productMoneyValues.TryGetValue(productId, out moneyValue);
+        return moneyValue;
     }
 }

@@ -1,13 +1,21 @@
-using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// A selectable entry of a GarnorexToggleGroup.
 /// </summary>
 public class GarnorexToggle : MonoBehaviour
 {
+    private bool isOn;
+
+    public bool IsOn
+    {
+        get { return isOn; }
+        set { isOn = value; }
+    }
+
     public void ChangeInteractable(bool condition)
     {
-        throw new NotImplementedException("issue 10");
+        GetComponent<Button>().interactable = condition;
     }
 }

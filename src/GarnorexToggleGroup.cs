@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -6,13 +5,18 @@ using UnityEngine;
 /// </summary>
 public class GarnorexToggleGroup : MonoBehaviour
 {
+    private GarnorexToggle[] toggles;
+
     public void InitializeTheToggleGroup(GarnorexToggle[] toggles)
     {
-        throw new NotImplementedException("issue 10");
+        this.toggles = toggles;
     }
 
     public void ChangeToggleSetting(int index)
     {
-        throw new NotImplementedException("issue 10");
+        for (int i = 0; i < toggles.Length; i++)
+        {
+            toggles[i].IsOn = i == index;
+        }
     }
 }

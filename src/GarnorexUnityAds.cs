@@ -24,6 +24,6 @@ public static class GarnorexUnityAds
 
     public static void ShowRewardedAd(ShowAdSourceType sourceType, Action<ShowResult> onResult)
     {
-        throw new NotImplementedException("issue 9");
+        Monetization.Show(FindAdSourceID(sourceType), onResult);
     }
 }

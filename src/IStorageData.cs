@@ -3,7 +3,6 @@
 /// </summary>
 public interface IStorageData
 {
-    string GetDeviceID();
     void SetDeviceID(string id);
     int GetCoins();
     void SetCoins(int coins);

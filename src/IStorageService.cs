@@ -10,7 +10,6 @@ public interface IStorageService
     void RetrieveSummary(Action<int[]> onRetrieve);
     void RetrieveUserData(Action<IStorageData> onComplete);
     void UploadUserData(IStorageData userData);
-    void RemoveUserData();
     IStorageData CreateEmptyData();
     void RetrieveRewardsData(Action<Dictionary<string, List<int>>> onComplete);
     void DecreaseOnRewardsData(string key, int coins, int diamonds, Action<bool> onTaskComplete);

@@ -1,12 +1,31 @@
 using System;
+using System.Net.Http;
+using System.Threading.Tasks;
 
 /// <summary>
 /// The time from a web time source; null when it cannot be reached.
 /// </summary>
 public static class InternetTimeValidator
 {
+    private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
+
+    /// <summary>
+    /// Any web server will do: the time is read from the Date header of its answer.
+    /// </summary>
+    public static string TimeSourceUrl { get; set; } = "https://www.google.com/";
+
     public static DateTime? GetTheTime()
     {
-        throw new NotImplementedException("issue 9");
+        try
+        {
+            using (HttpResponseMessage response = client.Send(new HttpRequestMessage(HttpMethod.Head, TimeSourceUrl)))
+            {
+                return response.Headers.Date?.UtcDateTime;
+            }
+        }
+        catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException)
+        {
+            return null;
+        }
     }
 }

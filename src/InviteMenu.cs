@@ -130,8 +130,8 @@ public class InviteMenu : MonoBehaviour
         //only servers white list
         if (signUpBonus != null)
         {
-            SetText();
             signUpRewardRow.gameObject.SetActive(true);
+            SetText();
         }
     }
 
@@ -142,9 +142,8 @@ public class InviteMenu : MonoBehaviour
         //only servers white list
         if (inviteBonus != null)
         {
-            SetText();
-
             inviteFriendRewardRow.gameObject.SetActive(true);
+            SetText();
         }
     }
     

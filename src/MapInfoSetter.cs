@@ -171,7 +171,7 @@ public class MapInfoSetter : MonoBehaviour
         }
         objectSlider = transform.Find("InfoPopup/MapInfoContainer/ObjectSlider").GetComponent<ObjectSlider>();
         movingAdText = objectSlider.transform.Find("MovingAd").GetComponent<Text>();
-        companyAdLogo = movingAdText.GetComponentInChildren<Image>();
+        companyAdLogo = movingAdText.GetComponentInChildren<Image>(true);
     }
 
     private void OnEnable()
@@ -233,7 +233,7 @@ public class MapInfoSetter : MonoBehaviour
     {
         // Height is 3 units per star, so 10 stars give a 30-unit bar; width is kept.
         starBar.GetComponent<RectTransform>().sizeDelta = new Vector2(starBar.GetComponent<RectTransform>().sizeDelta.x, starCount * 3);
-        starBar.GetComponentInChildren<Text>().text = starCount.ToString();
+        starBar.GetComponentInChildren<Text>(true).text = starCount.ToString();
     }
 
     private IEnumerator SetCollectedStarData(StarBar starBar, float overTime, int currentStarCount, int totalStarCount)

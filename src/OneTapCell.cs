@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,11 +10,13 @@ public class OneTapCell : MonoBehaviour, IUpgradable
     public SlotType slotType;
     public Image imageOfTheCell;
     public SlotUpgrader targetSlotParent;
+    public FoodTypeData createdFoodType;
 
     protected virtual void Start()
     {
         // Registered so that an upgrade bought in the menu reaches this slot.
         GamePlayController.Instance.Upgradables.Add(this);
+        GamePlayController.Instance.SpawnNewPool(createdFoodType);
     }
 
     protected virtual void OnEnable()
@@ -28,12 +29,32 @@ public class OneTapCell : MonoBehaviour, IUpgradable
 
     public virtual void OnTap()
     {
-        throw new NotImplementedException("issue 7");
+        CreateTheItemInSuitableCell(false);
     }
 
+    /// <summary>
+    /// Puts one new item into every free cell of the open slots; isPrepared makes them come out
+    /// already prepared.
+    /// </summary>
     protected List<GameObject> CreateTheItemInSuitableCell(bool isPrepared)
     {
-        throw new NotImplementedException("issue 7");
+        List<GameObject> createdItems = new List<GameObject>();
+        foreach (DragAndDropCell cell in targetSlotParent.CellList)
+        {
+            // Cells of locked slots are inactive, and a cell still holding an item is skipped.
+            if (cell.isActiveAndEnabled && cell.RootTransform.GetComponentsInChildren<DragAndDropItem>().Length <= 0)
+            {
+                GameObject item = GamePlayController.Instance.SpawnNewItem(createdFoodType);
+                cell.ArrangeTransformSettings(item.transform, cell.RootTransform);
+                PreparedItem preparedItem = item.GetComponentInChildren<PreparedItem>();
+                if (isPrepared && preparedItem != null)
+                {
+                    preparedItem.SetItemAsPrepared();
+                }
+                createdItems.Add(item);
+            }
+        }
+        return createdItems;
     }
 
     public virtual void Upgrade()

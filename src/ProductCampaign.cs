@@ -15,9 +15,10 @@ public class ProductCampaign
     public DateTime StartDate;
     public DateTime EndDate;
 
-    // Sprites are engine assets, not config values; whoever shows the campaign supplies them.
+    // Sprites are engine assets, not config values; no campaign art ships, so a blank placeholder
+    // stands in for it.
     [JsonIgnore]
-    public List<Sprite> spriteList = new List<Sprite>();
+    public List<Sprite> spriteList = new List<Sprite> { Sprite.Create(new Texture2D(1, 1), new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f), 100f) };
 
     public bool IsActive(DateTime now)
     {

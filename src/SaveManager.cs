@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using Newtonsoft.Json;
 using UnityEngine;
 
@@ -11,6 +12,9 @@ public static class SaveManager
     private const string FIRST_MAP = "Map01";
     private const int START_COINS = 0;
     private const int START_DIAMONDS = 0;
+    private const float REMOTE_UPLOAD_INTERVAL = 300f;
+
+    private static Coroutine remoteTimeChecker;
 
     public static bool HasInitialized()
     {
@@ -174,6 +178,19 @@ public static class SaveManager
     }
 
     /// <summary>
+    /// Null when that map has none yet.
+    /// </summary>
+    public static AchievementContainer GetAchievements(string mapKey)
+    {
+        return Load<AchievementContainer>(mapKey + "_Achievements", null);
+    }
+
+    public static void SaveAchievements(string mapKey, AchievementContainer achievements)
+    {
+        Store(mapKey + "_Achievements", achievements);
+    }
+
+    /// <summary>
     /// The first map is every player's from the start.
     /// </summary>
     public static bool GetIsMapPurchased(string mapKey)
@@ -188,32 +205,141 @@ public static class SaveManager
 
     public static bool HasStorageService()
     {
-        return false;
+        GarnorexFirebaseAuthentication authentication = GarnorexFirebaseAuthentication.GetInstance();
+        return authentication != null && authentication.HasUserInfo();
     }
 
+    /// <summary>
+    /// The cloud save of the signed-in Firebase user; null when no one is signed in.
+    /// </summary>
     public static IStorageService GetStorageService()
     {
-        throw new NotImplementedException("issue 11");
+        return HasStorageService() ? new FirebaseStorageService(GarnorexFirebaseAuthentication.GetInstance().GetUserInfo()) : null;
     }
 
+    /// <summary>
+    /// Writes the whole local save to the cloud, marked with this device's id so another device
+    /// can tell that the cloud save is not its own.
+    /// </summary>
     public static void UploadUserData()
     {
-        throw new NotImplementedException("issue 11");
+        IStorageService storageService = GetStorageService();
+        IStorageData userData = storageService.CreateEmptyData();
+        userData.SetDeviceID(GetDeviceID());
+        userData.SetCoins(GetCoinCount());
+        userData.SetDiamond(GetDiamondCount());
+        userData.SetExpLevels(GetExperienceLevel());
+        userData.SetExpPoints(GetExperiencePoints());
+        userData.SetProgressInfo(GetProgressInfo());
+        for (int mapID = 1; mapID <= CommonDataManager.TOTAL_MAP_COUNT; mapID++)
+        {
+            string mapKey = GetMapKey(mapID);
+            if (GetMapInfo(mapKey, "main") != null)
+            {
+                userData.SetMapInfo(mapKey, GetMapInfo(mapKey, "main"));
+            }
+            if (GetLevelUnlockInfo(mapKey) != null)
+            {
+                userData.SetLevelUnlockInfo(mapKey, GetLevelUnlockInfo(mapKey));
+            }
+            if (GetMapUpgradeInfo(mapKey) != null)
+            {
+                userData.SetUpgradeInfo(mapKey, GetMapUpgradeInfo(mapKey));
+            }
+            if (GetAchievements(mapKey) != null)
+            {
+                userData.SetAchievements(mapKey, GetAchievements(mapKey));
+            }
+            userData.SetMapPurchased(mapKey, GetIsMapPurchased(mapKey));
+        }
+        storageService.UploadUserData(userData);
     }
 
+    /// <summary>
+    /// The cloud save replaces the local progress, so records it lacks do not survive from the
+    /// local one.
+    /// </summary>
     public static void OverrideUserData(IStorageData userData)
     {
-        throw new NotImplementedException("issue 11");
+        RemoveUserProgress();
+        Store("coins", userData.GetCoins());
+        Store("diamonds", userData.GetDiamond());
+        SetExperienceLevel(userData.GetExpLevels());
+        SetExperiencePoints(userData.GetExpPoints());
+        if (userData.HasProgressInfo())
+        {
+            SaveProgressInfo(userData.GetProgressInfo());
+        }
+        for (int mapID = 1; mapID <= CommonDataManager.TOTAL_MAP_COUNT; mapID++)
+        {
+            string mapKey = GetMapKey(mapID);
+            if (userData.HasMapInfo(mapKey))
+            {
+                SaveMapInfo(mapKey, "main", userData.GetMapInfo(mapKey));
+            }
+            if (userData.HasLevelUnlockInfo(mapKey))
+            {
+                SaveLevelUnlockInfo(mapKey, userData.GetLevelUnlockInfo(mapKey));
+            }
+            if (userData.HasUpgradeInfo(mapKey))
+            {
+                SaveMapUpgradeInfo(mapKey, userData.GetUpgradeInfo(mapKey));
+            }
+            if (userData.HasAchievements(mapKey))
+            {
+                SaveAchievements(mapKey, userData.GetAchievements(mapKey));
+            }
+            SaveIsMapPurchased(mapKey, userData.GetMapPurchased(mapKey));
+        }
     }
 
+    /// <summary>
+    /// Runs on the kept authentication object, so the uploads go on across scenes until the user
+    /// signs out; a new start replaces the running one.
+    /// </summary>
     public static void StartRemoteTimeChecker()
     {
-        throw new NotImplementedException("issue 11");
+        MonoBehaviour host = GarnorexFirebaseAuthentication.GetInstance();
+        if (remoteTimeChecker != null)
+        {
+            host.StopCoroutine(remoteTimeChecker);
+        }
+        remoteTimeChecker = host.StartCoroutine(UploadWhileSignedIn());
     }
 
+    private static IEnumerator UploadWhileSignedIn()
+    {
+        yield return new WaitForSecondsRealtime(REMOTE_UPLOAD_INTERVAL);
+        while (HasStorageService())
+        {
+            UploadUserData();
+            yield return new WaitForSecondsRealtime(REMOTE_UPLOAD_INTERVAL);
+        }
+    }
+
+    /// <summary>
+    /// Clears the player's progress; the device id, terms approval and version stay.
+    /// </summary>
     public static void RemoveUserProgress()
     {
-        throw new NotImplementedException("issue 11");
+        foreach (string key in new[] { "coins", "diamonds", "expLevel", "expPoints", "progressInfo" })
+        {
+            PlayerPrefs.DeleteKey(key);
+        }
+        for (int mapID = 1; mapID <= CommonDataManager.TOTAL_MAP_COUNT; mapID++)
+        {
+            string mapKey = GetMapKey(mapID);
+            foreach (string record in new[] { "_MapInfo_main", "_MapInfo_prev", "_LevelUnlockInfo", "_UpgradeInfo", "_Achievements", "_Purchased" })
+            {
+                PlayerPrefs.DeleteKey(mapKey + record);
+            }
+        }
+        PlayerPrefs.Save();
+    }
+
+    private static string GetMapKey(int mapID)
+    {
+        return string.Format("Map{0:D2}", mapID);
     }
 
     private static T Load<T>(string key, T defaultValue)

@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 
@@ -7,8 +6,20 @@ using UnityEngine;
 /// </summary>
 public class ScrollRectController : MonoBehaviour
 {
+    public RectTransform content;
+    public float snapDuration = 0.3f;
+
     public IEnumerator SnapToIndexAnim(int index, int count)
     {
-        throw new NotImplementedException("issue 10");
+        // The elements share the content height evenly, so moving the content up by index rows
+        // brings that element to the top of the view.
+        Vector3 start = content.localPosition;
+        Vector3 target = new Vector3(start.x, content.sizeDelta.y * index / Mathf.Max(count, 1), start.z);
+        for (float time = 0f; time < snapDuration; time += Time.deltaTime)
+        {
+            content.localPosition = Vector3.Lerp(start, target, time / snapDuration);
+            yield return null;
+        }
+        content.localPosition = target;
     }
 }

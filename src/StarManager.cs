@@ -3,22 +3,35 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The one-to-three star display of a level.
+/// The one-to-three star display of a level: each child is one earned star, shown or hidden.
 /// </summary>
 public class StarManager : MonoBehaviour
 {
+    private const float STAR_DELAY_SECONDS = 0.5f;
+
     public void SetStars(int starCount)
     {
-        throw new NotImplementedException("issue 9");
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            transform.GetChild(i).gameObject.SetActive(i < starCount);
+        }
     }
 
     public void ResetStars()
     {
-        throw new NotImplementedException("issue 9");
+        SetStars(0);
     }
 
+    /// <summary>
+    /// Shows the stars up to starIndex (zero-based) one after another.
+    /// </summary>
     public IEnumerator StarAnimationInGame(int starIndex, Action onComplete)
     {
-        throw new NotImplementedException("issue 9");
+        for (int i = 0; i <= starIndex; i++)
+        {
+            yield return new WaitForSeconds(STAR_DELAY_SECONDS);
+            transform.GetChild(i).gameObject.SetActive(true);
+        }
+        onComplete();
     }
 }

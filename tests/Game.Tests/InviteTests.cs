@@ -1,0 +1,91 @@
+using System;
+using Firebase.DynamicLinks;
+using Garnorex.FirebaseSystems.DynamicLinks;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class InviteTests
+{
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void AnInviteBonusInTheCloudShowsItsRowAndPaysOnlyWhenTheCloudTakesTheClaim(bool cloudTakesClaim)
+    {
+        TestScene.Reset();
+        SaveManager.AddDiamonds(3);
+        CloudTestScene.AddServices();
+        string rewards = "rewards/" + CloudTestScene.SignIn();
+        CloudTestScene.SetCloud(rewards, "{\"Invite_Bonus\":[0,5],\"SignUp_Bonus\":[0,0]}");
+        CloudTestScene.AddTopBar();
+        InviteMenu menu = OpenInviteMenu();
+
+        RewardRow[] rows = menu.rewardContainer.GetComponentsInChildren<RewardRow>(true);
+        RewardRow inviteRow = rows[0];
+        Assert.True(inviteRow.gameObject.activeSelf);
+        Assert.False(rows[1].gameObject.activeSelf);
+        Assert.Equal("5", inviteRow.diamondArea.GetComponentInChildren<Text>().text);
+
+        if (!cloudTakesClaim)
+        {
+            CloudTestScene.SetCloud(rewards, "{\"SignUp_Bonus\":[0,0]}");
+        }
+        EngineHost.Run(inviteRow.rewardButton.onClick.Invoke);
+        EngineHost.Step(3);
+
+        Assert.Equal(cloudTakesClaim ? 8 : 3, SaveManager.GetDiamondCount());
+        Assert.Equal(cloudTakesClaim ? "[0,0]" : null, CloudTestScene.GetCloud(rewards + "/Invite_Bonus"));
+        Assert.Equal(!cloudTakesClaim, inviteRow.rewardButton.interactable);
+        Assert.DoesNotContain(EngineHost.LogLines, line => line.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void AReceivedLinkSavesItsReferrer()
+    {
+        TestScene.Reset();
+        TestScene.Add<GarnorexFirebaseDynamicLinks>("DynamicLinks");
+        EngineHost.Step(2);
+
+        EngineHost.Run(() => DynamicLinks.DeliverReceivedLink(new Uri("https://app.example/?invitedby=FRIEND42")));
+
+        Assert.Equal("FRIEND42", SaveManager.GetProgressInfo().ReferrerID);
+        Assert.Contains(EngineHost.LogLines, line => line.Contains("Install_Source") && line.Contains("Referral"));
+    }
+
+    [Fact]
+    public void TheInviteSharesALinkHoldingTheUserId()
+    {
+        TestScene.Reset();
+        CloudTestScene.AddServices();
+        string userId = CloudTestScene.SignIn();
+        GarnorexFirebaseDynamicLinks links = TestScene.Add<GarnorexFirebaseDynamicLinks>("DynamicLinks");
+        InviteMenu menu = OpenInviteMenu();
+
+        EngineHost.Run(menu.InviteFriends);
+        EngineHost.Step(2);
+
+        Assert.Contains("invitedby=" + userId, Uri.UnescapeDataString(links.CreateAndDisplayLongLink().AbsoluteUri));
+        string shortLink = links.CreateAndDisplayShortLinkAsync().Result.Url.ToString();
+        Assert.Equal(I2.Loc.LocalizationManager.GetTranslation("Invite_MessageText") + " " + shortLink, NativeShare.LastShared);
+    }
+
+    /// <summary>
+    /// The menu with its row prefab, opened, after the cloud answered.
+    /// </summary>
+    private static InviteMenu OpenInviteMenu()
+    {
+        RewardRow row = CloudTestScene.Wire(TestScene.Add<RewardRow>("RewardRow"));
+        TestScene.Add<Text>("Amount", row.coinArea.transform);
+        TestScene.Add<Text>("Amount", row.diamondArea.transform);
+        EngineHost.RegisterResource("RewardRow", row.gameObject);
+        GameObject menuObject = TestScene.Add("InviteMenu");
+        menuObject.SetActive(false);
+        InviteMenu menu = menuObject.AddComponent<InviteMenu>();
+        menu.rewardRow = row.gameObject;
+        CloudTestScene.Wire(menu);
+        TestScene.Add<Text>("Amount", menu.diamondArea.transform);
+        EngineHost.Run(() => menuObject.SetActive(true));
+        EngineHost.Step(2);
+        return menu;
+    }
+}

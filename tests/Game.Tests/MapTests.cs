@@ -1,0 +1,103 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Issue 5: the map buttons of the main menu, buying a map and entering it.
+/// </summary>
+public class MapTests
+{
+    private const string Map2 = "MenuCanvas/MainScreen/Maps/MapButton2";
+    private const string Buy = "MenuCanvas/MapInfoPopup/BuyPopup/LevelWindow/MapInfoContainer/BuyButton";
+    private const string Popups = "MenuCanvas/MapInfoPopup/";
+
+    private static MainMenuScene StartMenu(int experienceLevel, int coins, int diamonds, bool map2Owned = false)
+    {
+        TestScene.Reset();
+        SaveManager.SaveIsMapPurchased("Map02", map2Owned);
+        SaveManager.SetExperienceLevel(experienceLevel);
+        SaveManager.AddCoins(coins);
+        SaveManager.AddDiamonds(diamonds);
+        MainMenuScene scene = MainMenuScene.Build();
+        EngineHost.Step();
+        return scene;
+    }
+
+    [Fact]
+    public void BuyingMap2WithEnoughMoneyPaysBothSavesItAndOwnsTheIconNextTime()
+    {
+        MainMenuScene scene = StartMenu(3, 600, 7);
+        Assert.Equal("ForSale", scene.Get<Image>(Map2).sprite.name);
+
+        scene.Press(Map2);
+        Assert.True(scene.IsShown(Popups + "BuyPopup"));
+        Assert.Equal("500", scene.Get<Text>(Buy + "/PriceInfoContainer/Coin/PriceInfoText").text);
+        Assert.Equal("5", scene.Get<Text>(Buy + "/PriceInfoContainer/Diamond/PriceInfoText").text);
+        scene.Press(Buy);
+        EngineHost.Advance(1f);
+
+        Assert.Equal(100, SaveManager.GetCoinCount());
+        Assert.Equal(2, SaveManager.GetDiamondCount());
+        Assert.True(SaveManager.GetIsMapPurchased("Map02"));
+        Assert.True(scene.IsShown(Popups + "InfoPopup"));
+        Assert.False(scene.IsShown(Popups + "BuyPopup"));
+        Assert.Equal("100", scene.Get<Text>("TopMenu/ButtonHolder/CoinContainerButton/CoinText").text);
+        Assert.Contains("Analytics: Spend_Virtual_Currency source=Map_Purchase item=Map02 currency=Coin amount=500", EngineHost.LogLines);
+
+        scene.MenuSystem.GoBack(0f);
+        Assert.True(scene.IsShown("MenuCanvas/MainScreen"));
+        Assert.Equal("Owned", scene.Get<Image>(Map2).sprite.name);
+        Assert.DoesNotContain(EngineHost.LogLines, line => line.StartsWith("Exception:"));
+    }
+
+    [Theory]
+    [InlineData(499, 5, "NoCoinsPopupMenu")]
+    [InlineData(500, 4, "NoDiamondPopupMenu")]
+    public void BuyingWithTooLittleMoneyOpensItsPopupAndTakesNothing(int coins, int diamonds, string popup)
+    {
+        MainMenuScene scene = StartMenu(3, coins, diamonds);
+
+        scene.Press(Map2);
+        scene.Press(Buy);
+        EngineHost.Step();
+
+        Assert.True(scene.IsShown("MenuCanvas/" + popup));
+        Assert.Equal(coins, SaveManager.GetCoinCount());
+        Assert.Equal(diamonds, SaveManager.GetDiamondCount());
+        Assert.False(SaveManager.GetIsMapPurchased("Map02"));
+        Assert.True(scene.IsShown(Popups + "BuyPopup"));
+    }
+
+    [Fact]
+    public void AMapLockedByExperienceShowsTheExperienceNeededInsteadOfTheBuyButton()
+    {
+        MainMenuScene scene = StartMenu(2, 1000, 10);
+        Assert.Equal("Locked", scene.Get<Image>(Map2).sprite.name);
+
+        scene.Press(Map2);
+
+        Assert.True(scene.IsShown(Popups + "BuyPopup"));
+        Assert.False(scene.IsShown(Buy));
+        Assert.Equal("XP 3", scene.Get<Text>(Popups + "BuyPopup/LevelWindow/MapInfoContainer/ExperienceRequired/XPText").text);
+        Assert.Contains("Analytics: Popup_Activated label=MapPurchase value=1 {Map_ID=Map02}", EngineHost.LogLines);
+    }
+
+    [Fact]
+    public void AnOwnedMapShowsItsInfoAndEnteringItAsksForItsSceneAfterTheDelay()
+    {
+        MainMenuScene scene = StartMenu(1, 0, 0, true);
+        scene.Get<MapButton>(Map2).showAd = true;
+
+        scene.Press(Map2);
+        Assert.True(scene.IsShown(Popups + "InfoPopup"));
+        Assert.Equal("Try our new cheese pide with a glass of tea!", scene.Get<Text>(Popups + "InfoPopup/MapInfoContainer/ObjectSlider/MovingAd").text);
+        Assert.Equal("40", scene.Get<Text>(Popups + "InfoPopup/MapInfoContainer/HorizontalContainer/NumberOfCompletedStars/StarBar0/CountText").text);
+        scene.Press(Popups + "InfoPopup/StartButton");
+        EngineHost.Advance(2.4f);
+        Assert.NotEqual("Map02", SceneManager.GetActiveScene().name);
+        EngineHost.Advance(0.2f);
+
+        Assert.Equal("Map02", SceneManager.GetActiveScene().name);
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Issue 13: the store window's tabs and its timed campaign.
+/// </summary>
+public class StoreTests
+{
+    private const string Tabs = "MenuCanvas/InAppMenu/Tabs/";
+    private const string Item = Tabs + "SpecialTab/Campaign/PromotionItem";
+
+    [Fact]
+    public void AStoreButtonOpensTheStoreOnItsTabAlone()
+    {
+        TestScene.Reset();
+        MainMenuScene scene = MainMenuScene.Build();
+        EngineHost.Step();
+
+        scene.Press("MenuCanvas/MainScreen/DiamondsStoreButton");
+
+        Assert.True(scene.IsShown("MenuCanvas/InAppMenu"));
+        Assert.True(scene.IsShown(Tabs + "DiamondsTab"));
+        Assert.False(scene.IsShown(Tabs + "CoinsTab"));
+        Assert.False(scene.IsShown(Tabs + "SpecialTab"));
+    }
+
+    [Theory]
+    [InlineData(-1, 2, true)]
+    [InlineData(-3, -1, false)]
+    public void TheCampaignItemShowsOnlyBetweenItsDates(int startDays, int endDays, bool shown)
+    {
+        TestScene.Reset();
+        ProductCampaign campaign = RemoteConfigContainer.GetConfig<ProductCampaign>("campaign");
+        campaign.StartDate = DateTime.Now.AddDays(startDays);
+        campaign.EndDate = DateTime.Now.AddDays(endDays);
+        MainMenuScene scene = MainMenuScene.Build();
+        EngineHost.Step();
+
+        scene.Press("MenuCanvas/MainScreen/SpecialStoreButton");
+        EngineHost.Step();
+
+        Assert.Equal(shown, scene.IsShown(Item));
+        if (shown)
+        {
+            Assert.Equal("5000", scene.Get<Text>(Item + "/CoinText").text);
+            Assert.Equal("50", scene.Get<Text>(Item + "/DiamondText").text);
+            Assert.Same(campaign.spriteList[0], scene.Get<Image>(Item + "/ItemImage").sprite);
+            Assert.StartsWith("1d 23:59:", scene.Get<Text>(Tabs + "SpecialTab/Campaign/Timer").text);
+        }
+        Assert.DoesNotContain(EngineHost.LogLines, line => line.StartsWith("Exception:"));
+    }
+}

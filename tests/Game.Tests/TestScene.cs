@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// Builds in code the scene objects a test needs, as a scene file would hold them.
+/// </summary>
+public static class TestScene
+{
+    /// <summary>
+    /// An empty engine with a new save folder and a clock at zero.
+    /// </summary>
+    public static void Reset()
+    {
+        EngineHost.Reset();
+    }
+
+    public static GameObject Add(string name, Transform parent = null)
+    {
+        GameObject gameObject = new GameObject(name);
+        if (parent != null)
+        {
+            gameObject.transform.SetParent(parent, false);
+        }
+        return gameObject;
+    }
+
+    public static T Add<T>(string name, Transform parent = null) where T : Component
+    {
+        return Add(name, parent).AddComponent<T>();
+    }
+}
