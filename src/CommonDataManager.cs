@@ -22,8 +22,17 @@ public class CommonDataManager
 
     private CommonDataManager()
     {
-        commonProgressInfo = SaveManager.GetProgressInfo() ?? new ProgressInfo();
+        ReloadProgressInfo();
         experienceInfo = Resources.Load<ExperienceInfo>("Data/Common/ExperienceInfo");
+    }
+
+    /// <summary>
+    /// Called when the save's progress is replaced or removed, so a later save does not write the
+    /// old progress back.
+    /// </summary>
+    public void ReloadProgressInfo()
+    {
+        commonProgressInfo = SaveManager.GetProgressInfo() ?? new ProgressInfo();
     }
 
     /// <summary>

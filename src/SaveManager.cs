@@ -291,6 +291,7 @@ public static class SaveManager
             }
             SaveIsMapPurchased(mapKey, userData.GetMapPurchased(mapKey));
         }
+        CommonDataManager.Instance.ReloadProgressInfo();
     }
 
     /// <summary>
@@ -335,6 +336,7 @@ public static class SaveManager
             }
         }
         PlayerPrefs.Save();
+        CommonDataManager.Instance.ReloadProgressInfo();
     }
 
     private static string GetMapKey(int mapID)

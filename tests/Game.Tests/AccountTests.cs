@@ -107,6 +107,8 @@ public class AccountTests
         TestScene.Reset();
         SaveManager.AddCoins(70);
         SaveManager.SaveIsMapPurchased("Map02", true);
+        CommonDataManager.Instance.CommonProgressInfo.ReferrerID = "friend";
+        SaveManager.SaveProgressInfo(CommonDataManager.Instance.CommonProgressInfo);
         SaveManager.SetSignedIn(true);
         CloudTestScene.AddServices();
         string userId = CloudTestScene.SignIn();
@@ -126,6 +128,7 @@ public class AccountTests
 
         Assert.Equal(0, SaveManager.GetCoinCount());
         Assert.False(SaveManager.GetIsMapPurchased("Map02"));
+        Assert.Equal("", CommonDataManager.Instance.CommonProgressInfo.ReferrerID);
         Assert.False(SaveManager.HasSignedIn());
         Assert.False(GarnorexFirebaseAuthentication.GetInstance().HasUserInfo());
         Assert.False(FB.IsLoggedIn);

@@ -13,8 +13,6 @@ public static class CloudTestScene
     /// </summary>
     public static void AddServices()
     {
-        // A test process keeps statics past EngineHost.Reset; an app start begins without them.
-        typeof(GarnorexFirebaseAuthentication).GetField("isInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         TestScene.Add<GarnorexFirebaseAuthentication>("FirebaseAuthentication");
         TestScene.Add<GarnorexFacebook>("Facebook");
         EngineHost.Step(2);

@@ -253,7 +253,7 @@ public class KitchenTests : IDisposable
         Assert.Null(LevelScene.ItemAt(cells[3]));
         EngineHost.Advance(1.5f);
         Assert.False(pickle.enabled);
-        Assert.Null(LevelScene.ItemAt(cells[1]));
+        Assert.Equal(1, cells[1].RootTransform.childCount);
         Assert.True(((PreparedItem)LevelScene.ItemAt(cells[2])).isPrepared);
         DragAndDropItem made = LevelScene.ItemAt(cells[3]);
         Assert.True(((PreparedItem)made).isPrepared);

@@ -1,4 +1,3 @@
-using System.Reflection;
 using Firebase.Auth;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -46,9 +45,6 @@ public class LaunchTests
     public void ApprovedSaveKeepsTheSignedInUserOnlyWhileCloudSaveIsOn(bool cloudSaveEnabled)
     {
         TestScene.Reset();
-        // Unity starts every run with fresh statics; a test process keeps them past EngineHost.Reset, so the
-        // set-up flag left by an earlier test's authentication object is cleared as an app start would.
-        typeof(GarnorexFirebaseAuthentication).GetField("isInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         SaveManager.Init();
         SaveManager.SetTermsApprove(true);
         SaveManager.SetSignedIn(true);

@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -6,11 +7,13 @@ using UnityEngine;
 public static class TestScene
 {
     /// <summary>
-    /// An empty engine with a new save folder and a clock at zero.
+    /// An empty engine with a new save folder and a clock at zero, as an app start.
     /// </summary>
     public static void Reset()
     {
         EngineHost.Reset();
+        // A test process keeps statics past EngineHost.Reset; an app start begins without them.
+        typeof(GarnorexFirebaseAuthentication).GetField("isInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
     }
 
     public static GameObject Add(string name, Transform parent = null)
