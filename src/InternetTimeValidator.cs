@@ -10,9 +10,10 @@ public static class InternetTimeValidator
     private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 
     /// <summary>
-    /// Any web server will do: the time is read from the Date header of its answer.
+    /// A setting: any web server will do, as the time is read from the Date header of its answer;
+    /// the host points it at its time source.
     /// </summary>
-    public static string TimeSourceUrl { get; set; } = "https://www.google.com/";
+    public static string TimeSourceUrl { get; set; } = "http://localhost/";
 
     public static DateTime? GetTheTime()
     {

@@ -174,6 +174,8 @@ public class PreparedItemCell : LockCell
 
 	protected virtual void StopPreparationOnReset()
 	{
+		// The reset removes the item without a drag, so nothing else tells the cell it is empty.
+		Flushed();
 		if (OnInitialized != null)
 		{
 			OnInitialized.Invoke();

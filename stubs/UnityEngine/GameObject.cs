@@ -184,6 +184,7 @@ namespace UnityEngine
                 }
             }
             var component = (Component)Activator.CreateInstance(componentType, true);
+            SerializedFields.CreateEvents(component);
             AttachComponent(component);
             if (IsLive)
             {

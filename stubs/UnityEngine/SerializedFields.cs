@@ -28,7 +28,23 @@ namespace UnityEngine
                 && IsSerializableType(field.FieldType, true);
         }
 
-        private static bool IsSerializableType(Type type, bool allowCollection)
+        // As the engine's serializer does for a new component, the serialized events it holds exist from the start.
+        internal static void CreateEvents(object component)
+        {
+            for (Type t = component.GetType(); t != typeof(Component); t = t.BaseType)
+            {
+                foreach (FieldInfo field in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (IsSerialized(field) && typeof(UnityEventBase).IsAssignableFrom(field.FieldType) && !field.FieldType.IsAbstract
+                        && field.GetValue(component) is null)
+                    {
+                        field.SetValue(component, Activator.CreateInstance(field.FieldType));
+                    }
+                }
+            }
+        }
+
+                private static bool IsSerializableType(Type type, bool allowCollection)
         {
             if (type.IsPrimitive || type.IsEnum || type == typeof(string) || typeof(Object).IsAssignableFrom(type)
                 || typeof(UnityEventBase).IsAssignableFrom(type))

@@ -31,6 +31,7 @@ public class KitchenTests : IDisposable
     [Fact]
     public void TapBoardTakesOnlyATappableItemAndCutsItIntoTheAfterTapFoodEveryTapDelta()
     {
+        AchievementManager achievements = TestScene.Add<AchievementManager>("AchievementManager", scene.Root.transform);
         TapBoardCell board = Cell<TapBoardCell>("TapBoard", scene.Kitchen, 700, 700);
         board.slotType = SlotType.TapBoard_0;
         EngineHost.Step();
@@ -62,6 +63,8 @@ public class KitchenTests : IDisposable
         Assert.Equal(LevelScene.Salad, cut.CurrentTypeID);
         Assert.False(cut.RaycastLock);
         Assert.True(cut.GetComponent<Image>().raycastTarget);
+        achievements.SaveAchievements();
+        Assert.Equal(8, SaveManager.GetAchievements("Map01").Progress["tap"]);
     }
 
     [Fact]
@@ -101,6 +104,56 @@ public class KitchenTests : IDisposable
     }
 
     [Fact]
+    public void RestartInTheMiddleOfAPreparationLeavesTheGrillTakingDrops()
+    {
+        BurnableItemCell grill = Slots<BurnableItemCell>(1)[0];
+        LevelScene.Drag(Item<BurnableItem>("Kebab", scene.Holder, LevelScene.Kebab), grill);
+        EngineHost.Advance(1f);
+        scene.Controller.RestartTheLevel();
+        EngineHost.Advance(1f);
+        Assert.Null(LevelScene.ItemAt(grill));
+        BurnableItem next = Item<BurnableItem>("Kebab", scene.Holder, LevelScene.Kebab);
+        LevelScene.Drag(next, grill);
+        Assert.Same(next, LevelScene.ItemAt(grill));
+    }
+
+    [Fact]
+    public void DelayedGrillWaitsForItsPlateToBeFilledBeforePreparing()
+    {
+        BurnableItemCell grill = Slots<BurnableItemCell>(1, cell =>
+        {
+            cell.gameObject.AddComponent<DelayedPreparationCell>();
+            cell.requirementForPreparations = PreparedItemCell.RequirementForPreparations.RequireNone;
+        })[0];
+        BurnableItem pide = Plate<BurnableItem, PlateCell>("Pide", scene.Holder, Pide, LevelScene.Kebab);
+        LevelScene.Drag(pide, grill);
+        Assert.Same(pide, LevelScene.ItemAt(grill));
+        EngineHost.Advance(7f);
+        Assert.False(pide.isPrepared);
+        LevelScene.Drag(LevelScene.ItemAt(scene.Sources["Kebab"]), pide.RootTransform.GetComponentInChildren<PlateCell>());
+        EngineHost.Advance(5.5f);
+        Assert.False(pide.isPrepared);
+        EngineHost.Advance(1.5f);
+        Assert.True(pide.isPrepared);
+    }
+
+    [Fact]
+    public void TeaPotLiftsItsLidWhileTheHiddenTeaBrewsAndShowsItWhenReady()
+    {
+        TeaPotCell pot = Slots<TeaPotCell>(1, cell => TestScene.Add("TeaTop", cell.transform.parent))[0];
+        Transform lid = pot.RootTransform.Find("TeaTop");
+        InvisiblePreparedItem tea = Item<InvisiblePreparedItem>("Tea", scene.Holder, LevelScene.Ayran);
+        Assert.Equal(Color.clear, tea.GetComponent<Image>().color);
+        LevelScene.Drag(tea, pot);
+        EngineHost.Step();
+        Assert.Equal(new Vector3(110, 0, 0), lid.localPosition);
+        EngineHost.Advance(6.5f);
+        Assert.True(tea.isPrepared);
+        Assert.Equal(Vector3.zero, lid.localPosition);
+        Assert.Equal(Color.white, tea.GetComponent<Image>().color);
+    }
+
+    [Fact]
     public void OvenShovelTakesOnlyAFilledBurnablePlateSlidesInAndOutAndWhatIsLeftThereBurns()
     {
         OvenShovelCell oven = Slots<OvenShovelCell>(1)[0];
@@ -110,8 +163,10 @@ public class KitchenTests : IDisposable
             GameObject smoke = TestScene.Add("Smoke", item.transform);
             smoke.AddComponent<ParticleBurnAnimator>();
             TestScene.Add<ParticleSystem>("Particles", smoke.transform);
+            TestScene.Add<Image>("Cooking", item.transform).gameObject.AddComponent<CookingSpriteAnimator>();
         });
         BurnableItem pide = (BurnableItem)plate;
+        Image cooking = pide.GetComponentInChildren<CookingSpriteAnimator>().GetComponent<Image>();
 
         LevelScene.Drag(LevelScene.ItemAt(scene.Sources["Plate"]), oven);
         Assert.Null(LevelScene.ItemAt(oven));
@@ -127,11 +182,13 @@ public class KitchenTests : IDisposable
         Assert.True(pide.isPrepared);
         Assert.Equal(home, oven.RootTransform.localPosition);
         Assert.False(pide.GetIsBurned());
+        Assert.True(cooking.enabled);
 
         EngineHost.Advance(8f);
         Assert.True(pide.GetIsBurned());
         Assert.Equal(FoodType_Part1.Garbage, pide.CurrentTypeID.foodTypePart1);
         Assert.True(pide.GetComponentInChildren<ParticleSystem>().isPlaying);
+        Assert.False(cooking.enabled);
         LevelScene.Drag(pide, scene.Garbage);
         Assert.False(pide);
         Assert.Null(LevelScene.ItemAt(oven));
@@ -174,6 +231,7 @@ public class KitchenTests : IDisposable
     [Fact]
     public void RollablePlateStaysLockedWhenFullAndRollsOnASwipeBeforeItUnlocks()
     {
+        AchievementManager achievements = TestScene.Add<AchievementManager>("AchievementManager", scene.Root.transform);
         RollablePlateLockCell lockCell = Cell<RollablePlateLockCell>("RollLock", scene.Kitchen, 700, 700);
         LevelScene.Drag(LevelScene.ItemAt(scene.Sources["Plate"]), lockCell);
         Assert.Null(LevelScene.ItemAt(lockCell));
@@ -195,6 +253,8 @@ public class KitchenTests : IDisposable
         Assert.Equal("rolled", wrap.GetComponent<Image>().sprite.name);
         Assert.False(wrap.RaycastLock);
         Assert.True(wrap.GetComponent<Image>().raycastTarget);
+        achievements.SaveAchievements();
+        Assert.Equal(1, SaveManager.GetAchievements("Map01").Progress["roll"]);
     }
 
     [Fact]
@@ -304,16 +364,21 @@ public class KitchenTests : IDisposable
         return root.transform;
     }
 
-    private static T Cell<T>(string name, Transform parent, float x, float y) where T : DragAndDropCell
+    private static T Cell<T>(string name, Transform parent, float x, float y, Action<T> parts = null) where T : DragAndDropCell
     {
-        return LevelScene.Graphic<T>("Cell", Root(name, parent, x, y), 80);
+        Transform root = Root(name, parent, x, y);
+        root.gameObject.SetActive(false);
+        T cell = LevelScene.Graphic<T>("Cell", root, 80);
+        parts?.Invoke(cell);
+        root.gameObject.SetActive(true);
+        return cell;
     }
 
     /// <summary>
     /// A slot group of Grill_0 (level 1: the last two slots open, 6 s), each slot holding its
     /// machine and a "Lock".
     /// </summary>
-    private T[] Slots<T>(int count) where T : DragAndDropCell
+    private T[] Slots<T>(int count, Action<T> parts = null) where T : DragAndDropCell
     {
         SlotUpgrader grill = TestScene.Add<SlotUpgrader>("Grill", scene.Kitchen);
         grill.slotType = SlotType.Grill_0;
@@ -322,7 +387,7 @@ public class KitchenTests : IDisposable
         {
             Transform slot = TestScene.Add<Slot>("Slot", grill.transform).transform;
             TestScene.Add("Lock", slot);
-            cells[i] = Cell<T>("Machine", slot, 700 + 150 * i, 850);
+            cells[i] = Cell<T>("Machine", slot, 700 + 150 * i, 850, parts);
         }
         EngineHost.Step();
         return cells;
