@@ -14,12 +14,6 @@ public class CommonDataManager
     public static CommonDataManager Instance => instance ?? (instance = new CommonDataManager());
     public ProgressInfo CommonProgressInfo => commonProgressInfo;
 
-    static CommonDataManager()
-    {
-        // The engine stand-in's reset is an app restart.
-        EngineHost.Resetting += () => instance = null;
-    }
-
     private CommonDataManager()
     {
         ReloadProgressInfo();

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Flags that live as long as the app runs and are never saved.
 /// </summary>
@@ -10,10 +8,4 @@ public class CommonVariables
     public bool IsFirstOpen { get; set; } = true;
 
     public static CommonVariables Instance => instance ?? (instance = new CommonVariables());
-
-    static CommonVariables()
-    {
-        // The engine stand-in's reset is an app restart.
-        EngineHost.Resetting += () => instance = null;
-    }
 }

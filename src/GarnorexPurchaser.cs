@@ -12,12 +12,6 @@ public class GarnorexPurchaser : MonoBehaviour
 
     public static event Action OnPurchaserInit;
 
-    static GarnorexPurchaser()
-    {
-        // The engine stand-in's reset is an app restart.
-        EngineHost.Resetting += productMoneyValues.Clear;
-    }
-
     // Runs after every Awake of the scene, so menus that subscribe in Awake hear the init.
     private void Start()
     {

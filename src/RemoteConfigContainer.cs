@@ -13,12 +13,6 @@ public static class RemoteConfigContainer
     private static readonly Dictionary<string, object> configs = new Dictionary<string, object>();
     private static JObject defaults;
 
-    static RemoteConfigContainer()
-    {
-        // The engine stand-in's reset is an app restart.
-        EngineHost.Resetting += configs.Clear;
-    }
-
     /// <summary>
     /// Null for a key that has no config.
     /// </summary>

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Reflection;
 using UnityEngine;
 
@@ -13,7 +14,16 @@ public static class TestScene
     {
         EngineHost.Reset();
         // A test process keeps statics past EngineHost.Reset; an app start begins without them.
-        typeof(GarnorexFirebaseAuthentication).GetField("isInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        Static(typeof(GarnorexFirebaseAuthentication), "isInitialized").SetValue(null, false);
+        Static(typeof(CommonDataManager), "instance").SetValue(null, null);
+        Static(typeof(CommonVariables), "instance").SetValue(null, null);
+        ((IDictionary)Static(typeof(RemoteConfigContainer), "configs").GetValue(null)).Clear();
+        ((IDictionary)Static(typeof(GarnorexPurchaser), "productMoneyValues").GetValue(null)).Clear();
+    }
+
+    private static FieldInfo Static(System.Type type, string name)
+    {
+        return type.GetField(name, BindingFlags.NonPublic | BindingFlags.Static);
     }
 
     public static GameObject Add(string name, Transform parent = null)
