@@ -80,14 +80,11 @@ public class AccountTests
         string user = "users/" + CloudTestScene.SignIn();
         CloudTestScene.SetCloud(user, otherDevice ? OtherDeviceSave : "{\"devID\":\"" + SaveManager.GetDeviceID() + "\",\"sum\":[6,40,900,12]}");
         CloudTestScene.AddSettings();
-        // Its first Start checks only once an app run; the check is called directly below.
-        RemoteDiffResolver resolver = TestScene.Add<RemoteDiffResolver>("RemoteDiffResolver");
-        EngineHost.Step();
-        SaveManager.SetSignedIn(true);
         RemoteDiffMenu remoteDiff = CloudTestScene.GetRemoteDiff();
+        SaveManager.SetSignedIn(true);
 
-        EngineHost.Run(resolver.CheckRemoteDiff);
-        EngineHost.Step(3);
+        TestScene.Add<RemoteDiffResolver>("RemoteDiffResolver");
+        EngineHost.Step(4);
         Assert.Equal(otherDevice, remoteDiff.gameObject.activeSelf);
         if (otherDevice)
         {

@@ -40,6 +40,31 @@ public class InviteTests
     }
 
     [Fact]
+    public void ComingBackToTheAppPullsTheRewardsAgainOnlyAfterBeingAway()
+    {
+        TestScene.Reset();
+        CloudTestScene.AddServices();
+        string rewards = "rewards/" + CloudTestScene.SignIn();
+        InviteMenu menu = OpenInviteMenu();
+        TestScene.Add<RemoteDiffResolver>("RemoteDiffResolver");
+        EngineHost.Step();
+        RewardRow inviteRow = menu.rewardContainer.GetComponentsInChildren<RewardRow>(true)[0];
+        Assert.False(inviteRow.gameObject.activeSelf);
+
+        // Nothing has been paused since the app started, which counts as long away.
+        CloudTestScene.SetCloud(rewards, "{\"Invite_Bonus\":[0,5]}");
+        EngineHost.Run(() => EngineHost.SetApplicationFocus(true));
+        EngineHost.Step(3);
+        Assert.True(inviteRow.gameObject.activeSelf);
+
+        CloudTestScene.SetCloud(rewards, "{\"Invite_Bonus\":[0,9]}");
+        EngineHost.Run(() => EngineHost.SetApplicationPause(true));
+        EngineHost.Run(() => EngineHost.SetApplicationFocus(true));
+        EngineHost.Step(3);
+        Assert.Equal("5", inviteRow.diamondArea.GetComponentInChildren<Text>().text);
+    }
+
+    [Fact]
     public void AReceivedLinkSavesItsReferrer()
     {
         TestScene.Reset();

@@ -19,6 +19,8 @@ public static class TestScene
         Static(typeof(CommonVariables), "instance").SetValue(null, null);
         ((IDictionary)Static(typeof(RemoteConfigContainer), "configs").GetValue(null)).Clear();
         ((IDictionary)Static(typeof(GarnorexPurchaser), "productMoneyValues").GetValue(null)).Clear();
+        Static(typeof(RemoteDiffResolver), "runBefore").SetValue(null, false);
+        Static(typeof(RemoteDiffResolver), "previousDate").SetValue(null, default(System.DateTime));
     }
 
     private static FieldInfo Static(System.Type type, string name)
