@@ -11,9 +11,9 @@ public class CustomerCell : DragAndDropCell
 {
     // One tip visual per level; the level grows with the share of waiting time left.
     private const int TipLevels = 4;
+    private const float WalkTime = 1f;
 
     public float customerWaitingTime = 40f;
-    public float walkTime = 1f;
 
     private TipCell tipCell;
     private bool isCellAvailable = true;
@@ -78,7 +78,7 @@ public class CustomerCell : DragAndDropCell
         customer.transform.SetParent(rootTransform, false);
         timeBar = customer.GetComponentInChildren<TimeBar>();
         List<CustomerCreationArea> areas = controller.CustomerCreationAreas;
-        entryPosition = areas.Count > 0 ? areas[Random.Range(0, areas.Count)].transform.position : rootTransform.position;
+        entryPosition = areas[Random.Range(0, areas.Count)].transform.position;
         customerRoutine = StartCoroutine(CustomerRoutine(customerData));
     }
 
@@ -91,7 +91,7 @@ public class CustomerCell : DragAndDropCell
         waitingTimeLeft = customerWaitingTime;
         while (waitingTimeLeft > 0f)
         {
-            timeBar?.SetTime(waitingTimeLeft, customerWaitingTime);
+            timeBar.SetTime(waitingTimeLeft, customerWaitingTime);
             yield return null;
             // Customers keep their patience while the tutorial holds the clock.
             if (!GamePlayController.Instance.TutorialManager.IsTutorialActive)
@@ -99,15 +99,15 @@ public class CustomerCell : DragAndDropCell
                 waitingTimeLeft -= Time.deltaTime;
             }
         }
-        timeBar?.SetTime(0f, customerWaitingTime);
+        timeBar.SetTime(0f, customerWaitingTime);
         WalkCustomerOutOfTheScene();
     }
 
     private IEnumerator Walk(Vector3 from, Vector3 to)
     {
-        for (float time = 0f; time < walkTime; time += Time.deltaTime)
+        for (float time = 0f; time < WalkTime; time += Time.deltaTime)
         {
-            customer.transform.position = Vector3.Lerp(from, to, time / walkTime);
+            customer.transform.position = Vector3.Lerp(from, to, time / WalkTime);
             yield return null;
         }
         customer.transform.position = to;

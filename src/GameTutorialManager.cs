@@ -31,6 +31,26 @@ public class GameTutorialManager : MonoBehaviour
     private int stepIndex;
     private Phase phase;
 
+    private void OnEnable()
+    {
+        GamePlayController.OnResetGameMechanics += OnReset;
+    }
+
+    private void OnDisable()
+    {
+        GamePlayController.OnResetGameMechanics -= OnReset;
+    }
+
+    // A level left in the middle of its tutorial must not carry it into the next level, which
+    // calls Init only when it has a tutorial of its own.
+    private void OnReset()
+    {
+        if (isTutorialActive)
+        {
+            EndTutorial();
+        }
+    }
+
     public void Init()
     {
         int levelID = GamePlayController.Instance.LastPlayedLevelID;
@@ -45,7 +65,7 @@ public class GameTutorialManager : MonoBehaviour
     public void StartTutorial(TutorialElement tutorial)
     {
         levelTutorial = tutorial ?? levelTutorial;
-        if (levelTutorial == null || levelTutorial.TutorialItems.Count == 0)
+        if (levelTutorial == null)
         {
             return;
         }

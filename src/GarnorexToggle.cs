@@ -6,13 +6,7 @@ using UnityEngine.UI;
 /// </summary>
 public class GarnorexToggle : MonoBehaviour
 {
-    private bool isOn;
-
-    public bool IsOn
-    {
-        get { return isOn; }
-        set { isOn = value; }
-    }
+    public bool IsOn { get; set; }
 
     public void ChangeInteractable(bool condition)
     {

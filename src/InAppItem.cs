@@ -6,14 +6,9 @@ using UnityEngine.UI;
 /// </summary>
 public class InAppItem : MonoBehaviour
 {
-    private string productID;
-
-    public string ProductID => productID;
-
     // Children are looked up on each call, since a campaign may change an item that has never been active.
     public void ChangeProductName(string productId)
     {
-        productID = productId;
         MoneyValue moneyValue = GarnorexPurchaser.GetProductMoneyValue(productId);
         transform.Find("CoinText").GetComponent<Text>().text = moneyValue.Coins.ToString();
         transform.Find("DiamondText").GetComponent<Text>().text = moneyValue.Diamonds.ToString();

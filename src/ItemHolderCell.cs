@@ -10,6 +10,6 @@ public class ItemHolderCell : DragAndDropCell
 
     protected virtual bool CanAcceptItem(DragAndDropItem draggedItem)
     {
-        return draggedItem != null && rootTransform.GetComponentsInChildren<DragAndDropItem>().Length <= 0;
+        return rootTransform.GetComponentsInChildren<DragAndDropItem>().Length <= 0;
     }
 }

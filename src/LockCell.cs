@@ -17,7 +17,7 @@ public class LockCell : DragAndDropCell
 
     protected virtual bool CanAcceptItem(DragAndDropItem draggedItem)
     {
-        return draggedItem != null && rootTransform.GetComponentsInChildren<DragAndDropItem>().Length <= 0;
+        return rootTransform.GetComponentsInChildren<DragAndDropItem>().Length <= 0;
     }
 
     protected virtual void LockItem(DragAndDropItem draggedItem)

@@ -1,4 +1,3 @@
-using System;
 using SimpleTween;
 using UnityEngine;
 using UnityEngine.UI;
@@ -19,7 +18,7 @@ public class MenuManager : MonoBehaviour
     /// Counts the coin display up and sets the level's stars from the new earnings: one at the
     /// goal, two and three at the goal times the level's star ratios.
     /// </summary>
-    public void SetTotalInGameCoin(float duration, int currentMoney, int updatedMoney)
+    public void SetTotalInGameCoin(float duration, int currentMoney, int updatedMoney, Vector3 startPos = default)
     {
         SimpleTweener.AddTween<int>(() => currentMoney, x => { TotalCoinText.text = x.ToString(); }, updatedMoney, duration);
 
@@ -39,11 +38,6 @@ public class MenuManager : MonoBehaviour
             starCount = 1;
         }
         controller.FinalStarCount = starCount;
-    }
-
-    public void SetTotalInGameCoin(float duration, int currentMoney, int updatedMoney, Vector3 startPos)
-    {
-        SetTotalInGameCoin(duration, currentMoney, updatedMoney);
     }
 
     /// <summary>

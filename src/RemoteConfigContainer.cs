@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json.Linq;
-using UnityEngine;
 
 /// <summary>
 /// The remote config values by key. No fetch is made, so each is the app's default from

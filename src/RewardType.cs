@@ -1,6 +1,5 @@
 public enum RewardType
 {
-    Invitation,
     SignUp_Bonus,
     Invite_Bonus
 }

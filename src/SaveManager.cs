@@ -10,8 +10,6 @@ using UnityEngine;
 public static class SaveManager
 {
     private const string FIRST_MAP = "Map01";
-    private const int START_COINS = 0;
-    private const int START_DIAMONDS = 0;
     private const float REMOTE_UPLOAD_INTERVAL = 300f;
 
     private static Coroutine remoteTimeChecker;
@@ -23,8 +21,6 @@ public static class SaveManager
 
     public static void Init()
     {
-        Store("coins", START_COINS);
-        Store("diamonds", START_DIAMONDS);
         Store("initialized", true);
     }
 

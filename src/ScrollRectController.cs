@@ -14,7 +14,7 @@ public class ScrollRectController : MonoBehaviour
         // The elements share the content height evenly, so moving the content up by index rows
         // brings that element to the top of the view.
         Vector3 start = content.localPosition;
-        Vector3 target = new Vector3(start.x, content.sizeDelta.y * index / Mathf.Max(count, 1), start.z);
+        Vector3 target = new Vector3(start.x, content.sizeDelta.y * index / count, start.z);
         for (float time = 0f; time < snapDuration; time += Time.deltaTime)
         {
             content.localPosition = Vector3.Lerp(start, target, time / snapDuration);

@@ -5,7 +5,7 @@ namespace Sirenix.OdinInspector
 {
     public class HorizontalGroupAttribute : Attribute
     {
-        public HorizontalGroupAttribute(float width = 0, int marginLeft = 0, int marginRight = 0, float order = 0)
+        public HorizontalGroupAttribute(float width, int marginLeft, int marginRight, float order)
         {
         }
     }

@@ -5,7 +5,7 @@ namespace Sirenix.OdinInspector
 {
     public class ValidateInputAttribute : Attribute
     {
-        public ValidateInputAttribute(string condition, string defaultMessage = null, InfoMessageType messageType = InfoMessageType.Error)
+        public ValidateInputAttribute(string condition, string defaultMessage, InfoMessageType messageType)
         {
         }
     }

@@ -5,7 +5,7 @@ namespace Sirenix.OdinInspector
 {
     public class VerticalGroupAttribute : Attribute
     {
-        public VerticalGroupAttribute(string groupId, float order = 0)
+        public VerticalGroupAttribute(string groupId, float order)
         {
         }
     }

@@ -6,9 +6,9 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        WindowsEditor = 7,
-        Android = 11
+        OSXEditor,
+        WindowsEditor,
+        Android
     }
 
     public static class Application
@@ -21,7 +21,7 @@ namespace UnityEngine
 
         public static string version => "1.0";
 
-        public static int targetFrameRate { get; set; } = -1;
+        public static int targetFrameRate { get; set; }
 
         public static string persistentDataPath => dataPath ??= Directory.CreateTempSubdirectory("engine-").FullName;
 
@@ -41,7 +41,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             dataPath = null;
-            targetFrameRate = -1;
             IsQuitRequested = false;
         }
     }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's Coroutine: an IEnumerator stepped by the stand-in's frames. It resumes after null
-// (next frame), WaitForSeconds (scaled clock), CustomYieldInstruction (WaitForSecondsRealtime...), WaitForEndOfFrame,
-// another Coroutine or an AsyncOperation; a yielded IEnumerator runs nested at once.
+// (next frame), WaitForSeconds (scaled clock), WaitForSecondsRealtime (unscaled clock), WaitForEndOfFrame,
+// or another Coroutine; a yielded IEnumerator runs nested at once.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -63,12 +63,9 @@ namespace UnityEngine
             {
                 return waitingOn is WaitForEndOfFrame && endOfFrame;
             }
-            switch (waitingOn)
+            if (waitingOn is Coroutine other)
             {
-                case Coroutine other:
-                    return other.Finished;
-                case AsyncOperation operation:
-                    return operation.isDone;
+                return other.Finished;
             }
             if (Time.frameCount <= waitFrame)
             {
@@ -78,8 +75,8 @@ namespace UnityEngine
             {
                 case WaitForSeconds wait:
                     return Time.Exact >= resumeTime;
-                case CustomYieldInstruction custom:
-                    return !custom.keepWaiting;
+                case WaitForSecondsRealtime realtime:
+                    return !realtime.keepWaiting;
                 default:
                     return true;
             }
@@ -100,7 +97,7 @@ namespace UnityEngine
                     }
                     catch (Exception e)
                     {
-                        Debug.LogException(e, Owner);
+                        Debug.LogException(e);
                         Stop();
                         return;
                     }
@@ -110,7 +107,7 @@ namespace UnityEngine
                         continue;
                     }
                     object yielded = top.Current;
-                    if (yielded is IEnumerator nested && yielded is not CustomYieldInstruction)
+                    if (yielded is IEnumerator nested)
                     {
                         stack.Push(nested);
                         continue;
@@ -121,7 +118,7 @@ namespace UnityEngine
                     {
                         resumeTime = Time.Exact + wait.Seconds;
                     }
-                    if (yielded is CustomYieldInstruction custom && !custom.keepWaiting)
+                    if (yielded is WaitForSecondsRealtime realtime && !realtime.keepWaiting)
                     {
                         continue;
                     }

@@ -15,7 +15,7 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> PendingStarts = new();
         internal static readonly Dictionary<string, Action> Scenes = new();
         internal static readonly Dictionary<string, Object> Assets = new();
-        private static readonly List<Object> pendingDestroys = new();
+        private static readonly List<GameObject> pendingDestroys = new();
 
         public static event Action Resetting;
 
@@ -177,7 +177,7 @@ namespace UnityEngine
             GameObjects.Add(go);
         }
 
-        internal static void QueueDestroy(Object obj)
+        internal static void QueueDestroy(GameObject obj)
         {
             if (obj && !pendingDestroys.Any(o => ReferenceEquals(o, obj)))
             {
@@ -189,9 +189,9 @@ namespace UnityEngine
         {
             while (pendingDestroys.Count > 0)
             {
-                Object[] due = pendingDestroys.ToArray();
+                GameObject[] due = pendingDestroys.ToArray();
                 pendingDestroys.Clear();
-                foreach (Object obj in due)
+                foreach (GameObject obj in due)
                 {
                     DestroyNow(obj);
                 }
@@ -207,33 +207,13 @@ namespace UnityEngine
             }
         }
 
-        private static void DestroyNow(Object obj)
+        // As in the engine: OnDisable through the tree first, then OnDestroy.
+        private static void DestroyNow(GameObject go)
         {
-            if (!obj)
+            if (!go)
             {
                 return;
             }
-            switch (obj)
-            {
-                case GameObject go:
-                    DestroyTree(go);
-                    break;
-                case Transform:
-                    Debug.LogError("Can't destroy Transform component of '" + obj.name + "'.");
-                    break;
-                case Component component:
-                    component.Teardown();
-                    component.gameObject.Components.Remove(component);
-                    break;
-                default:
-                    obj.isDestroyed = true;
-                    break;
-            }
-        }
-
-        // As in the engine: OnDisable through the tree first, then OnDestroy.
-        private static void DestroyTree(GameObject go)
-        {
             GameObject[] tree = go.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).ToArray();
             foreach (GameObject node in tree)
             {

@@ -17,20 +17,8 @@ namespace UnityEngine
         [NonSerialized] internal bool isAsset;
         [NonSerialized] internal bool destroying;
 
-        public GameObject() : this("New Game Object")
+        public GameObject(string name) : this(name, true)
         {
-        }
-
-        public GameObject(string name) : this(name, Type.EmptyTypes)
-        {
-        }
-
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (Type type in components)
-            {
-                AddComponent(type);
-            }
         }
 
         // A copy under construction is not live until its tree is complete.
@@ -178,9 +166,9 @@ namespace UnityEngine
             }
             foreach (RequireComponent required in componentType.GetCustomAttributes<RequireComponent>(true))
             {
-                if (GetComponent(required.m_Type0) is null)
+                if (GetComponent(required.RequiredComponent) is null)
                 {
-                    AddComponent(required.m_Type0);
+                    AddComponent(required.RequiredComponent);
                 }
             }
             var component = (Component)Activator.CreateInstance(componentType, true);

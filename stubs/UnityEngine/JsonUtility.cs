@@ -5,11 +5,6 @@ namespace UnityEngine
 {
     public static class JsonUtility
     {
-        public static string ToJson(object obj)
-        {
-            return JsonConvert.SerializeObject(obj, SerializedFields.Settings);
-        }
-
         public static T FromJson<T>(string json)
         {
             return JsonConvert.DeserializeObject<T>(json, SerializedFields.Settings);

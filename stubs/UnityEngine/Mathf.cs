@@ -14,17 +14,9 @@ namespace UnityEngine
         // Halves round to even, as in the engine.
         public static int RoundToInt(float f) => (int)Math.Round(f);
 
-        public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-
-        public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
-
-        public static float Clamp01(float value) => Clamp(value, 0f, 1f);
+        public static float Clamp01(float value) => Math.Clamp(value, 0f, 1f);
 
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-
-        public static float Min(float a, float b) => a < b ? a : b;
-
-        public static float Max(float a, float b) => a > b ? a : b;
 
         public static int Min(int a, int b) => a < b ? a : b;
 

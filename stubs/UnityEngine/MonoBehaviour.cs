@@ -27,11 +27,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName)
         {
             MethodInfo method = FindMethod(GetType(), methodName, Type.EmptyTypes);
-            if (method is null)
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
             return StartCoroutine((IEnumerator)Call(method, null), methodName);
         }
 
@@ -43,7 +38,7 @@ namespace UnityEngine
             }
             if (!gameObject.IsLive)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.LogError("Coroutine not started: '" + name + "' is inactive.");
                 return null;
             }
             return Coroutine.Start(this, routine, methodName);
@@ -79,13 +74,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            MethodInfo method = FindMethod(GetType(), methodName, Type.EmptyTypes);
-            if (method is null)
-            {
-                Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + methodName + " couldn't be called.");
-                return;
-            }
-            invokes.Add((this, method, Time.Exact + time, Time.frameCount));
+            invokes.Add((this, FindMethod(GetType(), methodName, Type.EmptyTypes), Time.Exact + time, Time.frameCount));
         }
 
         internal static void RunInvokes()
@@ -187,7 +176,7 @@ namespace UnityEngine
                 }
                 catch (Exception e)
                 {
-                    Debug.LogException(e, this);
+                    Debug.LogException(e);
                 }
             });
             return result;

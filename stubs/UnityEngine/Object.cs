@@ -20,11 +20,6 @@ namespace UnityEngine
             set => objectName = value;
         }
 
-        public int GetInstanceID()
-        {
-            return instanceId;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";
@@ -58,37 +53,22 @@ namespace UnityEngine
             return !(x == y);
         }
 
-        public static Object Instantiate(Object original)
+        public static GameObject Instantiate(GameObject original)
         {
             return ObjectCopier.Instantiate(original, null, true);
         }
 
-        public static Object Instantiate(Object original, Transform parent)
+        public static GameObject Instantiate(GameObject original, Transform parent)
         {
             return ObjectCopier.Instantiate(original, parent, false);
         }
 
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
+        public static GameObject Instantiate(GameObject original, Transform parent, bool worldPositionStays)
         {
-            return ObjectCopier.Instantiate(original, parent, instantiateInWorldSpace);
+            return ObjectCopier.Instantiate(original, parent, worldPositionStays);
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)ObjectCopier.Instantiate(original, null, true);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)ObjectCopier.Instantiate(original, parent, false);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)ObjectCopier.Instantiate(original, parent, worldPositionStays);
-        }
-
-        public static void Destroy(Object obj)
+        public static void Destroy(GameObject obj)
         {
             EngineHost.QueueDestroy(obj);
         }

@@ -13,16 +13,8 @@ namespace UnityEngine
     {
         private const int MaxDepth = 10;
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
+        internal static GameObject Instantiate(GameObject source, Transform parent, bool worldPositionStays)
         {
-            if (original is not GameObject && original is not Component)
-            {
-                Object clone = (Object)CreateInstance(original.GetType());
-                CopyFields(original, clone, new Dictionary<object, object>(ReferenceEqualityComparer.Instance), 0);
-                clone.name = original.name + "(Clone)";
-                return clone;
-            }
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject root = CloneNodes(source, map);
             foreach (KeyValuePair<object, object> pair in map)
@@ -39,7 +31,7 @@ namespace UnityEngine
                 root.transform.position = source.transform.position;
             }
             root.UpdateLive();
-            return (Object)map[original];
+            return root;
         }
 
         private static GameObject CloneNodes(GameObject source, Dictionary<object, object> map)

@@ -29,11 +29,6 @@ namespace UnityEngine
             }
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            return Values.TryGetValue(key, out object value) && value is long number ? (int)number : defaultValue;
-        }
-
         public static float GetFloat(string key, float defaultValue = 0f)
         {
             return Values.TryGetValue(key, out object value) && value is double number ? (float)number : defaultValue;
@@ -42,11 +37,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "")
         {
             return Values.TryGetValue(key, out object value) && value is string text ? text : defaultValue;
-        }
-
-        public static void SetInt(string key, int value)
-        {
-            Set(key, (long)value);
         }
 
         public static void SetFloat(string key, float value)
@@ -67,12 +57,6 @@ namespace UnityEngine
         public static void DeleteKey(string key)
         {
             Values.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
             Save();
         }
 

@@ -1,10 +1,10 @@
-// Stand-in for the Unity engine's Quaternion: a rotation, made from Euler angles and read back as them.
+// Stand-in for the Unity engine's Quaternion: a rotation, made from Euler angles and blended by Lerp.
 using System;
 
 namespace UnityEngine
 {
     [Serializable]
-    public struct Quaternion : IEquatable<Quaternion>
+    public struct Quaternion
     {
         private const float Deg2Rad = MathF.PI / 180f;
 
@@ -24,35 +24,12 @@ namespace UnityEngine
         public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
 
         // Z, then X, then Y, as the engine applies Euler angles.
-        public static Quaternion Euler(float x, float y, float z)
-        {
-            Quaternion qx = new Quaternion(MathF.Sin(x * Deg2Rad / 2f), 0f, 0f, MathF.Cos(x * Deg2Rad / 2f));
-            Quaternion qy = new Quaternion(0f, MathF.Sin(y * Deg2Rad / 2f), 0f, MathF.Cos(y * Deg2Rad / 2f));
-            Quaternion qz = new Quaternion(0f, 0f, MathF.Sin(z * Deg2Rad / 2f), MathF.Cos(z * Deg2Rad / 2f));
-            return qy * qx * qz;
-        }
-
         public static Quaternion Euler(Vector3 euler)
         {
-            return Euler(euler.x, euler.y, euler.z);
-        }
-
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                float sinX = Mathf.Clamp(2f * (w * x - y * z), -1f, 1f);
-                float ex = MathF.Asin(sinX);
-                float ey = MathF.Atan2(2f * (w * y + x * z), 1f - 2f * (x * x + y * y));
-                float ez = MathF.Atan2(2f * (w * z + x * y), 1f - 2f * (x * x + z * z));
-                return new Vector3(Wrap(ex / Deg2Rad), Wrap(ey / Deg2Rad), Wrap(ez / Deg2Rad));
-            }
-        }
-
-        private static float Wrap(float degrees)
-        {
-            float wrapped = degrees % 360f;
-            return wrapped < 0f ? wrapped + 360f : wrapped;
+            Quaternion qx = new Quaternion(MathF.Sin(euler.x * Deg2Rad / 2f), 0f, 0f, MathF.Cos(euler.x * Deg2Rad / 2f));
+            Quaternion qy = new Quaternion(0f, MathF.Sin(euler.y * Deg2Rad / 2f), 0f, MathF.Cos(euler.y * Deg2Rad / 2f));
+            Quaternion qz = new Quaternion(0f, 0f, MathF.Sin(euler.z * Deg2Rad / 2f), MathF.Cos(euler.z * Deg2Rad / 2f));
+            return qy * qx * qz;
         }
 
         public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
@@ -73,15 +50,5 @@ namespace UnityEngine
                 a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
                 a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
         }
-
-        public static bool operator ==(Quaternion a, Quaternion b) => MathF.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w) > 0.999999f;
-
-        public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
-
-        public bool Equals(Quaternion other) => this == other;
-
-        public override bool Equals(object other) => other is Quaternion q && this == q;
-
-        public override int GetHashCode() => HashCode.Combine(x, y, z, w);
     }
 }

@@ -22,13 +22,9 @@ namespace UnityEngine
 
         public float height { get; set; }
 
-        public Vector2 center => new Vector2(x + width / 2f, y + height / 2f);
-
         public bool Contains(Vector2 point)
         {
             return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height;
         }
-
-        public override string ToString() => $"(x:{x:F2}, y:{y:F2}, width:{width:F2}, height:{height:F2})";
     }
 }

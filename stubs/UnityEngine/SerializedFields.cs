@@ -44,7 +44,7 @@ namespace UnityEngine
             }
         }
 
-                private static bool IsSerializableType(Type type, bool allowCollection)
+        private static bool IsSerializableType(Type type, bool allowCollection)
         {
             if (type.IsPrimitive || type.IsEnum || type == typeof(string) || typeof(Object).IsAssignableFrom(type)
                 || typeof(UnityEventBase).IsAssignableFrom(type))

@@ -1,12 +1,11 @@
 // Stand-in for the Unity engine's Transform: the object tree (parent, ordered children, Find by path) and positions,
 // where a world position is the parent's world position plus the local position (no rotation or scale maths).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] private Transform parentRef;
         [NonSerialized] internal List<Transform> Children = new();
@@ -44,11 +43,7 @@ namespace UnityEngine
             set => localScaleValue = value;
         }
 
-        public Transform parent
-        {
-            get => parentRef;
-            set => SetParent(value);
-        }
+        public Transform parent => parentRef;
 
         public Transform root => parentRef is null ? this : parentRef.root;
 
@@ -71,11 +66,6 @@ namespace UnityEngine
                 }
             }
             return current;
-        }
-
-        public void SetParent(Transform p)
-        {
-            SetParent(p, true);
         }
 
         public void SetParent(Transform p, bool worldPositionStays)
@@ -115,11 +105,6 @@ namespace UnityEngine
         public Vector3 TransformPoint(Vector3 point)
         {
             return position + point;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return Children.ToArray().GetEnumerator();
         }
 
         internal void TakePlaceOf(Transform old)

@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine
 {
     [Serializable]
-    public struct Vector3 : IEquatable<Vector3>
+    public struct Vector3
     {
         public float x;
         public float y;
@@ -28,13 +28,6 @@ namespace UnityEngine
 
         public static Vector3 one => new Vector3(1f, 1f, 1f);
 
-        public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
-
-        public static float Distance(Vector3 a, Vector3 b)
-        {
-            return (a - b).magnitude;
-        }
-
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
             t = Mathf.Clamp01(t);
@@ -45,23 +38,7 @@ namespace UnityEngine
 
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 
-        public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
-
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-
-        public static Vector3 operator *(float d, Vector3 a) => a * d;
-
-        public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
-
-        public static bool operator ==(Vector3 a, Vector3 b) => a.x == b.x && a.y == b.y && a.z == b.z;
-
-        public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-
-        public bool Equals(Vector3 other) => this == other;
-
-        public override bool Equals(object other) => other is Vector3 v && this == v;
-
-        public override int GetHashCode() => HashCode.Combine(x, y, z);
 
         public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
     }

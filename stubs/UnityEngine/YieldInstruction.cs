@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine's yield instructions that coroutines wait on: WaitForSeconds (scaled clock),
-// WaitForEndOfFrame, CustomYieldInstruction and WaitForSecondsRealtime (unscaled clock), AsyncOperation.
-using System.Collections;
-
+// WaitForEndOfFrame, WaitForSecondsRealtime (unscaled clock), AsyncOperation.
 namespace UnityEngine
 {
     public class YieldInstruction
@@ -27,23 +25,7 @@ namespace UnityEngine
         public bool isDone { get; internal set; }
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current => null;
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public void Reset()
-        {
-        }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
+    public class WaitForSecondsRealtime : YieldInstruction
     {
         private readonly double waitUntil;
 
@@ -52,6 +34,6 @@ namespace UnityEngine
             waitUntil = Time.ExactRealtime + time;
         }
 
-        public override bool keepWaiting => Time.ExactRealtime < waitUntil;
+        internal bool keepWaiting => Time.ExactRealtime < waitUntil;
     }
 }

@@ -5,16 +5,13 @@ public class AkAmbient : MonoBehaviour
 {
     public string eventName;
 
-    GameObject postedOn;
-
-    public void HandleEvent(GameObject in_gameObject)
+    public void HandleEvent(GameObject target)
     {
-        postedOn = in_gameObject;
-        AkSoundEngine.PostEvent(eventName, in_gameObject);
+        AkSoundEngine.PostEvent(eventName, target);
     }
 
     public void Stop(int transitionDuration, AkCurveInterpolation curveInterpolation = AkCurveInterpolation.AkCurveInterpolation_Linear)
     {
-        AkSoundEngine.ExecuteActionOnEvent(eventName, AkActionOnEventType.AkActionOnEventType_Stop, postedOn, transitionDuration, curveInterpolation);
+        AkSoundEngine.ExecuteActionOnEvent(eventName, AkActionOnEventType.AkActionOnEventType_Stop, gameObject, transitionDuration, curveInterpolation);
     }
 }

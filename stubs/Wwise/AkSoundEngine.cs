@@ -5,23 +5,16 @@ using UnityEngine;
 
 public static class AkSoundEngine
 {
-    static uint lastPlayingId;
-
     static AkSoundEngine()
     {
-        EngineHost.Resetting += () =>
-        {
-            PostedEvents.Clear();
-            lastPlayingId = 0;
-        };
+        EngineHost.Resetting += PostedEvents.Clear;
     }
 
     public static List<string> PostedEvents { get; } = new List<string>();
 
-    public static uint PostEvent(string eventName, GameObject gameObject)
+    public static void PostEvent(string eventName, GameObject gameObject)
     {
         PostedEvents.Add(eventName);
-        return ++lastPlayingId;
     }
 
     public static void ExecuteActionOnEvent(string eventName, AkActionOnEventType actionType, GameObject gameObject, int transitionDuration, AkCurveInterpolation curve)

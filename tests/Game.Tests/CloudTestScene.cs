@@ -73,18 +73,6 @@ public static class CloudTestScene
         EngineHost.Step(4);
     }
 
-    public static TopMenuManager AddTopBar()
-    {
-        Transform holder = TestScene.Add("ButtonHolder", TestScene.Add("TopMenu").transform).transform;
-        TestScene.Add<Text>("CoinText", TestScene.Add<Button>("CoinContainerButton", holder).transform);
-        TestScene.Add<Text>("DiamondText", TestScene.Add<Button>("DiamondContainerButton", holder).transform);
-        Transform experience = TestScene.Add("ExperienceContainer", holder).transform;
-        TestScene.Add<Text>("ExperienceText", experience);
-        TestScene.Add<Text>("ExperienceLevelText", experience);
-        TestScene.Add<Image>("ExperienceBarBlue", experience);
-        return holder.parent.gameObject.AddComponent<TopMenuManager>();
-    }
-
     /// <summary>
     /// Gives each unset public object field a child of the field's name holding what it needs, as
     /// the inspector wiring does.

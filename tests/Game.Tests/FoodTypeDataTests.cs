@@ -9,8 +9,8 @@ public class FoodTypeDataTests
         Assert.Equal(FoodType_Part1.Food, parsed.foodTypePart1);
         Assert.Equal(FoodType_Part2._1, parsed.foodTypePart2);
 
-        FoodTypeData unknown = FoodTypeData.Parse("NoSuchFood_x", FoodType_Part1.Garbage);
-        Assert.Equal(FoodType_Part1.Garbage, unknown.foodTypePart1);
+        FoodTypeData unknown = FoodTypeData.Parse("NoSuchFood_x", FoodType_Part1.Drink);
+        Assert.Equal(FoodType_Part1.Drink, unknown.foodTypePart1);
         Assert.Equal(FoodType_Part2._0, unknown.foodTypePart2);
     }
 }

@@ -17,7 +17,7 @@ public class InviteTests
         CloudTestScene.AddServices();
         string rewards = "rewards/" + CloudTestScene.SignIn();
         CloudTestScene.SetCloud(rewards, "{\"Invite_Bonus\":[0,5],\"SignUp_Bonus\":[0,0]}");
-        CloudTestScene.AddTopBar();
+        TestScene.AddTopBar();
         InviteMenu menu = OpenInviteMenu();
 
         RewardRow[] rows = menu.rewardContainer.GetComponentsInChildren<RewardRow>(true);

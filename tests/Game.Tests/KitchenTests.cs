@@ -32,7 +32,7 @@ public class KitchenTests : IDisposable
     public void TapBoardTakesOnlyATappableItemAndCutsItIntoTheAfterTapFoodEveryTapDelta()
     {
         AchievementManager achievements = TestScene.Add<AchievementManager>("AchievementManager", scene.Root.transform);
-        TapBoardCell board = Cell<TapBoardCell>("TapBoard", scene.Kitchen, 700, 700);
+        TapBoardCell board = scene.Cell<TapBoardCell>("TapBoard", new Vector3(700, 700, 0));
         board.slotType = SlotType.TapBoard_0;
         EngineHost.Step();
         DragAndDropItem salad = LevelScene.ItemAt(scene.Sources["Salad"]);
@@ -75,7 +75,7 @@ public class KitchenTests : IDisposable
         Assert.False(grills[0].gameObject.activeInHierarchy);
         Assert.True(grills[0].transform.parent.parent.Find("Lock").gameObject.activeSelf);
         Assert.True(grills[1].isActiveAndEnabled);
-        PrepCondItemHolderCell shelf = Cell<PrepCondItemHolderCell>("Shelf", scene.Kitchen, 700, 1000);
+        PrepCondItemHolderCell shelf = scene.Cell<PrepCondItemHolderCell>("Shelf", new Vector3(700, 1000, 0));
         BurnableItem kebab = Item<BurnableItem>("Kebab", scene.Holder, LevelScene.Kebab, item => item.preparedSprite = new Sprite { name = "grilled" });
 
         LevelScene.Drag(LevelScene.ItemAt(scene.Sources["Salad"]), grills[2]);
@@ -197,22 +197,24 @@ public class KitchenTests : IDisposable
     [Fact]
     public void PlateOnALockCellFillsItsHoldersAddsTheirPricesAndUnlocksWhenFull()
     {
-        PlateLockCell lockCell = Cell<PlateLockCell>("PlateLock", scene.Kitchen, 700, 700);
+        PlateLockCell lockCell = scene.Cell<PlateLockCell>("PlateLock", new Vector3(700, 700, 0));
         LevelScene.Drag(LevelScene.ItemAt(scene.Sources["Kebab"]), lockCell);
         Assert.Null(LevelScene.ItemAt(lockCell));
-        DragAndDropItem plate = LevelScene.ItemAt(scene.Sources["Plate"]);
+        SpriteChangableItem plate = Plate<SpriteChangableItem, PlateCell>("Plate", scene.Holder, LevelScene.Plate, LevelScene.Kebab, null,
+            holder => TestScene.Add<LocationHolder>("Holder", holder.transform.parent).acceptedTypeDatas = new List<FoodTypeData> { LevelScene.Salad });
         LevelScene.Drag(plate, lockCell);
         Assert.True(plate.RaycastLock);
 
         PlateCell plateCell = plate.RootTransform.GetComponentInChildren<PlateCell>();
-        LevelScene.Drag(LevelScene.ItemAt(scene.Sources["Salad"]), plateCell);
+        LevelScene.Drag(LevelScene.ItemAt(scene.Sources["Tomato"]), plateCell);
         Assert.Empty(plateCell.GetPlacedItems());
-        Assert.True(plate.RaycastLock);
         LevelScene.Drag(LevelScene.ItemAt(scene.Sources["Kebab"]), plateCell);
         Assert.Single(plateCell.GetPlacedItems());
+        Assert.True(plate.RaycastLock);
+        LevelScene.Drag(LevelScene.ItemAt(scene.Sources["Salad"]), plateCell);
         Assert.False(plate.RaycastLock);
-        // The plate's own price (1) and the kebab's (10) at level 1.
-        Assert.Equal(11, plate.GetPriceOfTheItem());
+        // The plate's own price (1), the kebab's (10) and the salad's (5) at level 1.
+        Assert.Equal(16, plate.GetPriceOfTheItem());
     }
 
     [Fact]
@@ -232,7 +234,7 @@ public class KitchenTests : IDisposable
     public void RollablePlateStaysLockedWhenFullAndRollsOnASwipeBeforeItUnlocks()
     {
         AchievementManager achievements = TestScene.Add<AchievementManager>("AchievementManager", scene.Root.transform);
-        RollablePlateLockCell lockCell = Cell<RollablePlateLockCell>("RollLock", scene.Kitchen, 700, 700);
+        RollablePlateLockCell lockCell = scene.Cell<RollablePlateLockCell>("RollLock", new Vector3(700, 700, 0));
         LevelScene.Drag(LevelScene.ItemAt(scene.Sources["Plate"]), lockCell);
         Assert.Null(LevelScene.ItemAt(lockCell));
         SpriteChangableItem wrap = Plate<SpriteChangableItem, RollablePlateCell>("Wrap", scene.Holder, LevelScene.Plate, LevelScene.Kebab);
@@ -269,7 +271,7 @@ public class KitchenTests : IDisposable
             .RootTransform.GetComponentInChildren<PlateCell>();
         cup.gameObject.AddComponent<PouringCezve>();
         Sprite coffeeSprite = new Sprite { name = "coffee" };
-        IngredientItem coffee = Item<IngredientItem>("Coffee", Cell<ItemHolderCell>("Counter", scene.Kitchen, 700, 700), LevelScene.Ayran, item =>
+        IngredientItem coffee = Item<IngredientItem>("Coffee", scene.Cell<ItemHolderCell>("Counter", new Vector3(700, 700, 0)), LevelScene.Ayran, item =>
         {
             item.GetComponent<Image>().sprite = coffeeSprite;
             item.inHandSprite = coffeeSprite;
@@ -291,10 +293,7 @@ public class KitchenTests : IDisposable
     {
         Prefab<Image>("Prefabs/Map01/Grill 1").sprite = new Sprite { name = "grill 1" };
         Prefab<Image>("Prefabs/Map01/Grill 3").sprite = new Sprite { name = "grill 3" };
-        Transform chicken = Prefab<RectTransform>("Prefabs/Map01/Chicken 1");
-        PreparedItem chickenItem = LevelScene.Graphic<PreparedItem>("Item", chicken, 40);
-        chickenItem.initialFoodTypeID = LevelScene.Chicken;
-        chickenItem.additionalServeSprites = new Sprite[0];
+        LevelScene.Food<PreparedItem>(Prefab<RectTransform>("Prefabs/Map01/Chicken 1"), LevelScene.Chicken);
         TransparentItemHolderCell[] cells = Slots<TransparentItemHolderCell>(4);
         SlotPreparedOneTapCell jar = TestScene.Add<Image>("Jar", scene.Kitchen).gameObject.AddComponent<SlotPreparedOneTapCell>();
         jar.slotType = SlotType.Grill_0;
@@ -356,24 +355,6 @@ public class KitchenTests : IDisposable
         return component;
     }
 
-    private static Transform Root(string name, Transform parent, float x, float y)
-    {
-        GameObject root = TestScene.Add(name, parent);
-        root.AddComponent<RectTransform>().sizeDelta = new Vector2(80, 80);
-        root.transform.localPosition = new Vector3(x, y, 0);
-        return root.transform;
-    }
-
-    private static T Cell<T>(string name, Transform parent, float x, float y, Action<T> parts = null) where T : DragAndDropCell
-    {
-        Transform root = Root(name, parent, x, y);
-        root.gameObject.SetActive(false);
-        T cell = LevelScene.Graphic<T>("Cell", root, 80);
-        parts?.Invoke(cell);
-        root.gameObject.SetActive(true);
-        return cell;
-    }
-
     /// <summary>
     /// A slot group of Grill_0 (level 1: the last two slots open, 6 s), each slot holding its
     /// machine and a "Lock".
@@ -387,7 +368,7 @@ public class KitchenTests : IDisposable
         {
             Transform slot = TestScene.Add<Slot>("Slot", grill.transform).transform;
             TestScene.Add("Lock", slot);
-            cells[i] = Cell<T>("Machine", slot, 700 + 150 * i, 850, parts);
+            cells[i] = scene.Cell("Machine", new Vector3(700 + 150 * i, 850, 0), slot, parts);
         }
         EngineHost.Step();
         return cells;
@@ -398,11 +379,10 @@ public class KitchenTests : IDisposable
     /// </summary>
     private static T Item<T>(string name, DragAndDropCell cell, FoodTypeData food, Action<T> parts = null) where T : SpriteChangableItem
     {
-        Transform root = Root(name, cell.RootTransform, 0, 0);
+        RectTransform root = TestScene.Add<RectTransform>(name, cell.RootTransform);
+        root.sizeDelta = new Vector2(80, 80);
         root.gameObject.SetActive(false);
-        T item = LevelScene.Graphic<T>("Item", root, 40);
-        item.initialFoodTypeID = food;
-        item.additionalServeSprites = new Sprite[0];
+        T item = LevelScene.Food<T>(root, food);
         parts?.Invoke(item);
         root.gameObject.SetActive(true);
         return item;

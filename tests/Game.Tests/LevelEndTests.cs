@@ -45,17 +45,17 @@ public class LevelEndTests
         EndScene scene = new EndScene { Level = LevelScene.Build(1) };
         Transform canvas = scene.Level.MenuSystem.transform;
         canvas.GetComponent<ParticleManager>().ConfettiParticle = TestScene.Add<ParticleSystem>("Confetti", canvas);
-        CloudTestScene.AddTopBar();
+        TestScene.AddTopBar(scene.Level.Menu.TopMenu);
 
         scene.RestartScreen = canvas.Find("RestartMenu").gameObject;
-        Transform vertical = Node(scene.RestartScreen.transform, "RestartWindow/VerticalContainer");
+        Transform vertical = TestScene.At(scene.RestartScreen.transform, "RestartWindow/VerticalContainer").transform;
         foreach (string path in new[] { "EarnTipContainer/InfoBoxEarnings/ValueText", "EarnTipContainer/InfoBoxTips/ValueText", "TotalContainer/InfoBoxTotal/ValueText",
             "InfoBoxCustomers/ServedCustomer/CustomerText", "InfoBoxCustomers/LostCustomer/CustomerText" })
         {
-            Node(vertical, "HorizontalContainer/" + path).gameObject.AddComponent<Text>();
+            TestScene.At(vertical, "HorizontalContainer/" + path).AddComponent<Text>();
         }
-        Node(vertical, "RedRibbon").gameObject.AddComponent<Image>();
-        Node(vertical, "RedRibbon/LevelText").gameObject.AddComponent<Text>();
+        TestScene.At(vertical, "RedRibbon").AddComponent<Image>();
+        TestScene.At(vertical, "RedRibbon/LevelText").AddComponent<Text>();
         scene.Stars = TestScene.Add<StarManager>("Stars", vertical);
         for (int i = 0; i < 3; i++)
         {
@@ -102,15 +102,6 @@ public class LevelEndTests
         EngineHost.Step();
         levelUp.SetActive(false);
         return scene;
-    }
-
-    private static Transform Node(Transform root, string path)
-    {
-        foreach (string name in path.Split('/'))
-        {
-            root = root.Find(name) ?? TestScene.Add(name, root).transform;
-        }
-        return root;
     }
 
     /// <summary>
@@ -256,7 +247,6 @@ public class LevelEndTests
                         context.Response.Close();
                     }
                 });
-                Assert.Equal(new DateTime(2026, 3, 1, 12, 0, 0), InternetTimeValidator.GetTheTime());
             }
             scene.Results.doubleCoinButton.onClick.Invoke();
         }

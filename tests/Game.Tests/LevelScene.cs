@@ -105,13 +105,18 @@ public class LevelScene
 
     /// <summary>
     /// A kitchen cell as the scene holds one: the cell and the items it takes are siblings under
-    /// one root.
+    /// one root, built asleep so the parts it looks up on waking are there.
     /// </summary>
-    public T Cell<T>(string name, Vector3 position, Transform parent = null) where T : DragAndDropCell
+    public T Cell<T>(string name, Vector3 position, Transform parent = null, System.Action<T> parts = null) where T : DragAndDropCell
     {
-        Transform cellRoot = TestScene.Add(name, parent ?? Kitchen).transform;
+        RectTransform cellRoot = TestScene.Add<RectTransform>(name, parent ?? Kitchen);
+        cellRoot.sizeDelta = new Vector2(80, 80);
         cellRoot.localPosition = position;
-        return Graphic<T>("Cell", cellRoot, 80);
+        cellRoot.gameObject.SetActive(false);
+        T cell = Graphic<T>("Cell", cellRoot, 80);
+        parts?.Invoke(cell);
+        cellRoot.gameObject.SetActive(true);
+        return cell;
     }
 
     public static T Graphic<T>(string name, Transform parent, float size) where T : Component
@@ -119,6 +124,17 @@ public class LevelScene
         GameObject gameObject = TestScene.Add(name, parent);
         gameObject.AddComponent<Image>().rectTransform.sizeDelta = new Vector2(size, size);
         return gameObject.AddComponent<T>();
+    }
+
+    /// <summary>
+    /// A food item under its root.
+    /// </summary>
+    public static T Food<T>(Transform root, FoodTypeData food) where T : SpriteChangableItem
+    {
+        T item = Graphic<T>("Item", root, 40);
+        item.initialFoodTypeID = food;
+        item.additionalServeSprites = new Sprite[0];
+        return item;
     }
 
     private static void RegisterPrefabs()
@@ -131,9 +147,7 @@ public class LevelScene
         GameObject plate = Prefab("Plate 1");
         Graphic<PlateCell>("Cell", plate.transform, 60);
         // The plate restocks from its source cell as ingredients do.
-        IngredientItem plateItem = Graphic<IngredientItem>("Item", plate.transform, 40);
-        plateItem.initialFoodTypeID = Plate;
-        plateItem.additionalServeSprites = new Sprite[0];
+        Food<IngredientItem>(plate.transform, Plate);
         GameObject holders = TestScene.Add("Holders", plate.transform);
         holders.AddComponent<LocationHolderManager>();
         TestScene.Add<LocationHolder>("Holder", holders.transform).acceptedTypeDatas = new List<FoodTypeData> { Kebab, Chicken };
@@ -142,9 +156,7 @@ public class LevelScene
         foreach (var (name, food) in new[] { ("Kebab", Kebab), ("Chicken", Chicken), ("Ayran", Ayran), ("Salad", Salad), ("Tomato", Tomato) })
         {
             GameObject item = Prefab(name + " 1");
-            IngredientItem ingredient = Graphic<IngredientItem>("Item", item.transform, 40);
-            ingredient.initialFoodTypeID = food;
-            ingredient.additionalServeSprites = new Sprite[0];
+            Food<IngredientItem>(item.transform, food);
             Register("Prefabs/Map01/" + name + " 1", item);
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using static TestScene;
 
 /// <summary>
 /// The MainMenu scene's objects that the map and store code finds: the top bar, the purchaser, and
@@ -22,15 +23,7 @@ public class MainMenuScene
         root.SetActive(false);
         Transform r = root.transform;
 
-        Transform holder = At(r, "TopMenu/ButtonHolder").transform;
-        At(holder, "CoinContainerButton").AddComponent<Button>();
-        At(holder, "CoinContainerButton/CoinText").AddComponent<Text>();
-        At(holder, "DiamondContainerButton").AddComponent<Button>();
-        At(holder, "DiamondContainerButton/DiamondText").AddComponent<Text>();
-        At(holder, "ExperienceContainer/ExperienceText").AddComponent<Text>();
-        At(holder, "ExperienceContainer/ExperienceLevelText").AddComponent<Text>();
-        At(holder, "ExperienceContainer/ExperienceBarBlue").AddComponent<Image>();
-        holder.parent.gameObject.AddComponent<TopMenuManager>();
+        AddTopBar(At(r, "TopMenu"));
         At(r, "Purchaser").AddComponent<GarnorexPurchaser>();
 
         Transform canvas = At(r, "MenuCanvas").transform;
@@ -143,15 +136,5 @@ public class MainMenuScene
         At(campaign, "Timer").AddComponent<CountDownTimer>();
         campaign.gameObject.AddComponent<IAPCampaignMenu>().promotionItem = item.gameObject.AddComponent<InAppItem>();
         menu.gameObject.AddComponent<IAPMenuManager>();
-    }
-
-    // Finds or makes each object along the path.
-    private static GameObject At(Transform parent, string path)
-    {
-        foreach (string name in path.Split('/'))
-        {
-            parent = parent.Find(name) ?? TestScene.Add(name, parent).transform;
-        }
-        return parent.gameObject;
     }
 }

@@ -34,6 +34,7 @@ public class MapTests
         Assert.True(scene.IsShown(Popups + "BuyPopup"));
         Assert.Equal("500", scene.Get<Text>(Buy + "/PriceInfoContainer/Coin/PriceInfoText").text);
         Assert.Equal("5", scene.Get<Text>(Buy + "/PriceInfoContainer/Diamond/PriceInfoText").text);
+        Assert.False(scene.IsShown(Popups + "BuyPopup/LevelWindow/MapInfoContainer/ExperienceRequired"));
         scene.Press(Buy);
         EngineHost.Advance(1f);
 

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Builds in code the scene objects a test needs, as a scene file would hold them.
@@ -41,5 +42,37 @@ public static class TestScene
     public static T Add<T>(string name, Transform parent = null) where T : Component
     {
         return Add(name, parent).AddComponent<T>();
+    }
+
+    /// <summary>
+    /// The top bar with the children TopMenuManager finds under each named button holder, on
+    /// topBar or a new "TopMenu".
+    /// </summary>
+    public static TopMenuManager AddTopBar(GameObject topBar = null, params string[] holderNames)
+    {
+        topBar = topBar ?? Add("TopMenu");
+        foreach (string holderName in holderNames.Length > 0 ? holderNames : new[] { "ButtonHolder" })
+        {
+            Transform holder = Add(holderName, topBar.transform).transform;
+            Add<Text>("CoinText", Add<Button>("CoinContainerButton", holder).transform);
+            Add<Text>("DiamondText", Add<Button>("DiamondContainerButton", holder).transform);
+            Transform experience = Add("ExperienceContainer", holder).transform;
+            Add<Text>("ExperienceText", experience);
+            Add<Text>("ExperienceLevelText", experience);
+            Add<Image>("ExperienceBarBlue", experience);
+        }
+        return topBar.AddComponent<TopMenuManager>();
+    }
+
+    /// <summary>
+    /// Finds or makes each object along the path.
+    /// </summary>
+    public static GameObject At(Transform parent, string path)
+    {
+        foreach (string name in path.Split('/'))
+        {
+            parent = parent.Find(name) ?? Add(name, parent).transform;
+        }
+        return parent.gameObject;
     }
 }

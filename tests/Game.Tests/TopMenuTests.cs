@@ -11,7 +11,7 @@ public class TopMenuTests
         SaveManager.AddCoins(1000);
         SaveManager.AddDiamonds(20);
         SaveManager.SetExperiencePoints(10);
-        TopMenuManager topMenu = BuildTopBar("ButtonHolder");
+        TopMenuManager topMenu = TestScene.AddTopBar();
         EngineHost.Step();
 
         Text coinText = topMenu.transform.Find("ButtonHolder/CoinContainerButton/CoinText").GetComponent<Text>();
@@ -36,7 +36,7 @@ public class TopMenuTests
         TestScene.Reset();
         SaveManager.AddCoins(300);
         RemoteConfigContainer.GetConfig<GeneralConfig>("general").ABTestVariantId = 2;
-        TopMenuManager topMenu = BuildTopBar("ButtonHolder", "ButtonHolder_2");
+        TopMenuManager topMenu = TestScene.AddTopBar(null, "ButtonHolder", "ButtonHolder_2");
         EngineHost.Step();
 
         Assert.False(topMenu.transform.Find("ButtonHolder").gameObject.activeSelf);
@@ -47,21 +47,5 @@ public class TopMenuTests
     private static string Shown(int count)
     {
         return string.Format("{0:N0}", count);
-    }
-
-    private static TopMenuManager BuildTopBar(params string[] holderNames)
-    {
-        GameObject topBar = TestScene.Add("TopMenu");
-        foreach (string holderName in holderNames)
-        {
-            Transform holder = TestScene.Add(holderName, topBar.transform).transform;
-            TestScene.Add<Text>("CoinText", TestScene.Add<Button>("CoinContainerButton", holder).transform);
-            TestScene.Add<Text>("DiamondText", TestScene.Add<Button>("DiamondContainerButton", holder).transform);
-            Transform experience = TestScene.Add("ExperienceContainer", holder).transform;
-            TestScene.Add<Text>("ExperienceText", experience);
-            TestScene.Add<Text>("ExperienceLevelText", experience);
-            TestScene.Add<Image>("ExperienceBarBlue", experience);
-        }
-        return topBar.AddComponent<TopMenuManager>();
     }
 }

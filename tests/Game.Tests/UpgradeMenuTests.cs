@@ -85,14 +85,7 @@ public class UpgradeMenuTests
         kitchen.NoCoins.SetActive(false);
         kitchen.NoDiamond.SetActive(false);
 
-        Transform holder = TestScene.Add("ButtonHolder", scene.Menu.TopMenu.transform).transform;
-        TestScene.Add<Text>("CoinText", TestScene.Add<Button>("CoinContainerButton", holder).transform);
-        TestScene.Add<Text>("DiamondText", TestScene.Add<Button>("DiamondContainerButton", holder).transform);
-        Transform experience = TestScene.Add("ExperienceContainer", holder).transform;
-        TestScene.Add<Text>("ExperienceText", experience);
-        TestScene.Add<Text>("ExperienceLevelText", experience);
-        TestScene.Add<Image>("ExperienceBarBlue", experience);
-        scene.Menu.TopMenu.AddComponent<TopMenuManager>();
+        TestScene.AddTopBar(scene.Menu.TopMenu);
 
         kitchen.TapBoard = scene.Cell<TapBoardCell>("TapBoard", new Vector3(400, 250, 0));
         kitchen.TapBoard.slotType = SlotType.TapBoard_0;

@@ -13,7 +13,6 @@ namespace Garnorex.Analytics
         public enum ErrorSeverity
         {
             Info,
-            Warning,
             Error
         }
 

@@ -14,11 +14,8 @@ namespace Firebase
 
         public string Name
         {
-            get { return "[DEFAULT]"; }
+            get { return "default"; }
         }
-
-        /// <summary>Recorded by FirebaseEditorExtensions; nothing connects to it.</summary>
-        internal string DatabaseUrl { get; set; }
 
         public static Task<DependencyStatus> CheckAndFixDependenciesAsync()
         {

@@ -3,7 +3,6 @@ namespace Firebase.DynamicLinks
 {
     public enum DynamicLinkPathLength
     {
-        Default,
         Unguessable
     }
 }

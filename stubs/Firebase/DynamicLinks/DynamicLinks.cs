@@ -18,12 +18,11 @@ namespace Firebase.DynamicLinks
 
         public static event EventHandler<ReceivedDynamicLinkEventArgs> DynamicLinkReceived;
 
-        /// <summary>The path is a stable hash of the long link: 17 characters when unguessable, else 4.</summary>
+        /// <summary>The path is a stable hash of the long link, 17 characters long as the game asks for an unguessable one.</summary>
         public static Task<ShortDynamicLink> GetShortLinkAsync(DynamicLinkComponents components, DynamicLinkOptions options)
         {
             string hash = Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(components.LongDynamicLink.AbsoluteUri))).ToLowerInvariant();
-            int length = options.PathLength == DynamicLinkPathLength.Unguessable ? 17 : 4;
-            Uri url = new Uri(components.DomainUri + "/" + hash.Substring(0, length));
+            Uri url = new Uri(components.DomainUri + "/" + hash.Substring(0, 17));
             return Task.FromResult(new ShortDynamicLink(url, new List<string>()));
         }
 

@@ -1,16 +1,9 @@
-// Stand-in for the Unity engine's PointerEventData and BaseEventData: where the pointer is.
+// Stand-in for the Unity engine's PointerEventData: where the pointer is.
 namespace UnityEngine.EventSystems
 {
-    public class BaseEventData
+    public class PointerEventData
     {
-        public BaseEventData(EventSystem eventSystem)
-        {
-        }
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+        public PointerEventData(EventSystem eventSystem)
         {
         }
 

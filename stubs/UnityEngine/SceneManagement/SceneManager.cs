@@ -9,8 +9,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single,
-        Additive
+        Single
     }
 
     public static class SceneManager
@@ -49,10 +48,7 @@ namespace UnityEngine.SceneManagement
             {
                 var (scene, mode, operation) = requested[0];
                 requested.RemoveAt(0);
-                if (mode == LoadSceneMode.Single)
-                {
-                    EngineHost.DestroySceneObjects();
-                }
+                EngineHost.DestroySceneObjects();
                 if (EngineHost.Scenes.TryGetValue(scene.name, out Action builder))
                 {
                     builder();

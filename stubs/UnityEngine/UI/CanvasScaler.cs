@@ -5,7 +5,7 @@ namespace UnityEngine.UI
 {
     public class CanvasScaler : UIBehaviour
     {
-        [SerializeField] private Vector2 resolution = new Vector2(800f, 600f);
+        [SerializeField] private Vector2 resolution;
 
         public Vector2 referenceResolution
         {

@@ -56,7 +56,7 @@ namespace UnityEngine.UI
                 {
                     return;
                 }
-                valueIndex = Mathf.Clamp(value, 0, optionList.Count - 1);
+                valueIndex = Math.Clamp(value, 0, optionList.Count - 1);
                 changed.Invoke(valueIndex);
             }
         }
