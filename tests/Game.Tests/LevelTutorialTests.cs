@@ -52,6 +52,23 @@ public class LevelTutorialTests
     }
 
     [Fact]
+    public void QuittingALevelInItsTutorialLeavesNoTutorialOnForTheNextLevel()
+    {
+        TestScene.Reset();
+        LevelScene scene = LevelScene.Build(1, 0, 0, 0);
+        scene.StartLevel(1);
+        EngineHost.Advance(1.5f);
+        Assert.True(scene.Tutorial.IsTutorialActive);
+
+        EngineHost.Run(GamePlayController.Instance.QuitTheGame);
+        EngineHost.Step(2);
+        scene.StartLevel(0);
+
+        Assert.False(scene.Tutorial.IsTutorialActive);
+        Assert.All(scene.Sources.Values.Select(LevelScene.ItemAt), item => Assert.True(Clickable(item)));
+    }
+
+    [Fact]
     public void LevelWithStarsOrWithoutTutorialDataStartsNoTutorial()
     {
         foreach (int level in new[] { 0, 2 })
