@@ -39,6 +39,19 @@ public class LaunchTests
         Assert.DoesNotContain(EngineHost.LogLines, line => line.StartsWith("Exception"));
     }
 
+    [Fact]
+    public void AFirstOpenUnderTheSecondABVariantGoesOnToTheStory()
+    {
+        TestScene.Reset();
+        SaveManager.Init();
+        SaveManager.SetTermsApprove(true);
+        RemoteConfigContainer.GetConfig<GeneralConfig>("general").ABSecondTestVariantId = 1;
+        FirstScene.Build();
+
+        EngineHost.Advance(3.1f);
+        Assert.Equal("Story", SceneManager.GetActiveScene().name);
+    }
+
     [Theory]
     [InlineData(true)]
     [InlineData(false)]
