@@ -128,6 +128,10 @@ public class DragAndDropCell : MonoBehaviour, ITutorialize
         transform.localScale = initialScale;
     }
 
+    /// <summary>
+    /// Drop targets stay open during a tutorial, as the items lock themselves; a tap board overrides
+    /// this to block the boards of other slots.
+    /// </summary>
     public virtual void StartOrEndTutorial(FoodTypeData foodType, SlotType slotType, bool condition)
     {
     }

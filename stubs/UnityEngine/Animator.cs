@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's Animator: records the triggers it is asked for, for the host and tests to read;
-// every state plays at speed 1.
+// Stand-in for the Unity engine's Animator: records the triggers, bools and state it is asked for, for the host and
+// tests to read; every state plays at speed 1.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,6 +8,11 @@ namespace UnityEngine
     {
         // Stand-in only: the triggers set and not reset.
         public HashSet<string> Triggers { get; } = new();
+
+        // Stand-in only: the state last asked for with Play.
+        public int PlayedState { get; private set; }
+
+        private readonly Dictionary<string, bool> bools = new();
 
         public static int StringToHash(string name)
         {
@@ -31,10 +36,17 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value)
         {
+            bools[name] = value;
+        }
+
+        public bool GetBool(string name)
+        {
+            return bools.TryGetValue(name, out bool value) && value;
         }
 
         public void Play(int stateNameHash)
         {
+            PlayedState = stateNameHash;
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

@@ -3,19 +3,8 @@ namespace UnityEngine
 {
     public class CanvasGroup : Behaviour
     {
-        [SerializeField] private float alphaValue = 1f;
-        [SerializeField] private bool interactableValue = true;
+        [field: SerializeField] public float alpha { get; set; } = 1f;
 
-        public float alpha
-        {
-            get => alphaValue;
-            set => alphaValue = value;
-        }
-
-        public bool interactable
-        {
-            get => interactableValue;
-            set => interactableValue = value;
-        }
+        [field: SerializeField] public bool interactable { get; set; } = true;
     }
 }

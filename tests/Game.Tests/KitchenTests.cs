@@ -34,6 +34,7 @@ public class KitchenTests : IDisposable
         AchievementManager achievements = TestScene.Add<AchievementManager>("AchievementManager", scene.Root.transform);
         TapBoardCell board = scene.Cell<TapBoardCell>("TapBoard", new Vector3(700, 700, 0));
         board.slotType = SlotType.TapBoard_0;
+        board.TapAnimator = TestScene.Add<Animator>("Hands", board.transform);
         EngineHost.Step();
         DragAndDropItem salad = LevelScene.ItemAt(scene.Sources["Salad"]);
         LevelScene.Drag(salad, board);
@@ -48,6 +49,7 @@ public class KitchenTests : IDisposable
         LevelScene.Drag(tomato, board);
         Assert.Same(tomato, LevelScene.ItemAt(board));
         Assert.True(tomato.RaycastLock);
+        Assert.Equal(Animator.StringToHash("idle"), board.TapAnimator.PlayedState);
 
         // TapBoard_0 level 1 has 12 in its data: a board sprite every 12 / 3 = 4 taps.
         for (int i = 0; i < 7; i++)
@@ -55,6 +57,7 @@ public class KitchenTests : IDisposable
             Tap(board);
         }
         Assert.Equal("halved", tomato.GetComponent<Image>().sprite.name);
+        Assert.True(board.TapAnimator.GetBool("LeftClick") && !board.TapAnimator.GetBool("RightClick"));
         Assert.Same(tomato, LevelScene.ItemAt(board));
         Tap(board);
         EngineHost.Step();
@@ -87,6 +90,7 @@ public class KitchenTests : IDisposable
         Assert.Same(kebab, LevelScene.ItemAt(grills[2]));
         Assert.False(kebab.GetComponent<Image>().raycastTarget);
         EngineHost.Advance(3f);
+        Assert.InRange(AkSoundEngine.RtpcValues["time_passed"], 2.5f, 3f);
         scene.Controller.PauseTheGame();
         EngineHost.Step(600);
         scene.Controller.ResumeTheGame();

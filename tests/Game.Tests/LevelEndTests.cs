@@ -150,6 +150,7 @@ public class LevelEndTests
         Assert.Equal("120", scene.Value("EarnTipContainer/InfoBoxEarnings/ValueText").text);
         Assert.Equal("30", scene.Value("EarnTipContainer/InfoBoxTips/ValueText").text);
         Assert.Equal(Earnings.ToString(), scene.Value("TotalContainer/InfoBoxTotal/ValueText").text);
+        Assert.Contains(SoundManagerWwise.coin_calculation, AkSoundEngine.StoppedEvents);
         Assert.Equal((controller.TotalCustomers - 2).ToString(), scene.Value("InfoBoxCustomers/LostCustomer/CustomerText").text);
         Assert.Equal(new[] { true, true, false }, scene.Stars.GetComponentsInChildren<Image>(true).Select(star => star.gameObject.activeSelf));
         Assert.True(scene.Results.navigationButtons.All(button => button.interactable));

@@ -12,18 +12,12 @@ namespace UnityEngine.UI
         [Serializable]
         public class OptionData
         {
-            [SerializeField] private string textValue;
-
             public OptionData(string text)
             {
-                textValue = text;
+                this.text = text;
             }
 
-            public string text
-            {
-                get => textValue;
-                set => textValue = value;
-            }
+            [field: SerializeField] public string text { get; private set; }
         }
 
         [Serializable]
@@ -31,45 +25,35 @@ namespace UnityEngine.UI
         {
         }
 
-        [SerializeField] private List<OptionData> optionList = new List<OptionData>();
         [SerializeField] private int valueIndex;
-        [SerializeField] private DropdownEvent changed = new DropdownEvent();
 
-        public List<OptionData> options
-        {
-            get => optionList;
-            set => optionList = value;
-        }
+        [field: SerializeField] public List<OptionData> options { get; private set; } = new List<OptionData>();
 
-        public DropdownEvent onValueChanged
-        {
-            get => changed;
-            set => changed = value;
-        }
+        [field: SerializeField] public DropdownEvent onValueChanged { get; private set; } = new DropdownEvent();
 
         public int value
         {
             get => valueIndex;
             set
             {
-                if (value == valueIndex || optionList.Count == 0)
+                if (value == valueIndex || options.Count == 0)
                 {
                     return;
                 }
-                valueIndex = Math.Clamp(value, 0, optionList.Count - 1);
-                changed.Invoke(valueIndex);
+                valueIndex = Math.Clamp(value, 0, options.Count - 1);
+                onValueChanged.Invoke(valueIndex);
             }
         }
 
         public void ClearOptions()
         {
-            optionList.Clear();
+            options.Clear();
             valueIndex = 0;
         }
 
         public void AddOptions(List<string> options)
         {
-            optionList.AddRange(options.Select(o => new OptionData(o)));
+            this.options.AddRange(options.Select(o => new OptionData(o)));
         }
     }
 }
