@@ -38,8 +38,6 @@ public class CustomerCell : DragAndDropCell
         }
     }
 
-    public GameObject Customer => customer;
-
     protected override void OnEnable()
     {
         base.OnEnable();

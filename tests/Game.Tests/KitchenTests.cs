@@ -167,7 +167,7 @@ public class KitchenTests : IDisposable
             GameObject smoke = TestScene.Add("Smoke", item.transform);
             smoke.AddComponent<ParticleBurnAnimator>();
             TestScene.Add<ParticleSystem>("Particles", smoke.transform);
-            TestScene.Add<Image>("Cooking", item.transform).gameObject.AddComponent<CookingSpriteAnimator>();
+            TestScene.Add<Image>("Cooking", item.transform).gameObject.AddComponent<CookingSpriteAnimator>().rollFrames = new[] { new Sprite() };
         });
         BurnableItem pide = (BurnableItem)plate;
         Image cooking = pide.GetComponentInChildren<CookingSpriteAnimator>().GetComponent<Image>();
@@ -305,7 +305,7 @@ public class KitchenTests : IDisposable
         jar.imageOfTheCell = jar.GetComponent<Image>();
         jar.createdFoodType = LevelScene.Chicken;
         Image pickle = TestScene.Add<Image>("Pickle", jar.transform);
-        pickle.gameObject.AddComponent<PickleTransformAnimator>();
+        pickle.gameObject.AddComponent<PickleTransformAnimator>().rollFrames = new[] { new Sprite() };
         EngineHost.Step();
         Assert.Equal("grill 1", jar.imageOfTheCell.sprite.name);
 

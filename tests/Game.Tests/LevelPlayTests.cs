@@ -30,7 +30,7 @@ public class LevelPlayTests
         Assert.Equal("3", scene.Menu.CustomerNumberText.text);
         Assert.Equal(0, scene.Controller.TotalEarnings);
         EngineHost.Advance(1.5f);
-        Assert.Null(seat.Customer);
+        Assert.Null(LevelScene.CustomerBar(seat));
         Assert.False(seat.IsCellAvailable());
 
         LevelScene.Tap(seat.TipCell);
@@ -59,7 +59,7 @@ public class LevelPlayTests
         Assert.Same(kebab, LevelScene.ItemAt(scene.Sources["Kebab"]));
         Assert.Same(emptyPlate, LevelScene.ItemAt(scene.Sources["Plate"]));
         Assert.False(seat.TipCell.IsActive);
-        Assert.NotNull(seat.Customer);
+        Assert.NotNull(LevelScene.CustomerBar(seat));
         Assert.Equal(0, scene.Controller.CustomersServed);
         // The next drag still works: the refused drags ended.
         LevelScene.Drag(scene.PlateWithKebab(), seat);
@@ -72,14 +72,14 @@ public class LevelPlayTests
         // It leaves before the next customer comes at 10 s.
         LevelScene scene = StartLevel0(customerWaitingTime: 5f);
         CustomerCell seat = scene.TakenSeat();
-        Image timeBar = seat.Customer.GetComponentInChildren<TimeBar>().GetComponent<Image>();
+        Image timeBar = LevelScene.CustomerBar(seat).GetComponent<Image>();
 
         EngineHost.Advance(2f);
         Assert.InRange(timeBar.fillAmount, 0.45f, 0.55f);
         EngineHost.Advance(4.5f);
 
         Assert.True(seat.IsCellAvailable());
-        Assert.Null(seat.Customer);
+        Assert.Null(LevelScene.CustomerBar(seat));
         Assert.False(seat.TipCell.IsActive);
         Assert.Equal(0, scene.Controller.CustomersServed);
         Assert.Equal(0, scene.Controller.TotalEarnings);
@@ -103,7 +103,7 @@ public class LevelPlayTests
         Assert.False(scene.Controller.IsGameFinished);
         // The first seat waits for its tip, so the fourth customer never finds a seat.
         Assert.True(first.TipCell.IsActive);
-        Assert.Equal(2, scene.Seats.FindAll(seat => seat.Customer != null).Count);
+        Assert.Equal(2, scene.Seats.FindAll(seat => LevelScene.CustomerBar(seat) != null).Count);
         EngineHost.Advance(3f);
 
         Assert.True(scene.Controller.IsGameFinished);

@@ -226,7 +226,15 @@ public class LevelScene
     /// </summary>
     public CustomerCell TakenSeat()
     {
-        return Seats.Find(seat => !seat.IsCellAvailable() && seat.Customer != null);
+        return Seats.Find(seat => !seat.IsCellAvailable() && CustomerBar(seat) != null);
+    }
+
+    /// <summary>
+    /// The time bar of the customer seated at the seat, or null while no customer is there.
+    /// </summary>
+    public static TimeBar CustomerBar(CustomerCell seat)
+    {
+        return seat.transform.parent.GetComponentInChildren<TimeBar>();
     }
 
     /// <summary>
