@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The in-app store, on an object of the main menu scene. No store is linked: the stand-in behind
-/// it is ready as soon as it starts and sells nothing, so no purchase is ever paid.
+/// The in-app store, on an object of the main menu scene. No store is linked: it is ready as soon
+/// as it starts and sells nothing, so no purchase is ever paid.
 /// </summary>
 public class GarnorexPurchaser : MonoBehaviour
 {

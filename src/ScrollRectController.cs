@@ -7,7 +7,7 @@ using UnityEngine;
 public class ScrollRectController : MonoBehaviour
 {
     public RectTransform content;
-    public float snapDuration = 0.3f;
+    private const float SnapDuration = 0.3f;
 
     public IEnumerator SnapToIndexAnim(int index, int count)
     {
@@ -15,9 +15,9 @@ public class ScrollRectController : MonoBehaviour
         // brings that element to the top of the view.
         Vector3 start = content.localPosition;
         Vector3 target = new Vector3(start.x, content.sizeDelta.y * index / count, start.z);
-        for (float time = 0f; time < snapDuration; time += Time.deltaTime)
+        for (float time = 0f; time < SnapDuration; time += Time.deltaTime)
         {
-            content.localPosition = Vector3.Lerp(start, target, time / snapDuration);
+            content.localPosition = Vector3.Lerp(start, target, time / SnapDuration);
             yield return null;
         }
         content.localPosition = target;

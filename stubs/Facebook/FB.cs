@@ -1,7 +1,10 @@
 // Stand-in for the Facebook SDK's FB facade: one local user signs in; callbacks run at once; the Graph
-// API answers "/me" with that user and picture queries with a texture; shares and app requests succeed.
+// API answers a signed-in user only: "/me" with that user and picture queries with a texture of the size asked
+// for; shares and app requests succeed.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Web;
 using UnityEngine;
 
 namespace Facebook.Unity
@@ -57,24 +60,31 @@ namespace Facebook.Unity
 
         public static void ActivateApp()
         {
+            Debug.Log("FB stand-in - app activation logged");
         }
 
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback)
         {
             FacebookResult result = new FacebookResult { RawResult = "{\"data\":[]}" };
-            if (query.TrimStart('/').StartsWith("me"))
+            if (!IsLoggedIn)
+            {
+                result.Error = "An active access token must be used";
+                result.RawResult = "{\"error\":{\"message\":\"" + result.Error + "\"}}";
+            }
+            else if (query.TrimStart('/').StartsWith("me"))
             {
                 result.RawResult = "{\"id\":\"" + LocalUserId + "\",\"name\":\"" + LocalUserName + "\"}";
             }
             else if (query.Contains("picture"))
             {
+                NameValueCollection size = HttpUtility.ParseQueryString(query.Substring(query.IndexOf('?') + 1));
                 result.RawResult = "{}";
-                result.Texture = new Texture2D(1, 1);
+                result.Texture = new Texture2D(int.Parse(size["width"]), int.Parse(size["height"]));
             }
             callback?.Invoke(result);
         }
 
-        public static void FeedShare(string toId, Uri link, string linkName, string linkCaption, string linkDescription, Uri picture, string mediaSource, FacebookDelegate<IShareResult> callback)
+        public static void FeedShare(string toId, Uri link, string linkName, string linkCaption, string linkDescription, Uri picture, string mediaSource, FacebookDelegate<IResult> callback)
         {
             Debug.Log("FB stand-in - feed share: " + link);
             callback?.Invoke(new FacebookResult { RawResult = "{\"posted\":true}" });

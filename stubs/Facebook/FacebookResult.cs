@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Facebook.Unity
 {
-    internal class FacebookResult : ILoginResult, IGraphResult, IShareResult, IAppRequestResult
+    internal class FacebookResult : ILoginResult, IGraphResult, IAppRequestResult
     {
         public string Error { get; set; }
 

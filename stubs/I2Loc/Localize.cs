@@ -7,11 +7,8 @@ namespace I2.Loc
 {
     public class Localize : MonoBehaviour
     {
-        public string Term { get; private set; }
-
         public void SetTerm(string term)
         {
-            Term = term;
             Text text = GetComponent<Text>();
             if (text != null)
             {

@@ -1,4 +1,4 @@
-// Stand-in for SimpleTween's SimpleTweener: tweens of int, float and Color, stepped once per engine
+// Stand-in for SimpleTween's SimpleTweener: tweens of int and Color, stepped once per engine
 // frame by the stand-in clock (Time.deltaTime).
 using System;
 using System.Collections.Generic;
@@ -26,18 +26,13 @@ namespace SimpleTween
 
         static object Lerp(object from, object to, float t)
         {
-            switch (from)
+            if (from is int start)
             {
-                case int a:
-                    return (int)Math.Round(a + ((int)to - a) * (double)t);
-                case float a:
-                    return a + ((float)to - a) * t;
-                case Color a:
-                    Color b = (Color)to;
-                    return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-                default:
-                    throw new NotSupportedException("SimpleTween stand-in tweens int, float and Color only: " + from?.GetType());
+                return (int)Math.Round(start + ((int)to - start) * (double)t);
             }
+            Color a = (Color)from;
+            Color b = (Color)to;
+            return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
         }
 
         static void StepAll()

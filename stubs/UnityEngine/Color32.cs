@@ -31,7 +31,5 @@ namespace UnityEngine
         public static implicit operator Color32(Color c) => new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
 
         private static byte ToByte(float value) => (byte)Mathf.RoundToInt(Mathf.Clamp01(value) * 255f);
-
-        public override string ToString() => $"RGBA({r}, {g}, {b}, {a})";
     }
 }

@@ -19,7 +19,5 @@ namespace UnityEngine
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 
         public static int Min(int a, int b) => a < b ? a : b;
-
-        public static int Max(int a, int b) => a > b ? a : b;
     }
 }

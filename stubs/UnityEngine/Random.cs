@@ -6,8 +6,6 @@ namespace UnityEngine
         private const int Seed = 12345;
         private static System.Random generator = new System.Random(Seed);
 
-        public static float value => (float)generator.NextDouble();
-
         public static int Range(int minInclusive, int maxExclusive)
         {
             return maxExclusive <= minInclusive ? minInclusive : generator.Next(minInclusive, maxExclusive);

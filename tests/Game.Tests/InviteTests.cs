@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using Firebase.DynamicLinks;
 using Garnorex.FirebaseSystems.DynamicLinks;
 using UnityEngine;
@@ -78,7 +79,7 @@ public class InviteTests
     }
 
     [Fact]
-    public void TheInviteSharesALinkHoldingTheUserId()
+    public async Task TheInviteSharesALinkHoldingTheUserId()
     {
         TestScene.Reset();
         CloudTestScene.AddServices();
@@ -90,7 +91,7 @@ public class InviteTests
         EngineHost.Step(2);
 
         Assert.Contains("invitedby=" + userId, Uri.UnescapeDataString(links.CreateAndDisplayLongLink().AbsoluteUri));
-        string shortLink = links.CreateAndDisplayShortLinkAsync().Result.Url.ToString();
+        string shortLink = (await links.CreateAndDisplayShortLinkAsync()).Url.ToString();
         Assert.Equal(I2.Loc.LocalizationManager.GetTranslation("Invite_MessageText") + " " + shortLink, NativeShare.LastShared);
     }
 

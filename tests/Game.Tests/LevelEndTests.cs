@@ -26,7 +26,6 @@ public class LevelEndTests
         public DoubleCoinButton DoubleCoin;
         public PopUpMenu NoInternet;
         public LevelUpPopup LevelUp;
-        public AchievementManager Achievements;
         public bool LoadedBeforeListener;
 
         public Text Value(string path)
@@ -97,8 +96,8 @@ public class LevelEndTests
         TestScene.Add<Button>("ContinueButton", levelUp.transform).gameObject.AddComponent<EndGameButton>();
         scene.LevelUp = levelUp.AddComponent<LevelUpPopup>();
 
-        scene.Achievements = TestScene.Add<AchievementManager>("AchievementManager", scene.Level.Root.transform);
-        scene.Achievements.RegisterOnLoadListener(() => scene.LoadedBeforeListener = scene.Achievements.HasLoadedBefore);
+        AchievementManager achievements = TestScene.Add<AchievementManager>("AchievementManager", scene.Level.Root.transform);
+        achievements.RegisterOnLoadListener(() => scene.LoadedBeforeListener = achievements.HasLoadedBefore);
         EngineHost.Step();
         levelUp.SetActive(false);
         return scene;

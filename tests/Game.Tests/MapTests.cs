@@ -1,10 +1,11 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 5: the map buttons of the main menu, buying a map and entering it.
+/// Issue 5: the map buttons of the main menu, buying a map, entering it, and the lighthouse.
 /// </summary>
 public class MapTests
 {
@@ -100,5 +101,24 @@ public class MapTests
         EngineHost.Advance(0.2f);
 
         Assert.Equal("Map02", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void EachTapOnTheLighthouseSwapsItsFlaresAndItsEventIsSentOnce()
+    {
+        TestScene.Reset();
+        GameObject lightHouse = TestScene.Add("LightHouse");
+        Transform flares = TestScene.Add("FlareArray", lightHouse.transform).transform;
+        Image first = TestScene.Add<Image>("Flare0", flares);
+        Image second = TestScene.Add<Image>("Flare1", flares);
+        LightHouseEffect effect = lightHouse.AddComponent<LightHouseEffect>();
+        EngineHost.Step();
+        Assert.True(first.enabled && !second.enabled);
+
+        effect.OnPointerDown(new PointerEventData(EventSystem.current));
+        Assert.True(second.enabled && !first.enabled);
+        effect.OnPointerDown(new PointerEventData(EventSystem.current));
+        Assert.True(first.enabled && !second.enabled);
+        Assert.Single(EngineHost.LogLines, line => line == "Analytics: Surprise label=LightHouse value=1");
     }
 }

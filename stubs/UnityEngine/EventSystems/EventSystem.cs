@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 namespace UnityEngine.EventSystems
 {
-    public class EventSystem : UIBehaviour
+    public class EventSystem : MonoBehaviour
     {
         // The enabled one; the engine's scenes hold one, so one is made when none is there.
         public static EventSystem current =>

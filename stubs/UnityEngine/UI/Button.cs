@@ -1,22 +1,18 @@
-// Stand-in for the Unity engine's Button: the host presses it with onClick.Invoke().
-using System;
+// Stand-in for the Unity engine's Button: whether it can be pressed; the host presses it with onClick.Invoke().
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
-    public class Button : Selectable
+    public class Button : MonoBehaviour
     {
-        [Serializable]
-        public class ButtonClickedEvent : UnityEvent
-        {
-        }
+        [SerializeField] private bool interactableValue = true;
 
-        [SerializeField] private ButtonClickedEvent clicked = new ButtonClickedEvent();
+        public UnityEvent onClick { get; } = new UnityEvent();
 
-        public ButtonClickedEvent onClick
+        public bool interactable
         {
-            get => clicked;
-            set => clicked = value;
+            get => interactableValue;
+            set => interactableValue = value;
         }
     }
 }

@@ -1,9 +1,7 @@
 // Stand-in for the Unity engine's CanvasScaler: the resolution the UI was laid out for.
-using UnityEngine.EventSystems;
-
 namespace UnityEngine.UI
 {
-    public class CanvasScaler : UIBehaviour
+    public class CanvasScaler : MonoBehaviour
     {
         [SerializeField] private Vector2 resolution;
 

@@ -7,7 +7,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
-    public class Dropdown : Selectable
+    public class Dropdown : MonoBehaviour
     {
         [Serializable]
         public class OptionData
@@ -20,16 +20,11 @@ namespace UnityEngine.UI
             [field: SerializeField] public string text { get; private set; }
         }
 
-        [Serializable]
-        public class DropdownEvent : UnityEvent<int>
-        {
-        }
-
         [SerializeField] private int valueIndex;
 
         [field: SerializeField] public List<OptionData> options { get; private set; } = new List<OptionData>();
 
-        [field: SerializeField] public DropdownEvent onValueChanged { get; private set; } = new DropdownEvent();
+        public UnityEvent<int> onValueChanged { get; } = new UnityEvent<int>();
 
         public int value
         {

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's Image: the sprite shown and how much of it is filled.
 namespace UnityEngine.UI
 {
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         [SerializeField] private Sprite spriteValue;
         [SerializeField] private float fillAmountValue = 1f;

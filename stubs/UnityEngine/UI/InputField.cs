@@ -1,24 +1,13 @@
 // Stand-in for the Unity engine's InputField: setting text to a new value raises onValueChanged, as in the engine.
-using System;
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
-    public class InputField : Selectable
+    public class InputField : MonoBehaviour
     {
-        [Serializable]
-        public class OnChangeEvent : UnityEvent<string>
-        {
-        }
-
         [SerializeField] private string textValue = "";
-        [SerializeField] private OnChangeEvent changed = new OnChangeEvent();
 
-        public OnChangeEvent onValueChanged
-        {
-            get => changed;
-            set => changed = value;
-        }
+        public UnityEvent<string> onValueChanged { get; } = new UnityEvent<string>();
 
         public string text
         {
@@ -29,7 +18,7 @@ namespace UnityEngine.UI
                 if (textValue != value)
                 {
                     textValue = value;
-                    changed.Invoke(value);
+                    onValueChanged.Invoke(value);
                 }
             }
         }

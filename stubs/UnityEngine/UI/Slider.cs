@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's Slider: its value only.
 namespace UnityEngine.UI
 {
-    public class Slider : Selectable
+    public class Slider : MonoBehaviour
     {
         [SerializeField] private float sliderValue;
 

@@ -1,19 +1,13 @@
 // Stand-in for the Unity engine's Toggle: setting isOn to a new value raises onValueChanged, as in the engine.
-using System;
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
-    public class Toggle : Selectable
+    public class Toggle : MonoBehaviour
     {
-        [Serializable]
-        public class ToggleEvent : UnityEvent<bool>
-        {
-        }
-
         [SerializeField] private bool isOnValue;
 
-        public ToggleEvent onValueChanged = new ToggleEvent();
+        public UnityEvent<bool> onValueChanged { get; } = new UnityEvent<bool>();
 
         public bool isOn
         {

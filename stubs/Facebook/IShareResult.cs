@@ -1,7 +1,0 @@
-// Stand-in for the Facebook SDK's share result.
-namespace Facebook.Unity
-{
-    public interface IShareResult : IResult
-    {
-    }
-}
