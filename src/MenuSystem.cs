@@ -13,6 +13,17 @@ public class MenuSystem : MonoBehaviour
     private readonly Stack<MenuScreen> history = new Stack<MenuScreen>();
     private readonly List<MenuScreen> openPopUps = new List<MenuScreen>();
 
+    // Every screen and popup is saved active so that each wakes with the scene; once the scene
+    // has woken, all but its first screen are hidden.
+    private void Start()
+    {
+        GetCurrentScreen(null);
+        foreach (MenuScreen screen in GetComponentsInChildren<MenuScreen>())
+        {
+            screen.gameObject.SetActive(screen == currentScreen);
+        }
+    }
+
     public MenuScreen GetScreen(string screenName)
     {
         foreach (MenuScreen screen in GetComponentsInChildren<MenuScreen>(true))

@@ -234,24 +234,23 @@ public class TopMenuManager : MonoBehaviour
 
     public void DecreaseAndSaveMoney(MoneyType moneyType, int amount)
     {
-        // When inactive, nothing is deducted and only the texts are refreshed; a zero or negative
-        // amount deducts nothing.
+        // A zero or negative amount deducts nothing. The count-down plays only while active, since
+        // a coroutine cannot start on an inactive object; otherwise only the texts are refreshed.
+        if (amount <= 0)
+        {
+            return;
+        }
+        else if (moneyType == MoneyType.Coin)
+        {
+            SaveManager.DecreaseCoins(amount);
+        }
+        else
+        {
+            SaveManager.DecreaseDiamonds(amount);
+        }
         if (isActiveAndEnabled)
         {
-            if (amount <= 0)
-            {
-                return;
-            }
-            else if (moneyType == MoneyType.Coin)
-            {
-                SaveManager.DecreaseCoins(amount);
-                StartCoroutine(CoinAnim());
-            }
-            else
-            {
-                SaveManager.DecreaseDiamonds(amount);
-                StartCoroutine(DiamondAnim());
-            }
+            StartCoroutine(moneyType == MoneyType.Coin ? CoinAnim() : DiamondAnim());
         }
         else
         {

@@ -19,7 +19,7 @@ public class MainMenuScene
     public static MainMenuScene Build()
     {
         GameObject root = new GameObject("MainMenu");
-        // Built asleep and woken at once, as a scene loads; popups then start hidden.
+        // Built asleep and woken at once, as a scene loads, with every screen and popup active.
         root.SetActive(false);
         Transform r = root.transform;
 
@@ -52,10 +52,6 @@ public class MainMenuScene
         BuildInAppMenu(At(canvas, "InAppMenu").transform);
 
         root.SetActive(true);
-        foreach (string popUp in new[] { "MapInfoPopup", "NoCoinsPopupMenu", "NoDiamondPopupMenu", "InAppMenu" })
-        {
-            canvas.Find(popUp).gameObject.SetActive(false);
-        }
         return new MainMenuScene { Root = r };
     }
 
@@ -120,9 +116,11 @@ public class MainMenuScene
     {
         menu.gameObject.AddComponent<PopUpMenu>();
         At(menu, "Tabs").AddComponent<HorizontalLayoutGroup>();
+        ToggleGroup tabToggles = At(menu, "Toggles").AddComponent<ToggleGroup>();
         foreach (IAPMenuType type in Enum.GetValues(typeof(IAPMenuType)))
         {
             Toggle toggle = At(menu, "Toggles/" + type + "Toggle").AddComponent<Toggle>();
+            toggle.group = tabToggles;
             toggle.isOn = type == IAPMenuType.Coins;
             toggle.gameObject.AddComponent<IAPMenuTabToggleButton>().menuType = type;
             At(menu, "Tabs/" + type + "Tab").AddComponent<IAPMenuTab>().menuType = type;

@@ -18,12 +18,24 @@ public class StoreTests
         MainMenuScene scene = MainMenuScene.Build();
         EngineHost.Step();
 
+        Assert.False(scene.IsShown("MenuCanvas/InAppMenu"));
+
         scene.Press("MenuCanvas/MainScreen/DiamondsStoreButton");
 
         Assert.True(scene.IsShown("MenuCanvas/InAppMenu"));
         Assert.True(scene.IsShown(Tabs + "DiamondsTab"));
         Assert.False(scene.IsShown(Tabs + "CoinsTab"));
         Assert.False(scene.IsShown(Tabs + "SpecialTab"));
+
+        // The player picks another tab and closes the store; its button opens it on its tab again.
+        scene.Get<Toggle>("MenuCanvas/InAppMenu/Toggles/CoinsToggle").isOn = true;
+        Assert.True(scene.IsShown(Tabs + "CoinsTab"));
+        scene.MenuSystem.GoBack(0f);
+        Assert.False(scene.IsShown("MenuCanvas/InAppMenu"));
+        scene.Press("MenuCanvas/MainScreen/DiamondsStoreButton");
+
+        Assert.True(scene.IsShown(Tabs + "DiamondsTab"));
+        Assert.False(scene.IsShown(Tabs + "CoinsTab"));
     }
 
     [Theory]

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's Toggle: setting isOn to a new value raises onValueChanged, as in the engine.
+// Stand-in for the Unity engine's Toggle: setting isOn to a new value raises onValueChanged, as in the engine; one
+// turned on in a group first turns the group's others off.
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -6,6 +7,8 @@ namespace UnityEngine.UI
     public class Toggle : MonoBehaviour
     {
         [SerializeField] private bool isOnValue;
+
+        public ToggleGroup group;
 
         public UnityEvent<bool> onValueChanged { get; } = new UnityEvent<bool>();
 
@@ -17,6 +20,10 @@ namespace UnityEngine.UI
                 if (isOnValue != value)
                 {
                     isOnValue = value;
+                    if (value && group != null)
+                    {
+                        group.NotifyToggleOn(this);
+                    }
                     onValueChanged.Invoke(value);
                 }
             }
