@@ -72,6 +72,7 @@ public class DataChecker : MonoBehaviour
         dropdowns[0].Dropdown.onValueChanged.AddListener(ChangeMapID);
         dropdowns[1].Dropdown.onValueChanged.AddListener(ChangeLevelID);
         dropdowns[2].Dropdown.onValueChanged.AddListener(ChangeUpgradeLevel);
+        dropdowns[3].Dropdown.onValueChanged.AddListener(ChangeDifficulty);
         writeDataToggle.onValueChanged.AddListener(ChangeWriteData);
     }
 
@@ -316,6 +317,7 @@ public class DataChecker : MonoBehaviour
 
         // mapID is 1-based, so 1 is subtracted to turn it back into a dropdown index.
         ChangeMapID(tempMapID - 1);
+        dropdowns[1].Dropdown.value = tempLevelID;
         ChangeLevelID(tempLevelID);
     }
 

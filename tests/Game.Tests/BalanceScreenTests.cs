@@ -24,15 +24,15 @@ public class BalanceScreenTests
         public string[] Shown => Figures.Select(f => f.text).ToArray();
     }
 
-    // The children DataChecker finds: map, level and upgrade dropdowns, nine figures, the tip,
-    // miss and goal fields, the write-data toggle.
+    // The children DataChecker finds: map, level, upgrade and difficulty dropdowns, nine figures,
+    // the tip, miss and goal fields, the write-data toggle.
     private static CheckerScreen BuildChecker()
     {
         CheckerScreen screen = new CheckerScreen();
         GameObject root = TestScene.Add("DataChecker");
         root.SetActive(false);
-        string[] names = { "Map", "Level", "Upgrade" };
-        int[] counts = { CommonDataManager.TOTAL_MAP_COUNT, 4, 4 };
+        string[] names = { "Map", "Level", "Upgrade", "Difficulty" };
+        int[] counts = { CommonDataManager.TOTAL_MAP_COUNT, 4, 4, 3 };
         for (int i = 0; i < names.Length; i++)
         {
             GameObject dropdown = TestScene.Add(names[i], root.transform);
@@ -145,6 +145,12 @@ public class BalanceScreenTests
             Assert.Contains("Level01 Goal: 35 - New Goal: 25.", EngineHost.LogLines);
             Assert.Equal("35", screen.Figures[6].text);
 
+            // Difficulty 2, level 4 (62 at upgrade 0): tip 0.07 gives 67, miss 0.371 and ratio 1.169
+            // give 40 where difficulty 0 gave 35.
+            FindDropdown(screen, "Difficulty").value = 2;
+            screen.Checker.ChangeAllOfTheGoals();
+            Assert.Contains("Level04 Goal: 50 - New Goal: 40.", EngineHost.LogLines);
+
             screen.WriteData.isOn = true;
             screen.Checker.ChangeAllOfTheGoals();
             Assert.Equal("25", screen.Figures[6].text);
@@ -162,8 +168,12 @@ public class BalanceScreenTests
         levels.LevelList[1].CustomerDatas[2].CustomerCreationTime = levels.LevelList[1].CustomerDatas[1].CustomerCreationTime - 1;
         levels.LevelList[0].CustomerDatas[0].AcceptedItems[0].NewItemTypesEnum.Reverse();
 
+        FindDropdown(screen, "Level").value = 2;
         screen.Checker.CheckTheData();
 
+        // The screen is back on level 3, and so is its dropdown.
+        Assert.Equal(2, FindDropdown(screen, "Level").value);
+        Assert.Equal("3", screen.Checker.levelText.text);
         Assert.Equal(new[]
         {
             "Error: Single Item Ordered with others. Map01 - Level01 - Customer01 => FoodTypes - Food_0, HotPlate_0",
