@@ -61,7 +61,7 @@ public class DataManager
             slotTypeMap[entry.slotType] = entry.slotName;
         }
 
-        string mapKey = MapKey(mapID);
+        string mapKey = SaveManager.GetMapKey(mapID);
         int levelCount = levelInfoList.LevelList.Count;
 
         // A saved record is copied through its clone constructor so foods or slots added to the map
@@ -96,7 +96,7 @@ public class DataManager
 
     public void ChangeUpgradeInfo(int mapID)
     {
-        upgradeInfo = SaveManager.GetMapUpgradeInfo(MapKey(mapID));
+        upgradeInfo = SaveManager.GetMapUpgradeInfo(SaveManager.GetMapKey(mapID));
     }
 
     /// <summary>
@@ -134,11 +134,6 @@ public class DataManager
         }
 
         return levelID;
-    }
-
-    private static string MapKey(int mapID)
-    {
-        return "Map" + mapID.ToString("D2");
     }
 
     private static T Load<T>(int mapID, string name) where T : Object

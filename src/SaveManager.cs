@@ -335,7 +335,7 @@ public static class SaveManager
         CommonDataManager.Instance.ReloadProgressInfo();
     }
 
-    private static string GetMapKey(int mapID)
+    public static string GetMapKey(int mapID)
     {
         return string.Format("Map{0:D2}", mapID);
     }

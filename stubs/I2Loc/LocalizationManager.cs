@@ -1,4 +1,4 @@
-// Stand-in for I2 Localization's LocalizationManager: translations come from Resources/I2Languages.json
+// Replacement for I2 Localization's LocalizationManager: translations come from Resources/I2Languages.json
 // ({"term": "text"}, one language); a missing term translates to itself.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for I2 Localization's Localize component: SetTerm puts the term's translation into the
+// Replacement for I2 Localization's Localize component: SetTerm puts the term's translation into the
 // Text on the same GameObject.
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// Stand-in for the MF_AutoPool object-pool asset: per prefab, a pool of inactive copies made with
+// Replacement for the MF_AutoPool object-pool asset: per prefab, a pool of inactive copies made with
 // Object.Instantiate; Spawn activates one (making more when none is free), Despawn puts it back.
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for RestSharp.Contrib's HttpUtility: query parsing hands on to System.Web.HttpUtility.
+// Replacement for RestSharp.Contrib's HttpUtility: query parsing hands on to System.Web.HttpUtility.
 using System.Collections.Specialized;
 
 namespace RestSharp.Contrib

@@ -1,4 +1,4 @@
-// Stand-in for SimpleTween's easing functions: maps tween progress 0..1 to eased progress.
+// Replacement for SimpleTween's easing functions: maps tween progress 0..1 to eased progress.
 namespace SimpleTween
 {
     public static class Easing

@@ -1,4 +1,4 @@
-// Stand-in for SimpleTween's SimpleTweener: tweens of int and Color, stepped once per engine
+// Replacement for SimpleTween's SimpleTweener: tweens of int and Color, stepped once per engine
 // frame by the stand-in clock (Time.deltaTime).
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for SimpleTween's Tween: one running value change, advanced by SimpleTweener each frame.
+// Replacement for SimpleTween's Tween: one running value change, advanced by SimpleTweener each frame.
 using System;
 
 namespace SimpleTween

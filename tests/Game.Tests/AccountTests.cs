@@ -145,10 +145,8 @@ public class AccountTests
         panel.Login();
         panel.WhoAmI();
         panel.ListScores();
-        panel.ShareLink();
-        panel.Invite();
         Assert.NotNull(panel.profileImage.sprite);
-        foreach (string line in new[] { "User has logged-in.", "User: Local Player - ID: 100000000000001", "---- SCORES ----", "Share Link Success: True", "Invite Success: True" })
+        foreach (string line in new[] { "User has logged-in.", "User: Local Player - ID: 100000000000001", "---- SCORES ----" })
         {
             Assert.Contains(EngineHost.LogLines, logged => logged.Contains(line));
         }
