@@ -41,17 +41,20 @@ public static class CloudTestScene
     }
 
     /// <summary>
-    /// MenuCanvas with the settings popup under its controller and the RemoteDiff screen, hidden.
+    /// MenuCanvas with the main screen, the settings popup under its controller and the RemoteDiff
+    /// screen, all active as the scene saves them.
     /// </summary>
     public static SettingsMenu AddSettings()
     {
         Transform canvas = TestScene.Add<MenuSystem>("MenuCanvas").transform;
+        TestScene.Add<MenuScreen>("MainScreen", canvas);
         SettingsController controller = Wire(TestScene.Add<SettingsController>("SettingsPanel", canvas));
         SettingsMenu settings = Wire(TestScene.Add<SettingsMenu>("Settings", controller.transform));
         GameObject remoteDiff = TestScene.Add("RemoteDiff", canvas);
         remoteDiff.SetActive(false);
         remoteDiff.AddComponent<CanvasGroup>();
         Wire(remoteDiff.AddComponent<RemoteDiffMenu>());
+        remoteDiff.SetActive(true);
         return settings;
     }
 
