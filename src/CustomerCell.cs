@@ -74,6 +74,7 @@ public class CustomerCell : DragAndDropCell
 
         customer = MF_AutoPool.Spawn(controller.CustomerPrefabs[customerPrefabIndex]);
         customer.transform.SetParent(rootTransform, false);
+        controller.ChangeCustomerCount();
         timeBar = customer.GetComponentInChildren<TimeBar>();
         List<CustomerCreationArea> areas = controller.CustomerCreationAreas;
         entryPosition = areas[Random.Range(0, areas.Count)].transform.position;
@@ -164,6 +165,8 @@ public class CustomerCell : DragAndDropCell
         {
             plateCell.RaycastLock = false;
         }
+        // Off the customer, which is pooled too and would hide the item when it is next spawned.
+        item.RootTransform.SetParent(null, false);
         item.RemoveTheItem();
     }
 
@@ -199,7 +202,6 @@ public class CustomerCell : DragAndDropCell
         tipCell.InGameEarnings = earnings;
         tipCell.SetPriceAndActivate(tipLevel);
         GamePlayController.Instance.CustomersServed++;
-        GamePlayController.Instance.ChangeCustomerCount();
         WalkCustomerOutOfTheScene();
     }
 

@@ -448,6 +448,7 @@ public class GamePlayController : MonoBehaviour
 
         totalCustomers = dataManager.LevelInfo.CustomerDatas.Count;
         menuManager.CustomerNumberText.text = totalCustomers.ToString();
+        menuManager.TotalCoinText.text = "0";
 
         // Must run after totalCustomers is set and before the loop starts, so counters and flags
         // from a previous run are cleared.

@@ -42,7 +42,34 @@ public class LevelPlayTests
         Assert.Equal("20", scene.Menu.TotalCoinText.text);
         Assert.True(SaveManager.GetExperiencePoints() > experience);
         Assert.True(seat.IsCellAvailable());
+
+        // The second customer (ayran) comes at 10 s, the third (plate with kebab, and ayran) at
+        // 20 s. Serving the third first pools its plates before the second customer is pooled.
+        EngineHost.Advance(7.5f);
+        CustomerCell second = scene.TakenSeat();
+        EngineHost.Advance(10f);
+        CustomerCell third = scene.Seats.Find(other => other != second && LevelScene.CustomerBar(other) != null);
+        LevelScene.Drag(scene.PlateWithKebab(), third);
+        LevelScene.Drag(LevelScene.ItemAt(scene.Sources["Ayran"]), third);
+        LevelScene.Drag(LevelScene.ItemAt(scene.Sources["Ayran"]), second);
+        EngineHost.Advance(1.5f);
+        LevelScene.Tap(third.TipCell);
+        LevelScene.Tap(second.TipCell);
+
+        // The fourth and last customer comes at 30 s and orders a plate with kebab.
+        EngineHost.Advance(9f);
+        CustomerCell fourth = scene.TakenSeat();
+        Assert.Equal(LevelScene.Plate, LevelScene.ItemAt(LevelScene.CustomerBar(fourth).transform.parent).CurrentTypeID);
+        Assert.Equal("0", scene.Menu.CustomerNumberText.text);
+        LevelScene.Drag(scene.PlateWithKebab(), fourth);
+        EngineHost.Advance(1.5f);
+        LevelScene.Tap(fourth.TipCell);
+        EngineHost.Advance(1.5f);
+        Assert.True(scene.Controller.IsGameFinished);
         Assert.DoesNotContain(EngineHost.LogLines, line => line.StartsWith("Exception:"));
+
+        scene.StartLevel(1);
+        Assert.Equal("0", scene.Menu.TotalCoinText.text);
     }
 
     [Fact]
