@@ -10,8 +10,8 @@ using UnityEngine;
 public class CustomerCell : DragAndDropCell
 {
     // One tip visual per level; the level grows with the share of waiting time left.
-    private const int TipLevels = 4;
-    private const float WalkTime = 1f;
+    private const int TIP_LEVELS = 4;
+    private const float WALK_TIME = 1f;
 
     public float customerWaitingTime = 40f;
 
@@ -104,9 +104,9 @@ public class CustomerCell : DragAndDropCell
 
     private IEnumerator Walk(Vector3 from, Vector3 to)
     {
-        for (float time = 0f; time < WalkTime; time += Time.deltaTime)
+        for (float time = 0f; time < WALK_TIME; time += Time.deltaTime)
         {
-            customer.transform.position = Vector3.Lerp(from, to, time / WalkTime);
+            customer.transform.position = Vector3.Lerp(from, to, time / WALK_TIME);
             yield return null;
         }
         customer.transform.position = to;
@@ -198,7 +198,7 @@ public class CustomerCell : DragAndDropCell
 
     private void OnCustomerServed()
     {
-        int tipLevel = Mathf.Min(TipLevels - 1, Mathf.FloorToInt(waitingTimeLeft / customerWaitingTime * TipLevels));
+        int tipLevel = Mathf.Min(TIP_LEVELS - 1, Mathf.FloorToInt(waitingTimeLeft / customerWaitingTime * TIP_LEVELS));
         tipCell.InGameEarnings = earnings;
         tipCell.SetPriceAndActivate(tipLevel);
         GamePlayController.Instance.CustomersServed++;

@@ -25,7 +25,7 @@ public class DragAndDropCell : MonoBehaviour, ITutorialize
     protected bool raycastLock;
     public bool RaycastLock { get => raycastLock; set => raycastLock = value; }
 
-    private const float HoverScale = 1.1f;
+    private const float HOVER_SCALE = 1.1f;
 
     private Image image;
     private Vector3 initialScale;
@@ -120,7 +120,7 @@ public class DragAndDropCell : MonoBehaviour, ITutorialize
 
     protected virtual void OnPointerEnterScaleJobs()
     {
-        transform.localScale = initialScale * HoverScale;
+        transform.localScale = initialScale * HOVER_SCALE;
     }
 
     protected virtual void OnPointerExitJobs()

@@ -12,8 +12,8 @@ public class ParticleManager : MonoBehaviour
     public ParticleSystem ConfettiParticle;
 
     // The menu effects wait until the screen they shine on has opened.
-    private const float BuildUpDelay = 0.5f;
-    private const float EffectLifetime = 2f;
+    private const float BUILD_UP_DELAY = 0.5f;
+    private const float EFFECT_LIFETIME = 2f;
 
     private void Awake()
     {
@@ -22,7 +22,7 @@ public class ParticleManager : MonoBehaviour
 
     public void CreateTheAnimation(GameObject particle, Vector3 position, bool buildUpDelay)
     {
-        StartCoroutine(PlayEffect(particle, position, buildUpDelay ? BuildUpDelay : 0f));
+        StartCoroutine(PlayEffect(particle, position, buildUpDelay ? BUILD_UP_DELAY : 0f));
     }
 
     public void CreateInGameAnimation(GameObject particle, Vector3 position)
@@ -42,7 +42,7 @@ public class ParticleManager : MonoBehaviour
         {
             system.Play();
         }
-        yield return new WaitForSeconds(EffectLifetime);
+        yield return new WaitForSeconds(EFFECT_LIFETIME);
         Destroy(effect);
     }
 }

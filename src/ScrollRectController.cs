@@ -7,7 +7,7 @@ using UnityEngine;
 public class ScrollRectController : MonoBehaviour
 {
     public RectTransform content;
-    private const float SnapDuration = 0.3f;
+    private const float SNAP_DURATION = 0.3f;
 
     public IEnumerator SnapToIndexAnim(int index, int count)
     {
@@ -15,9 +15,9 @@ public class ScrollRectController : MonoBehaviour
         // brings that element to the top of the view.
         Vector3 start = content.localPosition;
         Vector3 target = new Vector3(start.x, content.sizeDelta.y * index / count, start.z);
-        for (float time = 0f; time < SnapDuration; time += Time.deltaTime)
+        for (float time = 0f; time < SNAP_DURATION; time += Time.deltaTime)
         {
-            content.localPosition = Vector3.Lerp(start, target, time / SnapDuration);
+            content.localPosition = Vector3.Lerp(start, target, time / SNAP_DURATION);
             yield return null;
         }
         content.localPosition = target;

@@ -222,7 +222,7 @@ public class LevelScene
     }
 
     /// <summary>
-    /// The seat of the customer that came in most recently (the one whose order is newest).
+    /// The first seat, in the scene's order, with a customer sitting at it.
     /// </summary>
     public CustomerCell TakenSeat()
     {
