@@ -11,5 +11,11 @@ public class MenuScreen : MonoBehaviour
 
     public virtual void OnShow()
     {
+        // The upgrade list, on the parent of its screen, refreshes each time the screen is shown.
+        UpgradeMenu upgradeMenu = GetComponentInParent<UpgradeMenu>();
+        if (upgradeMenu != null)
+        {
+            upgradeMenu.OnEnableFromChild();
+        }
     }
 }

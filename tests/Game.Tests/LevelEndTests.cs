@@ -41,10 +41,17 @@ public class LevelEndTests
 
     private static EndScene Build()
     {
-        EndScene scene = new EndScene { Level = LevelScene.Build(1) };
-        Transform canvas = scene.Level.MenuSystem.transform;
+        EndScene scene = new EndScene();
+        LevelScene.Build(level => AddEndParts(scene, level), 1);
+        scene.LevelUp = scene.Level.MenuSystem.GetComponentInChildren<LevelUpPopup>(true);
+        return scene;
+    }
+
+    private static void AddEndParts(EndScene scene, LevelScene level)
+    {
+        scene.Level = level;
+        Transform canvas = level.MenuSystem.transform;
         canvas.GetComponent<ParticleManager>().ConfettiParticle = TestScene.Add<ParticleSystem>("Confetti", canvas);
-        TestScene.AddTopBar(scene.Level.Menu.TopMenu);
 
         scene.RestartScreen = canvas.Find("RestartMenu").gameObject;
         Transform vertical = TestScene.At(scene.RestartScreen.transform, "RestartWindow/VerticalContainer").transform;
@@ -61,7 +68,6 @@ public class LevelEndTests
             TestScene.Add<Image>("Star" + i, scene.Stars.transform);
         }
         scene.NoInternet = TestScene.Add<PopUpMenu>("NoInternetPopupMenu", canvas);
-        scene.NoInternet.gameObject.SetActive(false);
 
         GameObject doubleCoin = TestScene.Add("DoubleCoinButton", vertical);
         doubleCoin.SetActive(false);
@@ -87,20 +93,8 @@ public class LevelEndTests
         scene.Results.navigationButtons[1].gameObject.AddComponent<MainMenuButton>();
         scene.Results.navigationButtons[2].gameObject.AddComponent<GoToNextLevelButton>();
 
-        // The fixture's plain popup is replaced by the real one, which the scene load shows once
-        // and hides again.
-        canvas.Find("LevelUpPopupMenu").name = "Unused";
-        GameObject levelUp = TestScene.Add("LevelUpPopupMenu", canvas);
-        TestScene.Add<PriceInfoText>("Coins", levelUp.transform).gameObject.AddComponent<Text>();
-        TestScene.Add<PriceInfoText>("Diamonds", levelUp.transform).gameObject.AddComponent<Text>();
-        TestScene.Add<Button>("ContinueButton", levelUp.transform).gameObject.AddComponent<EndGameButton>();
-        scene.LevelUp = levelUp.AddComponent<LevelUpPopup>();
-
-        AchievementManager achievements = TestScene.Add<AchievementManager>("AchievementManager", scene.Level.Root.transform);
+        AchievementManager achievements = TestScene.Add<AchievementManager>("AchievementManager", level.Root.transform);
         achievements.RegisterOnLoadListener(() => scene.LoadedBeforeListener = achievements.HasLoadedBefore);
-        EngineHost.Step();
-        levelUp.SetActive(false);
-        return scene;
     }
 
     /// <summary>

@@ -28,11 +28,17 @@ public class LevelScene
     public GarbageCell Garbage;
     public Transform Kitchen;
 
-    /// <summary>
-    /// Registers the prefabs, then builds the scene inactive and wakes it at once, as a scene load
-    /// does; levelStars, when given, is saved first as the map's best stars.
-    /// </summary>
     public static LevelScene Build(params int[] levelStars)
+    {
+        return Build(null, levelStars);
+    }
+
+    /// <summary>
+    /// Registers the prefabs, then builds the scene inactive with every screen and popup active,
+    /// adds the parts a test needs and wakes it at once, as a scene load does; levelStars, when
+    /// given, is saved first as the map's best stars.
+    /// </summary>
+    public static LevelScene Build(System.Action<LevelScene> parts, params int[] levelStars)
     {
         if (levelStars.Length > 0)
         {
@@ -55,11 +61,18 @@ public class LevelScene
         scene.Menu.RemainingTimeBar = TestScene.Add<Image>("RemainingTimeBar", menuCanvas.transform);
         scene.Menu.CustomerNumberText = TestScene.Add<Text>("CustomerNumberText", menuCanvas.transform);
         scene.Menu.TotalCoinText = TestScene.Add<Text>("TotalCoinText", menuCanvas.transform);
-        scene.Menu.TopMenu = TestScene.Add("TopMenu", menuCanvas.transform);
-        foreach (string screen in new[] { "GameMenu", "RestartMenu", "UpgradeMenu", "LevelUpPopupMenu" })
+        scene.Menu.TopMenu = TestScene.AddTopBar(TestScene.Add("TopMenu", menuCanvas.transform)).gameObject;
+        foreach (string screen in new[] { "GameMenu", "RestartMenu" })
         {
-            TestScene.Add<MenuScreen>(screen, menuCanvas.transform).gameObject.SetActive(screen == "GameMenu");
+            TestScene.Add<MenuScreen>(screen, menuCanvas.transform);
         }
+        // The upgrade screen sits under the object that holds the upgrade list.
+        TestScene.Add<MenuScreen>("UpgradeMenu", TestScene.Add("Upgrade", menuCanvas.transform).transform);
+        GameObject levelUp = TestScene.Add("LevelUpPopupMenu", menuCanvas.transform);
+        TestScene.Add<PriceInfoText>("Coins", levelUp.transform).gameObject.AddComponent<Text>();
+        TestScene.Add<PriceInfoText>("Diamonds", levelUp.transform).gameObject.AddComponent<Text>();
+        TestScene.Add<Button>("ContinueButton", levelUp.transform).gameObject.AddComponent<EndGameButton>();
+        levelUp.AddComponent<LevelUpPopup>();
 
         GameObject controller = TestScene.Add("GamePlayController", root);
         scene.Controller = controller.AddComponent<GamePlayController>();
@@ -98,6 +111,7 @@ public class LevelScene
         dragCanvas.AddComponent<Canvas>();
         dragCanvas.AddComponent<CanvasFinder>();
 
+        parts?.Invoke(scene);
         scene.Root.SetActive(true);
         EngineHost.Step();
         return scene;

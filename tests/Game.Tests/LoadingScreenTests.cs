@@ -7,11 +7,15 @@ using Xunit;
 public class LoadingScreenTests
 {
     [Fact]
-    public void LoadingScreenShowsAHintAndFillsItsBarOnEveryLaterShow()
+    public void LoadingScreenIsHiddenAtLoadAndFillsItsBarWhenShown()
     {
         TestScene.Reset();
-        GameObject screen = TestScene.Add("LoadingScreen");
-        screen.SetActive(false);
+        // The menu canvas is built asleep and woken, as a scene loads, with its screens active.
+        GameObject canvas = TestScene.Add("MenuCanvas");
+        canvas.SetActive(false);
+        canvas.AddComponent<MenuSystem>();
+        TestScene.Add<MenuScreen>("MainScreen", canvas.transform);
+        GameObject screen = TestScene.Add("LoadingScreen", canvas.transform);
         Image bar = TestScene.Add<Image>("LoadingBar", TestScene.Add("LoadingBarContainer", screen.transform).transform);
         bar.fillAmount = 0f;
         GameObject hint = TestScene.Add("Hint", screen.transform);
@@ -23,14 +27,15 @@ public class LoadingScreenTests
             .SetValue(hintManager, Resources.Load<HintTermNames>("Data/Common/HintTermNames"));
         screen.AddComponent<LoadingScreen>();
 
-        screen.SetActive(true);
+        canvas.SetActive(true);
         EngineHost.Advance(1f);
+        Assert.False(screen.activeSelf);
         Assert.Equal(0f, bar.fillAmount);
         string[] hintTerms = { "Hint_1", "Hint_2", "Hint_3", "Hint_4" };
         Assert.Contains(hintText.text, System.Array.ConvertAll(hintTerms, LocalizationManager.GetTranslation));
         Assert.DoesNotContain(hintText.text, hintTerms);
 
-        screen.SetActive(false);
+        // Shown as the settings screen shows it while signing in.
         screen.SetActive(true);
         EngineHost.Advance(2.1f);
         Assert.True(bar.fillAmount > 0.9f);

@@ -6,32 +6,48 @@ using Xunit;
 public class UpgradeMenuTests
 {
     [Fact]
-    public void BuyingTheSelectedUpgradeSavesItPaysAndChangesTheKitchen()
+    public void AnEntryOpenedByTheLevelJustWonIsOpenNextTimeAndBuyingItPaysWithTheTopBarHidden()
     {
         TestScene.Reset();
         SaveManager.AddCoins(1000);
-        Kitchen kitchen = BuildKitchen(1, 0, 0, 0);
-        UpgradeMenu menu = BuildUpgradeMenu();
+        Kitchen kitchen = BuildKitchen();
+        kitchen.Scene.MenuSystem.ShowScreen("UpgradeMenu");
         EngineHost.Advance(0.5f);
 
-        // Sorted by the level that opens them; with level 2 open, only Chicken (level 3) is locked.
-        UpgradeObject[] entries = menu.GetComponentsInChildren<UpgradeObject>();
+        // Sorted by the level that opens them; with only level 1 open, the side food and the tap
+        // board (level 2) and Chicken (level 3) are locked.
+        UpgradeObject[] entries = kitchen.Menu.GetComponentsInChildren<UpgradeObject>();
         Assert.Equal(new[] { "Food_0", "Drink_0", "Grill_0", "SideFood_0", "TapBoard_0", "Food_1" }, entries.Select(e => e.GetUpgradeName()));
+        Assert.Equal(new[] { true, true, true, false, false, false }, entries.Select(e => e.GetComponent<Button>().interactable));
+
+        // Level 1 is won with a level-up; its popup's Continue hides the top bar and leads on to
+        // the results, and the next level button to the upgrade screen.
+        GamePlayController controller = kitchen.Scene.Controller;
+        kitchen.Scene.StartLevel(0);
+        (controller.FinalStarCount, controller.LevelUpInGame, controller.LevelUpCoin, controller.LevelUpDiamond) = (1, true, 10, 1);
+        EngineHost.Run(controller.EndOfTheGame);
+        EngineHost.Advance(0.6f);
+        kitchen.Scene.MenuSystem.GetComponentInChildren<EndGameButton>().GetComponent<Button>().onClick.Invoke();
+        EngineHost.Advance(0.6f);
+        EngineHost.Run(controller.GoToNextLevel);
+        EngineHost.Advance(1f);
+
+        Assert.False(kitchen.Scene.Menu.TopMenu.activeSelf);
         Assert.Equal(new[] { true, true, true, true, true, false }, entries.Select(e => e.GetComponent<Button>().interactable));
         // The last open entry, the tap board, is selected: 12 taps now, 9 next, for 150 coins.
         Assert.True(entries[4].IsOn);
-        Assert.Equal(new[] { "12", "9" }, Texts<UpgradeInfoText>(menu).Take(2));
-        Assert.Equal("150", Texts<PriceInfoText>(menu)[0]);
+        Assert.Equal(new[] { "12", "9" }, Texts<UpgradeInfoText>(kitchen.Menu).Take(2));
+        Assert.Equal("150", Texts<PriceInfoText>(kitchen.Menu)[0]);
         Assert.Equal(4, kitchen.TapBoard.TapDelta);
 
-        Find(menu, "ButtonHolder/UpgradeButton").GetComponent<Button>().onClick.Invoke();
+        Find(kitchen.Menu, "ButtonHolder/UpgradeButton").GetComponent<Button>().onClick.Invoke();
         EngineHost.Advance(1f);
 
         Assert.Equal(2, SaveManager.GetMapUpgradeInfo("Map01").UpgradeValues["TapBoard_0"]);
         Assert.Equal(850, SaveManager.GetCoinCount());
         Assert.Equal(1, SaveManager.GetMapInfo("Map01", "main").UpgradedSlotCount);
         Assert.Equal(3, kitchen.TapBoard.TapDelta);
-        Assert.Equal(new[] { "9", "6" }, Texts<UpgradeInfoText>(menu).Take(2));
+        Assert.Equal(new[] { "9", "6" }, Texts<UpgradeInfoText>(kitchen.Menu).Take(2));
         Assert.Contains(EngineHost.LogLines, line => line.Contains("Object_Upg") && line.Contains("TapBoard"));
         Assert.DoesNotContain(EngineHost.LogLines, line => line.StartsWith("Exception:"));
     }
@@ -45,9 +61,9 @@ public class UpgradeMenuTests
         upgradeInfo.UpgradeValues["TapBoard_0"] = 2;
         SaveManager.SaveMapUpgradeInfo("Map01", upgradeInfo);
         Kitchen kitchen = BuildKitchen(1, 0, 0, 0);
-        UpgradeMenu menu = BuildUpgradeMenu();
+        kitchen.Scene.MenuSystem.ShowScreen("UpgradeMenu");
         EngineHost.Advance(0.5f);
-        Button upgradeButton = Find(menu, "ButtonHolder/UpgradeButton").GetComponent<Button>();
+        Button upgradeButton = Find(kitchen.Menu, "ButtonHolder/UpgradeButton").GetComponent<Button>();
 
         // Level 3 of the tap board costs 300 coins and 3 diamonds.
         upgradeButton.onClick.Invoke();
@@ -67,35 +83,36 @@ public class UpgradeMenuTests
 
     private class Kitchen
     {
+        public LevelScene Scene;
+        public UpgradeMenu Menu;
         public TapBoardCell TapBoard;
         public GameObject NoCoins;
         public GameObject NoDiamond;
     }
 
     /// <summary>
-    /// The level with what an upgrade reaches besides it: the top bar that pays, the popups that
+    /// The level with what an upgrade reaches besides it: the upgrade screen, the popups that
     /// refuse, and a tap board in the kitchen.
     /// </summary>
     private static Kitchen BuildKitchen(params int[] levelStars)
     {
-        LevelScene scene = LevelScene.Build(levelStars);
         Kitchen kitchen = new Kitchen();
-        kitchen.NoCoins = TestScene.Add<PopUpMenu>("NoCoinsPopupMenu", scene.MenuSystem.transform).gameObject;
-        kitchen.NoDiamond = TestScene.Add<PopUpMenu>("NoDiamondPopupMenu", scene.MenuSystem.transform).gameObject;
-        kitchen.NoCoins.SetActive(false);
-        kitchen.NoDiamond.SetActive(false);
-
-        TestScene.AddTopBar(scene.Menu.TopMenu);
-
-        kitchen.TapBoard = scene.Cell<TapBoardCell>("TapBoard", new Vector3(400, 250, 0));
-        kitchen.TapBoard.slotType = SlotType.TapBoard_0;
+        kitchen.Scene = LevelScene.Build(scene =>
+        {
+            kitchen.NoCoins = TestScene.Add<PopUpMenu>("NoCoinsPopupMenu", scene.MenuSystem.transform).gameObject;
+            kitchen.NoDiamond = TestScene.Add<PopUpMenu>("NoDiamondPopupMenu", scene.MenuSystem.transform).gameObject;
+            kitchen.TapBoard = scene.Cell<TapBoardCell>("TapBoard", new Vector3(400, 250, 0));
+            kitchen.TapBoard.slotType = SlotType.TapBoard_0;
+            kitchen.Menu = BuildUpgradeMenu(scene.MenuSystem.transform.Find("Upgrade"));
+        }, levelStars);
         return kitchen;
     }
 
     /// <summary>
-    /// The upgrade screen with the children UpgradeMenu finds by name and an entry prefab.
+    /// The upgrade list on the holder of the upgrade screen, with the children UpgradeMenu finds
+    /// by name and an entry prefab.
     /// </summary>
-    private static UpgradeMenu BuildUpgradeMenu()
+    private static UpgradeMenu BuildUpgradeMenu(Transform holder)
     {
         GameObject entry = TestScene.Add("UpgradeObject");
         entry.AddComponent<RectTransform>().sizeDelta = new Vector2(300f, 100f);
@@ -108,8 +125,7 @@ public class UpgradeMenuTests
         }
         EngineHost.RegisterResource("Prefabs/UpgradeObject", entry);
 
-        GameObject screen = TestScene.Add("Upgrade");
-        Transform window = TestScene.Add("UpgradeWindow", TestScene.Add("UpgradeMenu", screen.transform).transform).transform;
+        Transform window = TestScene.Add("UpgradeWindow", holder.Find("UpgradeMenu")).transform;
         GameObject list = TestScene.Add("Content", TestScene.Add<ScrollRectController>("Scroll", window).transform);
         list.AddComponent<RectTransform>();
         list.AddComponent<GarnorexToggleGroup>();
@@ -134,7 +150,7 @@ public class UpgradeMenuTests
         TestScene.Add("FinalUpgradeNotifier", horizontal);
         TestScene.Add("CompletedCheckImage", infoBox);
 
-        UpgradeMenu menu = screen.AddComponent<UpgradeMenu>();
+        UpgradeMenu menu = holder.gameObject.AddComponent<UpgradeMenu>();
         menu.upgradeObjectButton = entry;
         upgradeButton.GetComponent<Button>().onClick.AddListener(menu.UpradeButton);
         return menu;
