@@ -177,11 +177,16 @@ public class MapInfoSetter : MonoBehaviour
     private void OnEnable()
     {
         numberOfCustomersServedText.text = numberOfCustomerServed.ToString();
+        int levelCount = 0;
         // Star bars are redrawn each time the popup opens from values set before it was enabled.
         for (int i = 0; i < 4; i++)
         {
             ChangeStarBarHeight(starBarArray[i], collectedStarCountForLevels[i]);
+            // Entry i counts the levels with i stars, so the entries add up to the map's levels.
+            levelCount += collectedStarCountForLevels[i];
         }
+        // Over two seconds, as LoadingScreen fills its bar.
+        StartCoroutine(SetCollectedStarData(2f, collectedStarCount, 3 * levelCount));
     }
 
     private void OnDisable()
@@ -227,6 +232,9 @@ public class MapInfoSetter : MonoBehaviour
             levelCompleteText.text = string.Format("{0:D1} %", Mathf.RoundToInt(100f * Mathf.Lerp(0f, levelCompleteBar.fillAmount, (Time.time - startTime) / overTime)));
             yield return null;
         }
+        // The loop ends before t reaches 1, which would leave a full map at 99 %.
+        levelCompleteBar.fillAmount = currentStarCount / (float)totalStarCount;
+        levelCompleteText.text = string.Format("{0:D1} %", Mathf.RoundToInt(100f * levelCompleteBar.fillAmount));
     }
 
     private void ChangeStarBarHeight(StarBar starBar, int starCount)

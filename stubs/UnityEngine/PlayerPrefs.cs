@@ -34,6 +34,12 @@ namespace UnityEngine
             return Values.TryGetValue(key, out object value) && value is double number ? (float)number : defaultValue;
         }
 
+        // JSON reads whole numbers back as long.
+        public static int GetInt(string key, int defaultValue = 0)
+        {
+            return Values.TryGetValue(key, out object value) && value is long number ? (int)number : defaultValue;
+        }
+
         public static string GetString(string key, string defaultValue = "")
         {
             return Values.TryGetValue(key, out object value) && value is string text ? text : defaultValue;
@@ -42,6 +48,11 @@ namespace UnityEngine
         public static void SetFloat(string key, float value)
         {
             Set(key, (double)value);
+        }
+
+        public static void SetInt(string key, int value)
+        {
+            Set(key, (long)value);
         }
 
         public static void SetString(string key, string value)

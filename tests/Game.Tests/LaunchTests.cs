@@ -40,7 +40,7 @@ public class LaunchTests
     }
 
     [Fact]
-    public void AFirstOpenUnderTheSecondABVariantGoesOnToTheStory()
+    public void OnlyTheFirstOpenUnderTheSecondABVariantGoesOnToTheStory()
     {
         TestScene.Reset();
         SaveManager.Init();
@@ -50,6 +50,17 @@ public class LaunchTests
 
         EngineHost.Advance(3.1f);
         Assert.Equal("Story", SceneManager.GetActiveScene().name);
+
+        // A level is played, then the app starts again on the same save.
+        LevelScene.Build(1).StartLevel(0);
+        string saveFolder = Application.persistentDataPath;
+        TestScene.Reset();
+        EngineHost.SetPersistentDataPath(saveFolder);
+        RemoteConfigContainer.GetConfig<GeneralConfig>("general").ABSecondTestVariantId = 1;
+        FirstScene.Build();
+
+        EngineHost.Advance(3.1f);
+        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
     }
 
     [Theory]

@@ -88,13 +88,21 @@ public class MapTests
     [Fact]
     public void AnOwnedMapShowsItsInfoAndEnteringItAsksForItsSceneAfterTheDelay()
     {
-        MainMenuScene scene = StartMenu(1, 0, 0, true);
+        TestScene.Reset();
+        SaveManager.SaveIsMapPurchased("Map02", true);
+        // 8 of the 12 stars of its four levels, as the end of a level saves them.
+        MapInfo mapInfo = new MapInfo(4) { TotalStarCount = 8, StarCountForLevels = new[] { 1, 0, 1, 2 } };
+        SaveManager.SaveMapInfo("Map02", "main", mapInfo);
+        MainMenuScene scene = MainMenuScene.Build();
+        EngineHost.Step();
         scene.Get<MapButton>(Map2).showAd = true;
 
         scene.Press(Map2);
         Assert.True(scene.IsShown(Popups + "InfoPopup"));
         Assert.Equal("Try our new cheese pide with a glass of tea!", scene.Get<Text>(Popups + "InfoPopup/MapInfoContainer/ObjectSlider/MovingAd").text);
-        Assert.Equal("40", scene.Get<Text>(Popups + "InfoPopup/MapInfoContainer/HorizontalContainer/NumberOfCompletedStars/StarBar0/CountText").text);
+        Assert.Equal("2", scene.Get<Text>(Popups + "InfoPopup/MapInfoContainer/HorizontalContainer/NumberOfCompletedStars/StarBar3/CountText").text);
+        EngineHost.Advance(2.1f);
+        Assert.Equal("67 %", scene.Get<Text>(Popups + "InfoPopup/MapInfoContainer/HorizontalContainer/LevelCompleted/CompletedNumberText").text);
         scene.Press(Popups + "InfoPopup/StartButton");
         EngineHost.Advance(2.4f);
         Assert.NotEqual("Map02", SceneManager.GetActiveScene().name);
