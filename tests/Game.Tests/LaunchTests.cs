@@ -45,10 +45,14 @@ public class LaunchTests
         TestScene.Reset();
         SaveManager.Init();
         SaveManager.SetTermsApprove(true);
-        RemoteConfigContainer.GetConfig<GeneralConfig>("general").ABSecondTestVariantId = 1;
-        FirstScene.Build();
+        void LaunchUnderTheVariant()
+        {
+            RemoteConfigContainer.GetConfig<GeneralConfig>("general").ABSecondTestVariantId = 1;
+            FirstScene.Build();
+            EngineHost.Advance(3.1f);
+        }
 
-        EngineHost.Advance(3.1f);
+        LaunchUnderTheVariant();
         Assert.Equal("Story", SceneManager.GetActiveScene().name);
 
         // A level is played, then the app starts again on the same save.
@@ -56,10 +60,7 @@ public class LaunchTests
         string saveFolder = Application.persistentDataPath;
         TestScene.Reset();
         EngineHost.SetPersistentDataPath(saveFolder);
-        RemoteConfigContainer.GetConfig<GeneralConfig>("general").ABSecondTestVariantId = 1;
-        FirstScene.Build();
-
-        EngineHost.Advance(3.1f);
+        LaunchUnderTheVariant();
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
     }
 

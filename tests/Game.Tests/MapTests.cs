@@ -13,10 +13,14 @@ public class MapTests
     private const string Buy = "MenuCanvas/MapInfoPopup/BuyPopup/LevelWindow/MapInfoContainer/BuyButton";
     private const string Popups = "MenuCanvas/MapInfoPopup/";
 
-    private static MainMenuScene StartMenu(int experienceLevel, int coins, int diamonds, bool map2Owned = false)
+    private static MainMenuScene StartMenu(int experienceLevel, int coins, int diamonds, bool map2Owned = false, MapInfo map2Info = null)
     {
         TestScene.Reset();
         SaveManager.SaveIsMapPurchased("Map02", map2Owned);
+        if (map2Info != null)
+        {
+            SaveManager.SaveMapInfo("Map02", "main", map2Info);
+        }
         SaveManager.SetExperienceLevel(experienceLevel);
         SaveManager.AddCoins(coins);
         SaveManager.AddDiamonds(diamonds);
@@ -88,13 +92,9 @@ public class MapTests
     [Fact]
     public void AnOwnedMapShowsItsInfoAndEnteringItAsksForItsSceneAfterTheDelay()
     {
-        TestScene.Reset();
-        SaveManager.SaveIsMapPurchased("Map02", true);
         // 8 of the 12 stars of its four levels, as the end of a level saves them.
         MapInfo mapInfo = new MapInfo(4) { TotalStarCount = 8, StarCountForLevels = new[] { 1, 0, 1, 2 } };
-        SaveManager.SaveMapInfo("Map02", "main", mapInfo);
-        MainMenuScene scene = MainMenuScene.Build();
-        EngineHost.Step();
+        MainMenuScene scene = StartMenu(1, 0, 0, true, mapInfo);
         scene.Get<MapButton>(Map2).showAd = true;
 
         scene.Press(Map2);
