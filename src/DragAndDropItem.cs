@@ -440,7 +440,7 @@ public class DragAndDropItem : MonoBehaviour, IPointerUpHandler, IPointerDownHan
 
     protected virtual void CloneTheDraggedItem()
     {
-        GameObject item = MF_AutoPool.Spawn(draggedItem.gameObject);
+        GameObject item = MF_AutoPool.Spawn(draggedItem.RootTransform.gameObject);
         item.name = "Item";
         attachedCell.ArrangeTransformSettings(item.transform, attachedCell.RootTransform);
     }
@@ -471,7 +471,7 @@ public class DragAndDropItem : MonoBehaviour, IPointerUpHandler, IPointerDownHan
                 }
                 else
                 {
-                    MakeRaycast(condition);
+                    MakeRaycast(true);
                 }
             }
 

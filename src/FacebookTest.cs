@@ -63,8 +63,9 @@ public class FacebookTest : MonoBehaviour
 			facebookManager.RetrieveProfilePicture(userEntity.id, FacebookManager.TYPE_SQUARE, 128, 128, picture =>
 			{
 				// The sprite covers the whole texture, with a centred pivot and 100 pixels per
-				// unit.
-				profileImage.sprite = Sprite.Create(picture, new Rect(0f, 0f, picture.width, picture.height), new Vector2(0.5f, 0.5f), 100f);
+				// unit; a failed request gives no texture and leaves the image as it is.
+				if (picture != null)
+					profileImage.sprite = Sprite.Create(picture, new Rect(0f, 0f, picture.width, picture.height), new Vector2(0.5f, 0.5f), 100f);
 			});
 		});
 	}

@@ -20,6 +20,8 @@ public class GarnorexFirebaseAuthentication : MonoBehaviour
     /// once InitializeFirebase has run.
     /// </summary>
     static bool isInitialized = false;
+    // Kept between state changes, so the user before each change is known and a sign-out is seen.
+    Dictionary<string, FirebaseUser> userByAppName = new Dictionary<string, FirebaseUser>();
 
     #region Unity Methods
 
@@ -118,7 +120,7 @@ public class GarnorexFirebaseAuthentication : MonoBehaviour
 
             isInitialized = true;
 
-            AuthStateChanged(this, null);
+            AuthStateChanged(auth, null);
 
             Debug.Log("GarnorexFirebaseAuthentication - End Init Firebase Auth");
         }
@@ -127,7 +129,6 @@ public class GarnorexFirebaseAuthentication : MonoBehaviour
     // Track state changes of the auth object.
     private void AuthStateChanged(object sender, System.EventArgs eventArgs)
     {
-        Dictionary<string, FirebaseUser> userByAppName = new Dictionary<string, FirebaseUser>();
         FirebaseAuth senderAuth = sender as FirebaseAuth;
         FirebaseUser user = null;
         if (senderAuth != null) userByAppName.TryGetValue(senderAuth.App.Name, out user);
@@ -155,13 +156,19 @@ public class GarnorexFirebaseAuthentication : MonoBehaviour
         {
             // Passing false reuses the cached token instead of forcing a refresh.
             senderAuth.CurrentUser.TokenAsync(false).ContinueWith(
-              task => Debug.Log(String.Format("Token[0:8] = {0}", task.Result.Substring(0, 8))));
+              task =>
+              {
+                  if (HasTaskSuccessful(task))
+                      Debug.Log(String.Format("Token[0:8] = {0}", task.Result.Substring(0, 8)));
+                  else
+                      LogTask(task, "IdTokenRefresh");
+              });
         }
     }
 
     /// <summary>
-    /// The callback gets null when auth is not set up, otherwise the task result. It may run off
-    /// Unity's main thread.
+    /// The callback gets null when auth is not set up or the sign-in fails, otherwise the task
+    /// result. It may run off Unity's main thread.
     /// </summary>
     public void SigninWithFacebook(string accessToken, Action<SignInResult> signInCallback)
     {
@@ -174,7 +181,7 @@ public class GarnorexFirebaseAuthentication : MonoBehaviour
             auth.SignInAndRetrieveDataWithCredentialAsync(credential).ContinueWith(task =>
             {
                 LogTask(task, "FacebookSignIn");
-                signInCallback(task.Result);
+                signInCallback(HasTaskSuccessful(task) ? task.Result : null);
             });
         }
         else
@@ -202,7 +209,7 @@ public class GarnorexFirebaseAuthentication : MonoBehaviour
                     UpdateUserProfileAsync(newUser.DisplayName);
                 }
 
-                createCallback(task.Result);
+                createCallback(HasTaskSuccessful(task) ? task.Result : null);
             });
         }
         else
@@ -224,7 +231,7 @@ public class GarnorexFirebaseAuthentication : MonoBehaviour
             auth.SignInAndRetrieveDataWithCredentialAsync(credential).ContinueWith(task =>
             {
                 LogTask(task, "EMail SignIn");
-                emailCallback(task.Result);
+                emailCallback(HasTaskSuccessful(task) ? task.Result : null);
             });
         }
         else
@@ -239,12 +246,19 @@ public class GarnorexFirebaseAuthentication : MonoBehaviour
     {
         Debug.Log("GarnorexFirebaseAuthentication - Attempting to sign anonymously...");
 
-        // Unlike the other sign-in methods, there is no check here that auth has been set up.
-        auth.SignInAnonymouslyAsync().ContinueWith(task =>
+        if (auth != null)
         {
-            LogTask(task, "SigninAnonymous");
-            signinCallback(task.Result);
-        });
+            auth.SignInAnonymouslyAsync().ContinueWith(task =>
+            {
+                LogTask(task, "SigninAnonymous");
+                signinCallback(HasTaskSuccessful(task) ? task.Result : null);
+            });
+        }
+        else
+        {
+            Debug.LogError("GarnorexFirebaseAuthentication - Authentication instance is not initialized!");
+            signinCallback(null);
+        }
     }
 
     // Links an email account to another type of account
@@ -259,7 +273,7 @@ public class GarnorexFirebaseAuthentication : MonoBehaviour
             auth.CurrentUser.LinkAndRetrieveDataWithCredentialAsync(credential).ContinueWith(task =>
             {
                 LogTask(task, "LinkCredential");
-                linkCallback(task.Result);
+                linkCallback(HasTaskSuccessful(task) ? task.Result : null);
             });
         }
         else
@@ -281,7 +295,7 @@ public class GarnorexFirebaseAuthentication : MonoBehaviour
             auth.CurrentUser.ReauthenticateAndRetrieveDataAsync(credential).ContinueWith(task =>
             {
                 LogTask(task, "Reauthentication");
-                reauthenticateCallback(task.Result);
+                reauthenticateCallback(HasTaskSuccessful(task) ? task.Result : null);
             });
         }
         else
@@ -337,13 +351,13 @@ public class GarnorexFirebaseAuthentication : MonoBehaviour
     {
         Debug.Log("GarnorexFirebaseAuthentication - Fetching user token");
 
-        // Callers get an empty string rather than null when no one is signed in.
+        // Callers get an empty string rather than null when no one is signed in or the fetch fails.
         if (HasUserInfo())
         {
             auth.CurrentUser.TokenAsync(false).ContinueWith(task =>
             {
                 LogTask(task, "UserTokenFetch");
-                tokenCallback(task.Result);
+                tokenCallback(HasTaskSuccessful(task) ? task.Result : string.Empty);
             });
         }
         else
@@ -395,7 +409,7 @@ public class GarnorexFirebaseAuthentication : MonoBehaviour
             auth.CurrentUser.UnlinkAsync(emailCredential.Provider).ContinueWith(task =>
             {
                 LogTask(task, "Unlinking");
-                unlinkCallback(task.Result);
+                unlinkCallback(HasTaskSuccessful(task) ? task.Result : null);
             });
         }
         else
@@ -415,13 +429,13 @@ public class GarnorexFirebaseAuthentication : MonoBehaviour
             auth.CurrentUser.DeleteAsync().ContinueWith(task =>
             {
                 LogTask(task, "DeleteUser");
-
-                // Not necessary to provide another callback, the user should not exist anymore.
+                deleteCallback(task);
             });
         }
         else
         {
             Debug.LogError("GarnorexFirebaseAuthentication - Firebase - DeleteUser failed. No current user has found.");
+            deleteCallback(null);
         }
     }
 

@@ -78,10 +78,11 @@ public class InviteMenu : MonoBehaviour
         if (linkTask != null)
         {
             // The continuation runs once the task ends, with the finished task as its argument, so
-            // the share happens only after the link exists.
+            // the share happens only after the link exists; it runs on the main thread, as the
+            // share and Unity calls need.
             linkTask.ContinueWith(shortLink =>
             {
-                if (shortLink != null)
+                if (shortLink.Status == TaskStatus.RanToCompletion && shortLink.Result != null)
                 {
                     ShareInvite(shortLink.Result.Url.ToString());
                 }
@@ -89,7 +90,7 @@ public class InviteMenu : MonoBehaviour
                 {
                     Debug.Log("InviteMenu - Short link is null!");
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
         else
         {

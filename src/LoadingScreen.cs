@@ -34,6 +34,7 @@ public class LoadingScreen : PopUpMenu
 	public IEnumerator FillTheBar(float overTime)
 	{
 		float startTime = Time.time;
+		loadingBar.fillAmount = 0;
 		
 		while(Time.time < startTime + overTime)
 		{

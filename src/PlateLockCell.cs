@@ -13,8 +13,9 @@ public class PlateLockCell : LockCell
 		{
 			plateCell = draggedItem.RootTransform.GetComponentInChildren<PlateCell>();
 			// Subscribes after a successful placement; CheckToUnlock removes the subscription once
-			// the plate unlocks.
+			// the plate unlocks, at once for a plate placed already full.
 			plateCell.OnItemPlaced = (Action)Delegate.Combine(plateCell.OnItemPlaced, new Action(CheckToUnlock));
+			CheckToUnlock();
 			return true;
 		}
 		return false;

@@ -48,7 +48,8 @@ public class PouringCezve : MonoBehaviour
                 // Only the first location holder is used for the reveal; if it has no ItemFinder,
                 // itemAlphaToReveal keeps its earlier value or stays null.
                 var itemFinder = locationManager.GetLocationHolders()[0].GetComponentInChildren<ItemFinder>();
-                if (itemFinder != null)
+                // While a pour runs the item is hidden, so its colour is not taken again.
+                if (itemFinder != null && CanCallEvent)
                 {
                     itemAlphaToReveal = itemFinder.GetComponent<Image>();
                     previousColor = itemAlphaToReveal.color;
@@ -63,6 +64,7 @@ public class PouringCezve : MonoBehaviour
         // CanCallEvent makes the animation run once per enable; OnEnable sets it back to true.
         if (anim != null && locationManager.IsFirstLocationFilled() && CanCallEvent)
         {
+            CanCallEvent = false;
             gameObjectToAnimate.transform.position = transform.position + new Vector3(distanceX, distanceY, 0);
             FindAndChangeIntoImage();
             StartAnimation();
@@ -70,7 +72,6 @@ public class PouringCezve : MonoBehaviour
             // seconds; a speed of 0 would divide by zero and give an infinite wait.
             yield return new WaitForSeconds(1f / anim.GetCurrentAnimatorStateInfo(0).speed);
             ShowImageAfterAnim();
-            CanCallEvent = false;
         }
     }
     private void FindAndChangeIntoImage()

@@ -97,9 +97,8 @@ public class RemoteDiffMenu : MenuScreen
 
     private void OnClickConfirm()
     {
-        // GoBack also runs inside the confirm listener, so a confirm calls it twice.
+        // The confirm listener of the picked side goes back itself.
         OnConfirmSelected.Invoke();
-        FindObjectOfType<MenuSystem>().GoBack(0.5f);
     }
 
     /// <summary>

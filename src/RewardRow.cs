@@ -31,7 +31,8 @@ public class RewardRow : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds a listener each call, so calling twice claims twice per click.
+    /// Adds a listener each call, so calling twice claims twice per click. The button is locked
+    /// while a claim is pending.
     /// </summary>
     public void SetRewardDetails(RewardType rewardType)
     {
@@ -39,7 +40,7 @@ public class RewardRow : MonoBehaviour
 
         rewardButton.onClick.AddListener(() =>
         {
-            rewardButton.interactable = true;
+            rewardButton.interactable = false;
             ClaimBonus(rewardType);
         });
     }
@@ -102,6 +103,7 @@ public class RewardRow : MonoBehaviour
                     else
                     {
                         // On failure the row stays claimable.
+                        rewardButton.interactable = true;
                         Debug.LogError("InviteMenu - Could not connect to firebase to claim rewards!");
                     }
                 });

@@ -102,7 +102,7 @@ public class SettingsMenu : PopUpMenu
                 }
                 else
                 {
-                    // The loading screen stays up on this path.
+                    LoadingScreen.SetActive(false);
                     Debug.LogError("SettingsMenu - Does not have storage service yet!");
                 }
             });

@@ -74,8 +74,9 @@ public class TapBoardCell : LockCell, IPointerClickHandler, IUpgradable
         {
             plateCell.RaycastLock = false;
             plateCell.MakeRaycast(true);
-            // The listener is added each time an item is locked, so one plate can build up several
-            // listeners.
+            // The listener is added each time an item is locked; those left from an earlier lock
+            // are removed first, so one plate does not build up several listeners.
+            plateCell.OnAllItemsPlaced.RemoveAllListeners();
             plateCell.OnAllItemsPlaced.AddListener(() =>
             {
                 plateCell.MakeRaycast(false);

@@ -44,6 +44,8 @@ public class TipCell : MonoBehaviour, IPointerDownHandler
 
     protected virtual void OnEnable()
     {
+        // Removed first so that each enable leaves one subscription, which OnDestroy removes.
+        GamePlayController.OnResetGameMechanics -= DeactivateTheTip;
         GamePlayController.OnResetGameMechanics += DeactivateTheTip;
     }
 

@@ -1,8 +1,10 @@
 // Stand-in for the Unity engine's main thread: a TaskScheduler inside which host code and every engine callback run,
-// so continuations that game code schedules from there are queued and run during the next frame, in order.
+// so continuations that game code schedules from there are queued and run during the next frame, in order. While it
+// runs, the thread's SynchronizationContext posts to the same queue, as Unity's main-thread context does.
 using System;
 using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -10,7 +12,16 @@ namespace UnityEngine
     internal sealed class MainThreadScheduler : TaskScheduler
     {
         private static readonly MainThreadScheduler instance = new();
+        private static readonly SynchronizationContext context = new MainThreadContext();
         private readonly List<Task> queue = new();
+
+        private sealed class MainThreadContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback callback, object state)
+            {
+                new Task(() => callback(state)).Start(instance);
+            }
+        }
 
         internal static void Run(Action action)
         {
@@ -20,7 +31,16 @@ namespace UnityEngine
                 return;
             }
             var task = new Task(action);
-            task.RunSynchronously(instance);
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(context);
+            try
+            {
+                task.RunSynchronously(instance);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
             if (task.IsFaulted)
             {
                 ExceptionDispatchInfo.Capture(task.Exception.InnerException).Throw();

@@ -99,6 +99,39 @@ public class AccountTests
     }
 
     [Fact]
+    public void AnonymousSignInAnswersNullBeforeAuthenticationIsSetUpAndAUserAfter()
+    {
+        TestScene.Reset();
+        GarnorexFirebaseAuthentication authentication = TestScene.Add<GarnorexFirebaseAuthentication>("FirebaseAuthentication");
+        string answer = "none";
+        authentication.SigninAnonymouslyAsync(user => answer = user?.UserId);
+        Assert.Null(answer);
+
+        EngineHost.Step(2);
+        EngineHost.Run(() => authentication.SigninAnonymouslyAsync(user => answer = user?.UserId));
+        EngineHost.Step();
+        Assert.Equal(GarnorexFirebaseAuthentication.GetInstance().GetUserInfo().UserId, answer);
+    }
+
+    [Fact]
+    public void ConfirmingASideOnRemoteDiffGoesBackOneScreen()
+    {
+        TestScene.Reset();
+        CloudTestScene.AddSettings();
+        MenuSystem menus = Object.FindObjectOfType<MenuSystem>();
+        MenuScreen shop = TestScene.Add<MenuScreen>("Shop", menus.transform);
+        RemoteDiffMenu remoteDiff = CloudTestScene.GetRemoteDiff();
+        EngineHost.Step();
+        menus.ShowScreen(shop);
+        menus.ShowScreen(remoteDiff);
+
+        CloudTestScene.Choose(remoteDiff.LocalButton);
+        EngineHost.Advance(1f);
+        Assert.True(shop.gameObject.activeSelf);
+        Assert.False(remoteDiff.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void SigningOutRemovesTheLocalProgressAndClosingSavesTheSliders()
     {
         TestScene.Reset();

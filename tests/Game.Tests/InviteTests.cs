@@ -31,7 +31,18 @@ public class InviteTests
         {
             CloudTestScene.SetCloud(rewards, "{\"SignUp_Bonus\":[0,0]}");
         }
-        EngineHost.Run(inviteRow.rewardButton.onClick.Invoke);
+        // Tapped twice before the cloud answers; the engine presses only an interactable button.
+        Button claim = inviteRow.rewardButton;
+        EngineHost.Run(() =>
+        {
+            for (int tap = 0; tap < 2; tap++)
+            {
+                if (claim.interactable)
+                {
+                    claim.onClick.Invoke();
+                }
+            }
+        });
         EngineHost.Step(3);
 
         Assert.Equal(cloudTakesClaim ? 8 : 3, SaveManager.GetDiamondCount());

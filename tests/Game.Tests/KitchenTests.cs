@@ -206,6 +206,7 @@ public class KitchenTests : IDisposable
         Assert.Null(LevelScene.ItemAt(lockCell));
         SpriteChangableItem plate = Plate<SpriteChangableItem, PlateCell>("Plate", scene.Holder, LevelScene.Plate, LevelScene.Kebab, null,
             holder => TestScene.Add<LocationHolder>("Holder", holder.transform.parent).acceptedTypeDatas = new List<FoodTypeData> { LevelScene.Salad });
+        EngineHost.Step();
         LevelScene.Drag(plate, lockCell);
         Assert.True(plate.RaycastLock);
 
@@ -219,6 +220,28 @@ public class KitchenTests : IDisposable
         Assert.False(plate.RaycastLock);
         // The plate's own price (1), the kebab's (10) and the salad's (5) at level 1.
         Assert.Equal(16, plate.GetPriceOfTheItem());
+
+        // Placed back already full, it unlocks at once.
+        LevelScene.Drag(plate, scene.Holder);
+        LevelScene.Drag(plate, lockCell);
+        Assert.Same(plate, LevelScene.ItemAt(lockCell));
+        Assert.False(plate.RaycastLock);
+    }
+
+    [Fact]
+    public void AnUnlimitedSourceKeepsACopyOfTheWholeItemTakenFromIt()
+    {
+        DragAndDropCell stack = scene.Cell<DragAndDropCell>("PlateStack", new Vector3(700, 700, 0), null, cell => cell.cellType = DragAndDropCell.CellType.UnlimitedSource);
+        RectTransform root = TestScene.Add<RectTransform>("Plate 1", stack.RootTransform);
+        DragAndDropItem plate = LevelScene.Graphic<DragAndDropItem>("Item", root, 40);
+        plate.initialFoodTypeID = LevelScene.Plate;
+        EngineHost.Step();
+
+        LevelScene.Drag(plate, scene.Holder);
+        Assert.Same(plate, LevelScene.ItemAt(scene.Holder));
+        DragAndDropItem copy = LevelScene.ItemAt(stack);
+        Assert.NotSame(plate, copy);
+        Assert.Equal(LevelScene.Plate, copy.initialFoodTypeID);
     }
 
     [Fact]
@@ -271,7 +294,8 @@ public class KitchenTests : IDisposable
         pot.AddComponent<ParticleAnimator>();
         pot.AddComponent<AnimatedObjectFinder>();
         Image pour = TestScene.Add<Image>("Pour", pot.transform);
-        PlateCell cup = Plate<SpriteChangableItem, PlateCell>("Cup", scene.Holder, LevelScene.Plate, LevelScene.Ayran)
+        PlateCell cup = Plate<SpriteChangableItem, PlateCell>("Cup", scene.Holder, LevelScene.Plate, LevelScene.Ayran, null,
+            holder => TestScene.Add<LocationHolder>("Holder", holder.transform.parent).acceptedTypeDatas = new List<FoodTypeData> { LevelScene.Kebab })
             .RootTransform.GetComponentInChildren<PlateCell>();
         cup.gameObject.AddComponent<PouringCezve>();
         Sprite coffeeSprite = new Sprite { name = "coffee" };
@@ -288,6 +312,8 @@ public class KitchenTests : IDisposable
         Assert.Same(coffeeSprite, pour.sprite);
         Assert.Equal(cup.transform.position + new Vector3(0.75f, 0.75f, 0), pot.transform.position);
         Assert.Equal(0f, finder.color.a);
+        // A drop during the pour does not pour again, and the coffee shows when it ends.
+        LevelScene.Drag(LevelScene.ItemAt(scene.Sources["Kebab"]), cup);
         EngineHost.Advance(1.1f);
         Assert.Equal(1f, finder.color.a);
     }

@@ -57,6 +57,20 @@ public class MapTests
         Assert.DoesNotContain(EngineHost.LogLines, line => line.StartsWith("Exception:"));
     }
 
+    [Fact]
+    public void TheMapButtonManagerNumbersAndNamesTheMapButtons()
+    {
+        MainMenuScene scene = StartMenu(1, 0, 0);
+        MapButton second = scene.Get<MapButton>(Map2);
+        Text number = TestScene.Add<Text>("Number", second.transform);
+        TestScene.Add<Text>("Number", scene.Root.Find("MenuCanvas/MainScreen/Maps/MapButton1"));
+        scene.Root.Find("MenuCanvas/MainScreen/Maps").gameObject.AddComponent<MapButtonManager>().SetButtons();
+
+        Assert.Equal(1, second.ItemID);
+        Assert.Equal("Map02", second.ItemName);
+        Assert.Equal("2", number.text);
+    }
+
     [Theory]
     [InlineData(499, 5, "NoCoinsPopupMenu")]
     [InlineData(500, 4, "NoDiamondPopupMenu")]

@@ -193,8 +193,8 @@ namespace Garnorex.FirebaseSystems.DynamicLinks
         // Returns a long dynamic link to be displayed.
         public Uri CreateAndDisplayLongLink() 
         {
-            // Requires a signed-in Firebase user, because the components are null otherwise.
-            Uri longLink = CreateDynamicLinkComponents().LongDynamicLink;
+            // Without a signed-in Firebase user the components are null, and so is the link.
+            Uri longLink = CreateDynamicLinkComponents()?.LongDynamicLink;
 
             Debug.Log(String.Format("Long dynamic link {0}", longLink));
             
