@@ -48,7 +48,7 @@ public class PouringCezve : MonoBehaviour
                 // Only the first location holder is used for the reveal; if it has no ItemFinder,
                 // itemAlphaToReveal keeps its earlier value or stays null.
                 var itemFinder = locationManager.GetLocationHolders()[0].GetComponentInChildren<ItemFinder>();
-                // While a pour runs the item is hidden, so its colour is not taken again.
+                // Taken only until this enable's pour starts, since the pour hides the item.
                 if (itemFinder != null && CanCallEvent)
                 {
                     itemAlphaToReveal = itemFinder.GetComponent<Image>();
