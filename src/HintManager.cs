@@ -19,8 +19,7 @@ public class HintManager : MonoBehaviour
         string[] hints = hintNamesHolder.GetHintTermNames();
         // The int overload of Random.Range excludes its upper bound, so every hint can be picked;
         // an empty array throws.
-        string str = hints[UnityEngine.Random.Range(0, hints.Length)];
-        localizeComponent.SetTerm(str);
+        localizeComponent.SetTerm(hints[UnityEngine.Random.Range(0, hints.Length)]);
 
     }
 

@@ -38,8 +38,7 @@ public class LocationHolderManager : MonoBehaviour
 
     public void SetLocationHoldersPrepareCondition(bool condition)
     {
-        LocationHolder[] array = locationsForItems;
-        foreach (LocationHolder locationHolder in array)
+        foreach (LocationHolder locationHolder in locationsForItems)
         {
             if (locationHolder is LocationHolderDiffPrepared)
             {
@@ -67,8 +66,7 @@ public class LocationHolderManager : MonoBehaviour
     /// </summary>
     public LocationHolder GetLocationHolderForFoodType(FoodTypeData foodType, bool isOnCustomer)
     {
-        LocationHolder[] array = locationsForItems;
-        foreach (LocationHolder locationHolder in array)
+        foreach (LocationHolder locationHolder in locationsForItems)
         {
             // Off the customer the narrower accepted list is used; on the customer every accepted
             // type counts.
@@ -86,8 +84,7 @@ public class LocationHolderManager : MonoBehaviour
 
     public void RemoveTheItems()
     {
-        LocationHolder[] array = locationsForItems;
-        foreach (LocationHolder locationHolder in array)
+        foreach (LocationHolder locationHolder in locationsForItems)
         {
             if (locationHolder.GetComponentsInChildren<DragAndDropItem>().Length > 0)
             {
@@ -101,8 +98,7 @@ public class LocationHolderManager : MonoBehaviour
     /// </summary>
     public int GetOnPlateSpriteIndex(FoodTypeData foodType)
     {
-        LocationHolder[] array = locationsForItems;
-        foreach (LocationHolder locationHolder in array)
+        foreach (LocationHolder locationHolder in locationsForItems)
         {
             foreach (FoodTypeData allAcceptedTypeData in locationHolder.GetAllAcceptedTypeDatas())
             {
@@ -117,8 +113,7 @@ public class LocationHolderManager : MonoBehaviour
 
     public bool IsAllLocationsFilled()
     {
-        LocationHolder[] array = locationsForItems;
-        foreach (LocationHolder locationHolder in array)
+        foreach (LocationHolder locationHolder in locationsForItems)
         {
             if (locationHolder.GetComponentsInChildren<DragAndDropItem>().Length < 1)
             {

@@ -162,8 +162,7 @@ public class MapInfoSetter : MonoBehaviour
         levelExperienceNumber = SaveManager.GetExperienceLevel();
         experienceRequiredText = transform.Find("BuyPopup/LevelWindow/MapInfoContainer/ExperienceRequired/XPText").GetComponent<Text>();
         starBarArray = transform.Find("InfoPopup/MapInfoContainer/HorizontalContainer/NumberOfCompletedStars").GetComponentsInChildren<StarBar>();
-        MapInfoWindow[] componentsInChildren = GetComponentsInChildren<MapInfoWindow>();
-        foreach (MapInfoWindow mapInfoWindow in componentsInChildren)
+        foreach (MapInfoWindow mapInfoWindow in GetComponentsInChildren<MapInfoWindow>())
         {
             mapInfoWindowList.Add(mapInfoWindow);
             // Every window starts hidden until ListMemberActivator picks one by name.

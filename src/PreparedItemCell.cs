@@ -184,8 +184,7 @@ public class PreparedItemCell : LockCell
 
 	protected virtual IEnumerator StartPreparationEnum()
 	{
-		PreparedItem[] array = preparedItems;
-		foreach (PreparedItem preparedItem in array)
+		foreach (PreparedItem preparedItem in preparedItems)
 		{
 			preparedItem.BeforePreparationJobs();
 		}
@@ -197,10 +196,9 @@ public class PreparedItemCell : LockCell
 			waitingTimeLeft -= 0.1f;
 			SoundManagerWwise.Instance.ChangeTimePassedValue((float)preparationTime - waitingTimeLeft);
 		}
-		PreparedItem[] array2 = preparedItems;
-		foreach (PreparedItem preparedItem2 in array2)
+		foreach (PreparedItem preparedItem in preparedItems)
 		{
-			preparedItem2.SetItemAsPrepared();
+			preparedItem.SetItemAsPrepared();
 		}
 		if (oppositeOfOrdinaryFoodReadySound)
 		{

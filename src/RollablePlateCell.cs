@@ -63,8 +63,7 @@ public class RollablePlateCell : PlateCell, IPointerDownHandler, IDragHandler
 	public IEnumerator AnimateRoll()
 	{
 		SoundManagerWwise.Instance.PlayEvent(SoundManagerWwise.roll, base.gameObject);
-		Sprite[] array = rollFrames;
-		foreach (Sprite sprite in array)
+		foreach (Sprite sprite in rollFrames)
 		{
 			plateItem.ChangeImage(sprite);
 			// Each frame shows for 1/frameRate seconds; frameRate 0 gives an infinite wait.

@@ -106,9 +106,7 @@ namespace Garnorex.FirebaseSystems.DynamicLinks
 
             if (uri != null && (!string.IsNullOrEmpty (referrerID)))
             {
-                string facebookId = referrerID;
-
-                Debug.Log("GarnorexFirebaseDynamicLinks - Referrer Id: " + facebookId);
+                Debug.Log("GarnorexFirebaseDynamicLinks - Referrer Id: " + referrerID);
 
                 if (CommonDataManager.Instance == null)
                 {
@@ -122,7 +120,7 @@ namespace Garnorex.FirebaseSystems.DynamicLinks
 
                 // Replaces any earlier referrer and is saved straight away, so the last link
                 // received wins.
-                CommonDataManager.Instance.CommonProgressInfo.ReferrerID = facebookId;
+                CommonDataManager.Instance.CommonProgressInfo.ReferrerID = referrerID;
 
                 Debug.Log("GarnorexFirebaseDynamicLinks - Save Common Progress Info");
 
