@@ -20,11 +20,11 @@ public class CanvasInfo : MonoBehaviour
         {
             canvasForDraggedObject = canvasFinder.GetComponent<Canvas>();
         }
-        Vector3 sizeDelta = canvas.GetComponent<RectTransform>().sizeDelta;
-        canvasSizeX = ((Vector2)sizeDelta).x;
+        Vector2 sizeDelta = canvas.GetComponent<RectTransform>().sizeDelta;
+        canvasSizeX = sizeDelta.x;
         Vector2 referenceResolution = canvas.GetComponent<CanvasScaler>().referenceResolution;
         // x is reference width over canvas width, y is screen width over reference width; a 1080
         // reference on 540 screen pixels gives y 0.5.
-        scale = new Vector2(referenceResolution.x / ((Vector2)sizeDelta).x, (float)Screen.width / referenceResolution.x);
+        scale = new Vector2(referenceResolution.x / sizeDelta.x, (float)Screen.width / referenceResolution.x);
     }
 }

@@ -430,17 +430,17 @@ public class DataChecker : MonoBehaviour
         {
             // For difficulty 0 or 1 the upgrade rises every 10 levels and wraps at 4: level index
             // 25 gives 2.
-            curUpgradeLevel = (int)(curLevelID / upgradeLevelChangeInterval) % 4;
+            curUpgradeLevel = (curLevelID / upgradeLevelChangeInterval) % 4;
         }
         else if (curLevelID < 10) // Levels < 11
         {
             // Higher difficulty alternates 0 and 1 every 5 levels for the first 10 levels.
-            curUpgradeLevel = (int)(curLevelID / (upgradeLevelChangeInterval/2)) % 2;
+            curUpgradeLevel = (curLevelID / (upgradeLevelChangeInterval/2)) % 2;
         }
         else // Levels > 10
         {
             // After that it alternates 2 and 3 every 20 levels.
-            curUpgradeLevel = (int)(curLevelID / (upgradeLevelChangeInterval * 2)) % 2 + 2;
+            curUpgradeLevel = (curLevelID / (upgradeLevelChangeInterval * 2)) % 2 + 2;
         }
 
         CalculatePriceInfos(levelInfo, curUpgradeLevel, curLevelTipPercentage, out totalPriceWorst, out totalPriceAverage, out totalPriceBest);

@@ -45,7 +45,7 @@ public class OvenShovelCell : BurnableItemCell, ITutorialize
 		// All checks run before base placement: the right food type, a preparation still possible,
 		// this cell empty, a plate present, and either the plate full (RequireFullIngredient) or
 		// at least one item on it.
-		if (acceptedTypeID == draggedItem.CurrentTypeID.foodTypePart1 && draggedItem.GetComponent<PreparedItem>() != null && draggedItem.GetComponent<PreparedItem>().CheckPreparationAvailability() && rootTransform.GetComponentsInChildren<DragAndDropItem>().Length <= 0 && (bool)draggedItem.RootTransform.GetComponentInChildren<PlateCell>() && ((!RequireFullIngredient) ? (draggedItem.RootTransform.GetComponentInChildren<PlateCell>().GetPlacedItems().Length > 0) : (draggedItem.RootTransform.GetComponentInChildren<PlateCell>().LocationHolderManager.GetRemainingItemCount() == 0)) && base.PlaceItemForCells(draggedItem))
+		if (acceptedTypeID == draggedItem.CurrentTypeID.foodTypePart1 && draggedItem.GetComponent<PreparedItem>() != null && draggedItem.GetComponent<PreparedItem>().CheckPreparationAvailability() && rootTransform.GetComponentsInChildren<DragAndDropItem>().Length <= 0 && draggedItem.RootTransform.GetComponentInChildren<PlateCell>() && ((!RequireFullIngredient) ? (draggedItem.RootTransform.GetComponentInChildren<PlateCell>().GetPlacedItems().Length > 0) : (draggedItem.RootTransform.GetComponentInChildren<PlateCell>().LocationHolderManager.GetRemainingItemCount() == 0)) && base.PlaceItemForCells(draggedItem))
 		{
 			PlateCell component = draggedItem.RootTransform.GetComponentInChildren<PlateCell>();
 			// Marks the plate's holders as in preparation once the plate is on the shovel.

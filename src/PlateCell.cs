@@ -100,7 +100,7 @@ public class PlateCell : DragAndDropCell
 		// listener from a previous use survives.
 		additionalPriceOnPlate = 0;
 		OnItemPlaced = null;
-		OnItemPlaced = (Action)Delegate.Combine(OnItemPlaced, (Action)delegate
+		OnItemPlaced += delegate
 		{
 			// Full-plate event is suppressed while the plate sits on a customer unless
 			// CallOnAllItemsPlacedOnCustomer is set.
@@ -108,7 +108,7 @@ public class PlateCell : DragAndDropCell
 			{
 				OnAllItemsPlaced.Invoke();
 			}
-		});
+		};
 	}
 
 	protected override void OnDisable()

@@ -1,5 +1,3 @@
-using System;
-
 /// <summary>
 /// Lock cell that holds a plate until every location on it is filled.
 /// </summary>
@@ -14,7 +12,7 @@ public class PlateLockCell : LockCell
 			plateCell = draggedItem.RootTransform.GetComponentInChildren<PlateCell>();
 			// Subscribes after a successful placement; CheckToUnlock removes the subscription once
 			// the plate unlocks, at once for a plate placed already full.
-			plateCell.OnItemPlaced = (Action)Delegate.Combine(plateCell.OnItemPlaced, new Action(CheckToUnlock));
+			plateCell.OnItemPlaced += CheckToUnlock;
 			CheckToUnlock();
 			return true;
 		}
@@ -31,7 +29,7 @@ public class PlateLockCell : LockCell
 		if (plateCell.LocationHolderManager.GetRemainingItemCount() <= 0)
 		{
 			UnlockItem(plateCell.RootTransform.GetComponentInChildren<DragAndDropItem>());
-			plateCell.OnItemPlaced = (Action)Delegate.Remove(plateCell.OnItemPlaced, new Action(CheckToUnlock));
+			plateCell.OnItemPlaced -= CheckToUnlock;
 			plateCell = null;
 		}
 	}

@@ -254,7 +254,7 @@ public class PreparedItemCell : LockCell
 		if (draggedItem.GetComponent<PreparedItem>() != null && draggedItem.GetComponent<PreparedItem>().CheckPreparationAvailability() && rootTransform.GetComponentsInChildren<DragAndDropItem>().Length <= 0)
 		{
 			PlateCell componentInChildren = draggedItem.RootTransform.GetComponentInChildren<PlateCell>();
-			if ((bool)componentInChildren)
+			if (componentInChildren)
 			{
 				switch (requirementForPreparations)
 				{

@@ -79,7 +79,7 @@ public class RollablePlateCell : PlateCell, IPointerDownHandler, IDragHandler
 		plateItem.MakeRaycast(true);
 		GamePlayController.Instance.TutorialManager.UpdateState(TutorialEvent.ItemUnlocked, rootTransform.gameObject, null);
 		AchievementManager achievementManager = Object.FindObjectOfType<AchievementManager>();
-		if ((bool)achievementManager)
+		if (achievementManager)
 		{
 			Dictionary<string, int> achievementProgress = new Dictionary<string, int>();
 			achievementProgress.Add("roll", 1);

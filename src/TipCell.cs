@@ -114,7 +114,7 @@ public class TipCell : MonoBehaviour, IPointerDownHandler
 
             // The integer division by 3 runs before the map modifier is applied, so 20 coins give
             // 6 before scaling.
-            var xpPoints = (int) Mathf.CeilToInt(((tipEarnings + inGameEarnings) / expCalculationModifier) * MapRequirementsInfo.Instance.GetModifierByMapID(GamePlayController.Instance.mapID));
+            var xpPoints = Mathf.CeilToInt(((tipEarnings + inGameEarnings) / expCalculationModifier) * MapRequirementsInfo.Instance.GetModifierByMapID(GamePlayController.Instance.mapID));
             newExpPoints = (SaveManager.GetExperiencePoints()) + xpPoints;
             var experiencePoints = CommonDataManager.Instance.GetExperienceValue(SaveManager.GetExperienceLevel());
             // A level up is flagged only when the new points go past the threshold; reaching it
