@@ -12,8 +12,8 @@ public class UpgradeObject : GarnorexToggle
         Localize localize = GetComponentInChildren<Localize>();
         if (localize != null)
         {
-            // A zero SlotType is taken to mean this entry upgrades a food rather than a slot.
-            if (slotObject == 0)
+            // SlotType.None is taken to mean this entry upgrades a food rather than a slot.
+            if (slotObject == SlotType.None)
             {
                 localize.SetTerm(GamePlayController.Instance.DataManager.GetFoodTypeString(foodObject));
             }
@@ -28,7 +28,7 @@ public class UpgradeObject : GarnorexToggle
     {
         // The returned name matches the UpgradeInfo keys, which are built from the same enum
         // names.
-        if (slotObject == 0)
+        if (slotObject == SlotType.None)
         {
             return foodObject.ToString();
         }
