@@ -144,21 +144,21 @@ public class PlateCell : DragAndDropCell
 			LocationHolder locationHolderForFoodType = locationHolderManager.GetLocationHolderForFoodType(draggedItem.CurrentTypeID, !isDragged);
 			if (locationHolderForFoodType != null)
 			{
-				bool flag = false;
-				PrefabChangerForLocationHolder component = locationHolderForFoodType.GetComponent<PrefabChangerForLocationHolder>();
-				if (component != null)
+				bool isReplaced = false;
+				PrefabChangerForLocationHolder prefabChanger = locationHolderForFoodType.GetComponent<PrefabChangerForLocationHolder>();
+				if (prefabChanger != null)
 				{
 					// Garbage/_0 works as the "no mapping" sentinel; TryGetValue leaves it
 					// unchanged when the type is absent.
-					FoodTypeData value = FoodTypeData.Create(FoodType_Part1.Garbage, FoodType_Part2._0);
-					component.PrefabLinkDictionary.TryGetValue(draggedItem.CurrentTypeID, out value);
-					if (value != FoodTypeData.Create(FoodType_Part1.Garbage, FoodType_Part2._0))
+					FoodTypeData linkedType = FoodTypeData.Create(FoodType_Part1.Garbage, FoodType_Part2._0);
+					prefabChanger.PrefabLinkDictionary.TryGetValue(draggedItem.CurrentTypeID, out linkedType);
+					if (linkedType != FoodTypeData.Create(FoodType_Part1.Garbage, FoodType_Part2._0))
 					{
 						// The spawned replacement takes over the dragged item's price, and the
 						// original is ended or removed so only one copy stays.
-						GameObject gameObject = GamePlayController.Instance.SpawnNewItem(value);
-						DragAndDropItem componentInChildren = gameObject.GetComponentInChildren<DragAndDropItem>();
-						componentInChildren.SetPriceOfTheItem(draggedItem.GetPriceOfTheItem());
+						GameObject spawnedObject = GamePlayController.Instance.SpawnNewItem(linkedType);
+						DragAndDropItem spawnedItem = spawnedObject.GetComponentInChildren<DragAndDropItem>();
+						spawnedItem.SetPriceOfTheItem(draggedItem.GetPriceOfTheItem());
 						if (isDragged)
 						{
 							GamePlayController.Instance.TutorialManager.UpdateState(TutorialEvent.ItemDropped, draggedItem.RootTransform.gameObject, rootTransform.gameObject);
@@ -168,8 +168,8 @@ public class PlateCell : DragAndDropCell
 						{
 							draggedItem.RemoveTheItem();
 						}
-						draggedItem = componentInChildren;
-						flag = true;
+						draggedItem = spawnedItem;
+						isReplaced = true;
 					}
 				}
 				// Counted before the handlers run, so OnItemPlaced listeners already see the
@@ -177,11 +177,11 @@ public class PlateCell : DragAndDropCell
 				locationHolderManager.DecreaseRemainingLocationItemCount();
 				OnPointerExitJobs();
 				// A plate dropped onto a plate is frozen so it cannot receive drops itself.
-				PlateCell component2 = draggedItem.RootTransform.GetComponentInChildren<PlateCell>();
-				if (component2 != null)
+				PlateCell droppedPlate = draggedItem.RootTransform.GetComponentInChildren<PlateCell>();
+				if (droppedPlate != null)
 				{
-					component2.MakeRaycast(makeIt: false);
-					component2.RaycastLock = true;
+					droppedPlate.MakeRaycast(makeIt: false);
+					droppedPlate.RaycastLock = true;
 				}
 				// Only positive prices are added, so zero or negative prices never lower the plate
 				// total.
@@ -190,13 +190,13 @@ public class PlateCell : DragAndDropCell
 					AddItemPriceToPlate(draggedItem.GetPriceOfTheItem());
 				}
 				ArrangeTransformSettings(draggedItem.RootTransform, locationHolderForFoodType.transform);
-				SpriteChangableItem component3 = draggedItem.GetComponent<SpriteChangableItem>();
-				if (component3 != null)
+				SpriteChangableItem spriteChangableItem = draggedItem.GetComponent<SpriteChangableItem>();
+				if (spriteChangableItem != null)
 				{
-					component3.SetSpriteIndex(locationHolderManager.GetOnPlateSpriteIndex(component3.CurrentTypeID));
-					if (flag)
+					spriteChangableItem.SetSpriteIndex(locationHolderManager.GetOnPlateSpriteIndex(spriteChangableItem.CurrentTypeID));
+					if (isReplaced)
 					{
-						component3.ChangeSpriteOnEndDrag(true);
+						spriteChangableItem.ChangeSpriteOnEndDrag(true);
 					}
 				}
 				if (isDragged)
@@ -239,36 +239,36 @@ public class PlateCell : DragAndDropCell
 	/// </summary>
 	private bool Equals(DragAndDropItem other)
 	{
-		PlateCell plateCell = null;
-		PlateCell plateCell2 = null;
+		PlateCell ownPlate = null;
+		PlateCell otherPlate = null;
 		for (int i = 0; i < other.RootTransform.childCount; i++)
 		{
-			plateCell2 = other.RootTransform.GetChild(i).GetComponent<PlateCell>();
+			otherPlate = other.RootTransform.GetChild(i).GetComponent<PlateCell>();
 			// Assumes this root has at least as many children as the other root's index reached.
-			plateCell = rootTransform.GetChild(i).GetComponent<PlateCell>();
-			if (plateCell2 != null)
+			ownPlate = rootTransform.GetChild(i).GetComponent<PlateCell>();
+			if (otherPlate != null)
 			{
 				break;
 			}
 		}
-		if (plateCell2 != null)
+		if (otherPlate != null)
 		{
-			LocationHolder[] locationHolders = plateCell2.locationHolderManager.GetLocationHolders();
-			LocationHolder[] locationHolders2 = plateCell.locationHolderManager.GetLocationHolders();
-			if (locationHolders.Length == locationHolders2.Length)
+			LocationHolder[] otherHolders = otherPlate.locationHolderManager.GetLocationHolders();
+			LocationHolder[] ownHolders = ownPlate.locationHolderManager.GetLocationHolders();
+			if (otherHolders.Length == ownHolders.Length)
 			{
-				for (int j = 0; j < locationHolders.Length; j++)
+				for (int j = 0; j < otherHolders.Length; j++)
 				{
-					DragAndDropItem componentInChildren = locationHolders[j].GetComponentInChildren<DragAndDropItem>();
-					DragAndDropItem componentInChildren2 = locationHolders2[j].GetComponentInChildren<DragAndDropItem>();
-					if (componentInChildren != null)
+					DragAndDropItem otherItem = otherHolders[j].GetComponentInChildren<DragAndDropItem>();
+					DragAndDropItem ownItem = ownHolders[j].GetComponentInChildren<DragAndDropItem>();
+					if (otherItem != null)
 					{
-						if (!componentInChildren.Equals(componentInChildren2))
+						if (!otherItem.Equals(ownItem))
 						{
 							return false;
 						}
 					}
-					else if (componentInChildren2 != null && !componentInChildren2.Equals(componentInChildren))
+					else if (ownItem != null && !ownItem.Equals(otherItem))
 					{
 						return false;
 					}
@@ -282,8 +282,7 @@ public class PlateCell : DragAndDropCell
 
 	public void HidePlacedItems()
 	{
-		DragAndDropItem[] placedItems = GetPlacedItems();
-		foreach (DragAndDropItem dragAndDropItem in placedItems)
+		foreach (DragAndDropItem dragAndDropItem in GetPlacedItems())
 		{
 			// An item being dragged gets its drag ended first, so it doesn't stay attached to the
 			// pointer after removal.

@@ -103,7 +103,7 @@ public class PreparedItemCell : LockCell
 		cellAnimState = CellAnimState.StartDeactive;
 	}
 
-	public void SetPreperationTimeIndex(int itemPreparationTime)
+	public void SetPreparationTime(int itemPreparationTime)
 	{
 		preparationTime = itemPreparationTime;
 	}
@@ -124,8 +124,8 @@ public class PreparedItemCell : LockCell
 			InvokeStartPreperation();
 			return;
 		}
-		Slot componentInParent = mainPreparedItem.GetComponentInParent<Slot>();
-		BurnableItemCell componentInChildren = componentInParent.GetComponentInChildren<BurnableItemCell>();
+		Slot slot = mainPreparedItem.GetComponentInParent<Slot>();
+		BurnableItemCell burnableItemCell = slot.GetComponentInChildren<BurnableItemCell>();
 		if (mainPreparedItem.CheckPreparationAvailability())
 		{
 			plateCellOfMainPreparedItem = mainPreparedItem.RootTransform.GetComponentInChildren<PlateCell>();
@@ -133,11 +133,11 @@ public class PreparedItemCell : LockCell
 			{
 				preparedItems = draggedItemTransform.GetComponentsInChildren<PreparedItem>();
 			});
-			plateCellOfMainPreparedItem.OnAllItemsPlaced.AddListener(componentInChildren.InvokeStartPreperation);
+			plateCellOfMainPreparedItem.OnAllItemsPlaced.AddListener(burnableItemCell.InvokeStartPreperation);
 		}
 		else
 		{
-			componentInChildren.StartPreparation();
+			burnableItemCell.StartPreparation();
 		}
 	}
 
@@ -204,10 +204,10 @@ public class PreparedItemCell : LockCell
 		{
 			SoundManagerWwise.Instance.PlayEvent(SoundManagerWwise.food_ready, base.gameObject);
 		}
-		PlateCell componentInChildren = mainPreparedItem.RootTransform.GetComponentInChildren<PlateCell>();
-		if (componentInChildren != null)
+		PlateCell plateCell = mainPreparedItem.RootTransform.GetComponentInChildren<PlateCell>();
+		if (plateCell != null)
 		{
-			componentInChildren.LocationHolderManager.SetLocationHoldersPrepareCondition(true);
+			plateCell.LocationHolderManager.SetLocationHoldersPrepareCondition(true);
 		}
 		// Unlocks the item only after every item is marked prepared and the plate holders are
 		// updated.
@@ -253,34 +253,34 @@ public class PreparedItemCell : LockCell
 		// must be.
 		if (draggedItem.GetComponent<PreparedItem>() != null && draggedItem.GetComponent<PreparedItem>().CheckPreparationAvailability() && rootTransform.GetComponentsInChildren<DragAndDropItem>().Length <= 0)
 		{
-			PlateCell componentInChildren = draggedItem.RootTransform.GetComponentInChildren<PlateCell>();
-			if (componentInChildren)
+			PlateCell plateCell = draggedItem.RootTransform.GetComponentInChildren<PlateCell>();
+			if (plateCell)
 			{
 				switch (requirementForPreparations)
 				{
 				case RequirementForPreparations.OldSystem:
-					if ((RequireFullIngredient ? (componentInChildren.LocationHolderManager.GetRemainingItemCount() == 0) : (componentInChildren.GetPlacedItems().Length > 0)) && base.PlaceItemForCells(draggedItem))
+					if ((RequireFullIngredient ? (plateCell.LocationHolderManager.GetRemainingItemCount() == 0) : (plateCell.GetPlacedItems().Length > 0)) && base.PlaceItemForCells(draggedItem))
 					{
 						MakeRaycast(makeIt: false);
 						return true;
 					}
 					break;
 				case RequirementForPreparations.RequireNone:
-					if (componentInChildren.GetPlacedItems().Length <= 0 && base.PlaceItemForCells(draggedItem))
+					if (plateCell.GetPlacedItems().Length <= 0 && base.PlaceItemForCells(draggedItem))
 					{
 						MakeRaycast(makeIt: false);
 						return true;
 					}
 					break;
 				case RequirementForPreparations.RequireAtLeastOneLocation:
-					if (componentInChildren.GetPlacedItems().Length > 0 && base.PlaceItemForCells(draggedItem))
+					if (plateCell.GetPlacedItems().Length > 0 && base.PlaceItemForCells(draggedItem))
 					{
 						MakeRaycast(makeIt: false);
 						return true;
 					}
 					break;
 				case RequirementForPreparations.RequireAllLocations:
-					if (componentInChildren.LocationHolderManager.GetRemainingItemCount() == 0 && base.PlaceItemForCells(draggedItem))
+					if (plateCell.LocationHolderManager.GetRemainingItemCount() == 0 && base.PlaceItemForCells(draggedItem))
 					{
 						MakeRaycast(makeIt: false);
 						return true;

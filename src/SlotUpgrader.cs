@@ -108,7 +108,7 @@ public class SlotUpgrader : MonoBehaviour
             {
                 if (cell.GetComponent<PreparedItemCell>() != null)
                 {
-                    cell.GetComponent<PreparedItemCell>().SetPreperationTimeIndex(itemPreparationTime);
+                    cell.GetComponent<PreparedItemCell>().SetPreparationTime(itemPreparationTime);
                 }
             }
         }
