@@ -146,16 +146,16 @@ public class DataChecker : MonoBehaviour
 
     public float ChangeValueWithString(string s)
     {
-        float num = -1;
-        double tempDouble = 0;
+        float percentage = -1;
+        double parsedValue = 0;
         // A failed parse leaves 0, which falls outside the accepted range and yields -1.
-        double.TryParse(s, out tempDouble);
-        if (tempDouble > 0 && tempDouble < 1)
+        double.TryParse(s, out parsedValue);
+        if (parsedValue > 0 && parsedValue < 1)
         {
-            num = (float)tempDouble;
+            percentage = (float)parsedValue;
         }
 
-        return num;
+        return percentage;
     }
 
     public void ReCalculatePriceInfos()

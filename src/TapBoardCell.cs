@@ -116,11 +116,11 @@ public class TapBoardCell : LockCell, IPointerClickHandler, IUpgradable
         {
             tapBehaviour.PlayTapStartSound();
             PlayTapSoundEffect();
-            foreach (var temp in tapBehaviour.GetTapEffects()??Enumerable.Empty<ParticleSystem>())
+            foreach (var tapEffect in tapBehaviour.GetTapEffects()??Enumerable.Empty<ParticleSystem>())
             {
-                if (temp.isPlaying)
-                    temp.Stop();
-                temp.Play();
+                if (tapEffect.isPlaying)
+                    tapEffect.Stop();
+                tapEffect.Play();
             }
             
             tapCounter++;
@@ -182,9 +182,9 @@ public class TapBoardCell : LockCell, IPointerClickHandler, IUpgradable
 
     private GameObject SpawnTheFood(FoodTypeData foodType)
     {
-        GameObject temp = GamePlayController.Instance.SpawnNewItem(foodType);
-        ArrangeTransformSettings(temp.transform, RootTransform);
-        return temp;
+        GameObject spawnedFood = GamePlayController.Instance.SpawnNewItem(foodType);
+        ArrangeTransformSettings(spawnedFood.transform, RootTransform);
+        return spawnedFood;
     }
 
     protected override void OnPointerEnterScaleJobs()
@@ -197,21 +197,21 @@ public class TapBoardCell : LockCell, IPointerClickHandler, IUpgradable
 
     public virtual void Upgrade()
     {
-        int slotTypeData;
-        GamePlayController.Instance.DataManager.UpgradeInfo.UpgradeValues.TryGetValue(slotType.ToString(), out slotTypeData);
+        int slotLevel;
+        GamePlayController.Instance.DataManager.UpgradeInfo.UpgradeValues.TryGetValue(slotType.ToString(), out slotLevel);
 
         // Below part is for setting the delta.
-        if (slotTypeData > 0)
+        if (slotLevel > 0)
         {
             if (GamePlayController.Instance.DataManager.SlotInfoList != null)
             {
-                foreach (var temp in GamePlayController.Instance.DataManager.SlotInfoList.SlotInfos)
+                foreach (var slotInfo in GamePlayController.Instance.DataManager.SlotInfoList.SlotInfos)
                 {
-                    if (temp.SlotType == slotType)
+                    if (slotInfo.SlotType == slotType)
                     {
                         // The level is 1-based in the data, and integer division by 3 turns 7 into
                         // a delta of 2.
-                        tapDelta = temp.FirstDetail[slotTypeData-1] / 3;
+                        tapDelta = slotInfo.FirstDetail[slotLevel-1] / 3;
                         break;
                     }
                 }

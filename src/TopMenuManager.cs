@@ -37,16 +37,16 @@ public class TopMenuManager : MonoBehaviour
         // exist at a time.
         instance = this;
         generalConfig = RemoteConfigContainer.GetConfig<GeneralConfig>("general");
-        string name = "ButtonHolder";
-        Transform tf = transform.Find(name);
+        string holderName = "ButtonHolder";
+        Transform tf = transform.Find(holderName);
         // With an A/B variant, the default holder is hidden and "ButtonHolder_<id>" is used
         // instead, so variant 2 looks for "ButtonHolder_2" and every later lookup runs under that
         // child.
         if (generalConfig != null && generalConfig.Enabled && generalConfig.ABTestVariantId >= 0)
         {
             tf.gameObject.SetActive(false);
-            name += '_' + generalConfig.ABTestVariantId.ToString();
-            tf = transform.Find(name);
+            holderName += '_' + generalConfig.ABTestVariantId.ToString();
+            tf = transform.Find(holderName);
             tf.gameObject.SetActive(true);
         }
 
