@@ -291,10 +291,10 @@ public class FirebaseStorageService: IStorageService
                     Debug.Log("FirebaseStorageService - Raw Rewards Data: " + dataSnapshot.GetRawJsonValue());
                     // Keys are reward ids and each list holds the amounts; both missing data and
                     // failure give null.
-                    Dictionary<string, List<int>> input = JsonConvert.DeserializeObject<Dictionary<string, List<int>>>(dataSnapshot.GetRawJsonValue());
+                    Dictionary<string, List<int>> rewards = JsonConvert.DeserializeObject<Dictionary<string, List<int>>>(dataSnapshot.GetRawJsonValue());
 
                     Debug.Log("FirebaseStorageService - Retrieving Rewards Data from remote - DONE");
-                    onComplete.Invoke(input);
+                    onComplete.Invoke(rewards);
                 }
                 else
                 {
@@ -418,10 +418,10 @@ public class FirebaseStorageService: IStorageService
 
     private void UploadTestData()
     {
-        List<int> decoy = new List<int>() { 10, 10 };
+        List<int> testRewards = new List<int>() { 10, 10 };
         FirebaseDatabase.DefaultInstance
         .RootReference.Child("rewards").Child(GetUserID()).Child("deneme")
-        .SetValueAsync(decoy).ContinueWith(task =>
+        .SetValueAsync(testRewards).ContinueWith(task =>
         {
             if (HasTaskSuccessful(task))
             {

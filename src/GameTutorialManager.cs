@@ -74,7 +74,7 @@ public class GameTutorialManager : MonoBehaviour
         StartStep();
     }
 
-    public void UpdateState(TutorialEvent tutorialEvent, GameObject first = null, GameObject second = null)
+    public void UpdateState(TutorialEvent tutorialEvent, GameObject itemObject = null, GameObject dropTarget = null)
     {
         if (!isTutorialActive)
         {
@@ -90,12 +90,12 @@ public class GameTutorialManager : MonoBehaviour
         }
 
         bool finishesOrder = levelTutorial.CustomerOrderFinishIndexes.Contains(stepIndex);
-        bool servedToCustomer = tutorialEvent == TutorialEvent.ItemDropped && second != null && second.GetComponentInChildren<CustomerCell>() != null;
+        bool servedToCustomer = tutorialEvent == TutorialEvent.ItemDropped && dropTarget != null && dropTarget.GetComponentInChildren<CustomerCell>() != null;
         if (servedToCustomer && (phase == Phase.Serve || (phase == Phase.Item && finishesOrder)))
         {
             phase = Phase.TakeTip;
         }
-        else if (phase == Phase.Item && tutorialEvent != TutorialEvent.CellTapped && IsItemOfStep(first))
+        else if (phase == Phase.Item && tutorialEvent != TutorialEvent.CellTapped && IsItemOfStep(itemObject))
         {
             if (finishesOrder)
             {

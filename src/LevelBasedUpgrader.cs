@@ -15,17 +15,17 @@ public class LevelBasedUpgrader : MonoBehaviour, IUpgradable
 
     public void ArrangeMachineActivations()
     {
-        var machineInt = 0;
+        var unlockLevel = 0;
         // With no map entry the value stays 0, which falls in the unlocked branch.
         if (GamePlayController.Instance.DataManager.LevelBasedUpgradeMap.TryGetValue(foodTypeID, out var levelBasedInfo))
         {
-            if (levelBasedInfo != null) machineInt = levelBasedInfo.itemValue;
+            if (levelBasedInfo != null) unlockLevel = levelBasedInfo.itemValue;
         }
 
         // Locked when the stored level is negative or more than one past the last unlocked level,
         // or, with the cheat option on, more than one past the last played level.
-        if (machineInt < 0 || machineInt > GamePlayController.Instance.DataManager.GetLastUnlockedLevelId() + 1 || Cheater.IsActive &&
-            Cheater.Instance.CheaterOptions.EnableRemovalOfUnlockedItems && machineInt >
+        if (unlockLevel < 0 || unlockLevel > GamePlayController.Instance.DataManager.GetLastUnlockedLevelId() + 1 || Cheater.IsActive &&
+            Cheater.Instance.CheaterOptions.EnableRemovalOfUnlockedItems && unlockLevel >
             GamePlayController.Instance.LastPlayedLevelID + 1)
         {
             // Children whose name contains "Lock" are the lock visuals; every other child is the
@@ -52,7 +52,7 @@ public class LevelBasedUpgrader : MonoBehaviour, IUpgradable
 
             // The shine plays only when this machine unlocks exactly at the level just played, so
             // it does not replay on every later arrangement.
-            if (machineInt == GamePlayController.Instance.DataManager.GetLastUnlockedLevelId() + 1 && machineInt == GamePlayController.Instance.LastPlayedLevelID + 1)
+            if (unlockLevel == GamePlayController.Instance.DataManager.GetLastUnlockedLevelId() + 1 && unlockLevel == GamePlayController.Instance.LastPlayedLevelID + 1)
             {
                 GamePlayController.Instance.MenuManager.ParticleManager.CreateTheAnimation(ParticleManager.Instance.StarShineParticle, transform.position, buildUpDelay: true);
             }

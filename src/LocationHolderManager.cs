@@ -70,10 +70,10 @@ public class LocationHolderManager : MonoBehaviour
         {
             // Off the customer the narrower accepted list is used; on the customer every accepted
             // type counts.
-            var list = !isOnCustomer ? locationHolder.GetAcceptedTypeDatas() : locationHolder.GetAllAcceptedTypeDatas();
-            foreach (FoodTypeData item in list)
+            var acceptedTypes = !isOnCustomer ? locationHolder.GetAcceptedTypeDatas() : locationHolder.GetAllAcceptedTypeDatas();
+            foreach (FoodTypeData acceptedType in acceptedTypes)
             {
-                if (item.Equals(foodType) && locationHolder.GetComponentsInChildren<DragAndDropItem>().Length < 1)
+                if (acceptedType.Equals(foodType) && locationHolder.GetComponentsInChildren<DragAndDropItem>().Length < 1)
                 {
                     return locationHolder;
                 }

@@ -11,7 +11,7 @@ public class SlotUpgrader : MonoBehaviour
 
     private Slot[] machineList;
     private int itemPreparationTime = 0;
-    private int tempSlotCount = 0;
+    private int unlockedSlotCount = 0;
     private int prevSlotCount;
 
     private DragAndDropCell[] cellList;
@@ -45,7 +45,7 @@ public class SlotUpgrader : MonoBehaviour
                     {
                         // Upgrade levels are 1-based while the detail arrays are 0-based, so level
                         // 3 reads index 2.
-                        tempSlotCount = slotInfo.FirstDetail[upgradeLevel - 1];
+                        unlockedSlotCount = slotInfo.FirstDetail[upgradeLevel - 1];
                         itemPreparationTime = slotInfo.SecondDetail[upgradeLevel - 1];
                         break;
                     }
@@ -58,13 +58,13 @@ public class SlotUpgrader : MonoBehaviour
     public void ArrangeMachineActivations()
     {
         UpdateDataValues();
-        if (tempSlotCount > 0)
+        if (unlockedSlotCount > 0)
         {
             for (int i = 0; i < machineList.Length; i++)
             {
                 // Slots are unlocked from the end of the list: with 5 slots and a count of 2,
                 // indexes 3 and 4 open and 0 to 2 stay locked.
-                if (i < machineList.Length - tempSlotCount)
+                if (i < machineList.Length - unlockedSlotCount)
                 {
                     for (int j = 0; j < machineList[i].transform.childCount; j++)
                     {
@@ -95,14 +95,14 @@ public class SlotUpgrader : MonoBehaviour
                 }
             }
 
-            prevSlotCount = tempSlotCount;
+            prevSlotCount = unlockedSlotCount;
         }
         else Debug.Log("There is a problem with prefabName in UpgradeInfo: " + slotType);
 
         // Includes inactive children so cells under locked slots also get the preparation time.
         cellList = GetComponentsInChildren<DragAndDropCell>(true);
 
-        if (tempSlotCount > 0)
+        if (unlockedSlotCount > 0)
         {
             foreach (var cell in cellList)
             {

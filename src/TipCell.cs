@@ -116,10 +116,10 @@ public class TipCell : MonoBehaviour, IPointerDownHandler
             // 6 before scaling.
             var xpPoints = Mathf.CeilToInt(((tipEarnings + inGameEarnings) / expCalculationModifier) * MapRequirementsInfo.Instance.GetModifierByMapID(GamePlayController.Instance.mapID));
             newExpPoints = (SaveManager.GetExperiencePoints()) + xpPoints;
-            var experiencePoints = CommonDataManager.Instance.GetExperienceValue(SaveManager.GetExperienceLevel());
+            var goalExperience = CommonDataManager.Instance.GetExperienceValue(SaveManager.GetExperienceLevel());
             // A level up is flagged only when the new points go past the threshold; reaching it
             // exactly does not count.
-            if (newExpPoints > experiencePoints) // LEVEL UP
+            if (newExpPoints > goalExperience) // LEVEL UP
             {
                 GamePlayController.Instance.SetGameExperience(SaveManager.GetExperiencePoints(), newExpPoints, true);
             }

@@ -160,10 +160,10 @@ public class UpgradeMenu : MonoBehaviour
 
     UpgradeObject InstantiateTheButton()
     {
-        var thisObject = Instantiate(upgradeObjectButton, toggleButtonsParent.transform, false);
+        var newButton = Instantiate(upgradeObjectButton, toggleButtonsParent.transform, false);
 
-        upgradeObjects.Add(thisObject.GetComponent<UpgradeObject>());
-        return thisObject.GetComponent<UpgradeObject>();
+        upgradeObjects.Add(newButton.GetComponent<UpgradeObject>());
+        return newButton.GetComponent<UpgradeObject>();
     }
 
     IEnumerator OnValueChangeOnStart()
@@ -356,8 +356,8 @@ public class UpgradeMenu : MonoBehaviour
                 }
                 ChangeLocalizationOfTheText(upgradeInfoHeaders[1].GetComponent<Text>(), "WaitingTime");
 
-                bool isSprite;
-                upgradeImage.sprite = GamePlayController.Instance.UpgradeSpriteGetter(slotType, out isSprite);
+                bool noMultiplierNeeded;
+                upgradeImage.sprite = GamePlayController.Instance.UpgradeSpriteGetter(slotType, out noMultiplierNeeded);
                 if (GamePlayController.Instance.DataManager.SlotInfoList != null)
                 {
                     foreach (SlotInfo childSlotInfo in GamePlayController.Instance.DataManager.SlotInfoList.SlotInfos)
@@ -380,7 +380,7 @@ public class UpgradeMenu : MonoBehaviour
                             }
 
 
-                            SetSlotNumber(!isSprite, upgradeIndex, childSlotInfo.FirstDetail[upgradeIndex - 1]);
+                            SetSlotNumber(!noMultiplierNeeded, upgradeIndex, childSlotInfo.FirstDetail[upgradeIndex - 1]);
                             break;
                         }
                     }
