@@ -31,14 +31,14 @@ public struct FoodTypeData
     public static FoodTypeData Parse(string foodTypeStr, FoodType_Part1 initialType)
     {
         string[] types = foodTypeStr.Split('_');
-        FoodTypeData implementFoodType = new FoodTypeData();
-        implementFoodType.foodTypePart1 = EnumParser.ToEnum<FoodType_Part1>(types[0], initialType);
+        FoodTypeData parsedFoodType = new FoodTypeData();
+        parsedFoodType.foodTypePart1 = EnumParser.ToEnum<FoodType_Part1>(types[0], initialType);
         if (types.Length > 1)
         {
-            implementFoodType.foodTypePart2 = EnumParser.ToEnum<FoodType_Part2>(("_" + types[1]), FoodType_Part2._0);
+            parsedFoodType.foodTypePart2 = EnumParser.ToEnum<FoodType_Part2>(("_" + types[1]), FoodType_Part2._0);
         }
 
-        return implementFoodType;
+        return parsedFoodType;
     }
 
     public static FoodTypeData Create(FoodType_Part1 foodTypePart1, FoodType_Part2 foodTypePart2)

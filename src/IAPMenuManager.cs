@@ -9,7 +9,7 @@ public class IAPMenuManager : MonoBehaviour
 {
     private static IAPMenuManager instance;
     private MenuSystem menuSystem;
-    private IAPMenuTab[] IAPMenuTabAArray;
+    private IAPMenuTab[] menuTabArray;
     private Toggle[] toggleArray;
 
     public static IAPMenuManager Instance => instance;
@@ -20,7 +20,7 @@ public class IAPMenuManager : MonoBehaviour
         // Needs a root child named MenuCanvas carrying MenuSystem, or Awake throws.
         menuSystem = transform.root.Find("MenuCanvas").GetComponent<MenuSystem>();
         toggleArray = GetComponentsInChildren<Toggle>();
-        IAPMenuTabAArray = GetComponentsInChildren<IAPMenuTab>();
+        menuTabArray = GetComponentsInChildren<IAPMenuTab>();
     }
 
     public void DisplayIAPWindow(IAPMenuType menuType)
@@ -38,15 +38,15 @@ public class IAPMenuManager : MonoBehaviour
 
     public void ShowTheTab(IAPMenuType tabType)
     {
-        for (int i = 0; i < IAPMenuTabAArray.Length; i++)
+        for (int i = 0; i < menuTabArray.Length; i++)
         {
-            if (tabType == IAPMenuTabAArray[i].menuType)
+            if (tabType == menuTabArray[i].menuType)
             {
-                IAPMenuTabAArray[i].gameObject.SetActive(true);
+                menuTabArray[i].gameObject.SetActive(true);
             }
             else
             {
-                IAPMenuTabAArray[i].gameObject.SetActive(false);
+                menuTabArray[i].gameObject.SetActive(false);
             }
         }
     }

@@ -80,11 +80,11 @@ public class InviteMenu : MonoBehaviour
             // The continuation runs once the task ends, with the finished task as its argument, so
             // the share happens only after the link exists; it runs on the main thread, as the
             // share and Unity calls need.
-            linkTask.ContinueWith(shortLink =>
+            linkTask.ContinueWith(finishedTask =>
             {
-                if (shortLink.Status == TaskStatus.RanToCompletion && shortLink.Result != null)
+                if (finishedTask.Status == TaskStatus.RanToCompletion && finishedTask.Result != null)
                 {
-                    ShareInvite(shortLink.Result.Url.ToString());
+                    ShareInvite(finishedTask.Result.Url.ToString());
                 }
                 else
                 {
@@ -206,19 +206,19 @@ public class InviteMenu : MonoBehaviour
     }
 
     //UTILITIES
-    public MoneyType GetMoneyType(List<int> tempList)
+    public MoneyType GetMoneyType(List<int> bonusList)
     {
         MoneyType moneyType = MoneyType.Coin;
 
-        if (tempList != null)
+        if (bonusList != null)
         {
-            if (tempList.Count > 1)
+            if (bonusList.Count > 1)
             {
 
-                if (tempList[0] > 0)
+                if (bonusList[0] > 0)
                     moneyType = MoneyType.Coin;
 
-                if (tempList[1] > 0)
+                if (bonusList[1] > 0)
                     moneyType = MoneyType.Diamond;
 
             }

@@ -6,7 +6,7 @@ using Garnorex.Analytics;
 public class LightHouseEffect : MonoBehaviour, IPointerDownHandler
 {
     Image[] flareArray;
-    bool analyticsCondition;
+    bool analyticsSent;
 
     private void Awake()
     {
@@ -38,10 +38,10 @@ public class LightHouseEffect : MonoBehaviour, IPointerDownHandler
         }
 
         // The analytics event is sent only once per instance, no matter how many taps follow.
-        if (!analyticsCondition)
+        if (!analyticsSent)
         {
             AnalyticsBroadcaster.LogCustomEvent("Surprise", "LightHouse");
-            analyticsCondition = true;
+            analyticsSent = true;
         }
     }
 

@@ -10,23 +10,23 @@ public class LoadingScreen : PopUpMenu
 {
 	private Image loadingBar;
 	
-	private bool startFirstTime=false;
+	private bool enabledBefore=false;
 
 	protected override void Awake()
 	{
         base.Awake();
 		loadingBar=transform.Find("LoadingBarContainer/LoadingBar").GetComponent<Image>();
-		startFirstTime=false;
+		enabledBefore=false;
 	}
 
     void OnEnable()
     {
         // The first enable at startup is skipped; every later enable fills the bar over two
         // seconds.
-        if(startFirstTime==true)
+        if(enabledBefore==true)
 		    StartCoroutine(FillTheBar(2f));
 	
-		startFirstTime=true;
+		enabledBefore=true;
     }
 	
 	

@@ -53,11 +53,11 @@ public class LockHolder : MonoBehaviour
         SetAsActive(doneImage, true);
     }
 
-    private void SetAsActive(GameObject gameObject, bool condition)
+    private void SetAsActive(GameObject target, bool condition)
     {
-        if (gameObject != null)
+        if (target != null)
         {
-            gameObject.SetActive(condition);
+            target.SetActive(condition);
         }
     }
 }

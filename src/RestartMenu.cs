@@ -102,13 +102,13 @@ public class RestartMenu : MonoBehaviour
 
         LogGameEnd();
 
-        int levelID = GamePlayController.Instance.LastPlayedLevelID + 1;
+        int levelNumber = GamePlayController.Instance.LastPlayedLevelID + 1;
 
         // Zero stars counts as a failed level: the ribbon darkens and no applause or stars play.
         if (GamePlayController.Instance.FinalStarCount == 0)
         {
             StartCoroutine(ChangeColor(redRibbon));
-            levelCompletedText.text = string.Format(LocalizationManager.GetTranslation("LevelFailed"), levelID);
+            levelCompletedText.text = string.Format(LocalizationManager.GetTranslation("LevelFailed"), levelNumber);
         }
         else
         {
@@ -119,7 +119,7 @@ public class RestartMenu : MonoBehaviour
                 ParticleManager.Instance.ConfettiParticle.Play();
             }
             
-            levelCompletedText.text = string.Format(LocalizationManager.GetTranslation("LevelCompleted"), levelID);
+            levelCompletedText.text = string.Format(LocalizationManager.GetTranslation("LevelCompleted"), levelNumber);
 
             // Stars are passed zero-based, so three stars become index 2.
             StartCoroutine(starManager.StarAnimationInGame(GamePlayController.Instance.FinalStarCount - 1, () =>

@@ -156,27 +156,27 @@ public class RewardRow : MonoBehaviour
         }
     }
 
-    private void HalfOpacitySetter(GameObject tempGameObject, bool setHalfOpacity)
+    private void HalfOpacitySetter(GameObject rowObject, bool setHalfOpacity)
     {
         if (setHalfOpacity)
         {
-            foreach (Image image in tempGameObject.transform.GetComponentsInChildren<Image>())
+            foreach (Image image in rowObject.transform.GetComponentsInChildren<Image>())
             {
                 // Colours are reset to white, so any earlier tint on the row is lost.
                 image.color = new Color(1.0f, 1.0f, 1.0f, 0.5f);
             }
-            foreach (Text text in tempGameObject.transform.GetComponentsInChildren<Text>())
+            foreach (Text text in rowObject.transform.GetComponentsInChildren<Text>())
             {
                 text.color = new Color(1.0f, 1.0f, 1.0f, 0.5f);
             }
         }
         else
         {
-            foreach (Image image in tempGameObject.transform.GetComponentsInChildren<Image>())
+            foreach (Image image in rowObject.transform.GetComponentsInChildren<Image>())
             {
                 image.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
             }
-            foreach (Text text in tempGameObject.transform.GetComponentsInChildren<Text>())
+            foreach (Text text in rowObject.transform.GetComponentsInChildren<Text>())
             {
                 text.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
             }

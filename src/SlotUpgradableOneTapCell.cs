@@ -20,12 +20,12 @@ public class SlotUpgradableOneTapCell : OneTapCell
 
         string slotGroupName = null;
         GamePlayController.Instance.DataManager.SlotTypeMap.TryGetValue(slotType, out slotGroupName);
-        GameObject tempSprite = null;
+        GameObject slotPrefab = null;
         if (slotLevel > 0)
         {
             // The path has a two-digit map folder and the group name followed by the level, for
             // example map 3, "Grill" and level 2 give "Prefabs/Map03/Grill 2".
-            tempSprite = Resources.Load(string.Format($"Prefabs/Map{GamePlayController.Instance.mapID:D2}/{slotGroupName} {slotLevel}")) as GameObject;
+            slotPrefab = Resources.Load(string.Format($"Prefabs/Map{GamePlayController.Instance.mapID:D2}/{slotGroupName} {slotLevel}")) as GameObject;
         }
         else
         {
@@ -35,13 +35,13 @@ public class SlotUpgradableOneTapCell : OneTapCell
         {
             Debug.LogError("Image of the cell is missing: " + gameObject.name);
         }
-        else if (tempSprite == null)
+        else if (slotPrefab == null)
         {
             Debug.LogError("Image prefab is missing: " + string.Format($"Prefabs/Map{GamePlayController.Instance.mapID:D2}/{slotGroupName} {slotLevel} and SlotType: {targetSlotParent.slotType}"));
         }
         else
         {
-            imageOfTheCell.sprite = tempSprite.GetComponent<Image>().sprite;
+            imageOfTheCell.sprite = slotPrefab.GetComponent<Image>().sprite;
             // The star particle plays only on a real upgrade and not when the image is first set
             // at start.
             if (!onStart)
