@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 5: the map buttons of the main menu, buying a map, entering it, and the lighthouse.
+/// The map buttons of the main menu, buying a map, entering it, and the lighthouse.
 /// </summary>
 public class MapTests
 {

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 13: the store window's tabs and its timed campaign.
+/// The store window's tabs and its timed campaign.
 /// </summary>
 public class StoreTests
 {
